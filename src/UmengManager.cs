@@ -1,0 +1,33 @@
+using UnityEngine;
+using Umeng;
+
+public class UmengManager : MonoBehaviour {
+
+    bool isPause = true;
+
+    // Use this for initialization
+    void Start()
+    {
+        DontDestroyOnLoad(transform.gameObject);
+        Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
+    }
+
+    void OnApplicationPause()
+    {
+
+        if (isPause)
+        {
+            Umeng.Analytics.onPause();
+        }
+        else
+        { 
+            Umeng.Analytics.onResume(Umeng.Analytics.AppKey,Umeng.Analytics.ChannelId);
+        }
+        isPause = !isPause;
+    }
+
+    void OnApplicationQuit()
+    {
+        Umeng.Analytics.onKillProcess();
+    }
+}

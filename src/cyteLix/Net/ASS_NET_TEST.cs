@@ -1,0 +1,27 @@
+using System.Net.Sockets;
+
+
+
+
+namespace cyteLix.Net
+{
+    /// <summary>
+    /// Message carrying main ID 1 and assistant ID 1 with an empty body, so only the header is
+    /// sent.
+    /// </summary>
+    public class ASS_NET_TEST : DataBase
+    {
+        public ASS_NET_TEST()
+        {
+            header.bMainID = (uint)1;
+            header.bAssistantID = (uint)1;
+            header.bHandleCode = (uint)0;
+        }
+
+
+        protected override void PackBody()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace cyteLix.Net
+{
+    public interface IHandler
+    {
+        bool Handler(NetPacket packet);
+    }
+}

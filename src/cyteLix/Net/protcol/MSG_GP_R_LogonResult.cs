@@ -1,0 +1,73 @@
+namespace cyteLix.Net.protcol
+{
+    /// <summary>
+    /// Login result. Fields are read in wire order, and the header keeps its defaults.
+    /// </summary>
+    public class MSG_GP_R_LogonResult : DataBase
+    {
+        public int dwUserID;
+        public int dwGamePower;
+        public int dwMasterPower;
+        public int dwMobile;                       //0  Ê≤°ÊúâÊâãÊú∫Â∏ÅÂè∑ÔºåÂ∏ÅÂè∑Â∞±ÊòØID Âè∑Á†Å,!0 Ôºå‰∏çÈúÄË¶ÅÂÜçÊ¨°ÁªëÂÆöÔºåÊúâÊâãÊú∫Âè∑Á†ÅÔºå‰∏çÊòØÂ∏ÅÂè∑
+        public int dwAccID;
+        public uint dwLastLogonIP;            //‰∏äÊ¨°ÁôªÂΩïIP
+        public uint dwNowLogonIP;                   //Êú¨Ê¨°ÁôªÂΩïIP
+        public uint bLogoID;                        //Áî®Êà∑ logo ÁºñÂè∑
+        public byte bBoy;                           //ÊòØ‰∏çÊòØÁî∑Â≠©
+        public string szName;                       //ÁôªÂΩïÂêç
+        public string TML_SN;						//Êú∫Âô®Áâπ‰æã
+        public string szMD5Pass;
+        public string nickName;
+        public long i64Money;
+        public long i64Bank;
+        public long i64Ingot;
+        public int iLotteries;
+        public int dwFascination;
+        public string szSignDescr;
+        public string szRealName;
+        public string szIDCardNo;//Ë∫´‰ªΩËØÅÂè∑
+        public string szMobileNo;//Êú∫Âè∑
+        public int isLock;
+
+        public MSG_GP_R_LogonResult()
+        {
+        }
+
+        override protected void UnPackBody()
+        {
+            this.dwUserID = this.ReadInt();
+            this.dwGamePower = this.ReadInt();
+            this.dwMasterPower = this.ReadInt();
+            this.dwMobile = this.ReadInt();
+            this.dwAccID = this.ReadInt();
+            this.dwLastLogonIP = this.ReadUInt();
+            this.dwNowLogonIP = this.ReadUInt();
+            this.bLogoID = this.ReadUInt();
+            this.bBoy = this.ReadByte();
+            // The strings have fixed widths: 61, 128, PASSWORD_LEN and 32. Changing one width
+            // shifts all later fields.
+            this.szName = this.ReadString(61);
+
+            this.TML_SN = this.ReadString(128);
+            this.szMD5Pass = this.ReadString(NetConstDefine.PASSWORD_LEN);
+            this.nickName = this.ReadString(32);
+            // Padding before the three 64-bit balances.
+            this.Pad(8);
+
+            this.i64Money = this.ReadInt64();
+            this.i64Bank = this.ReadInt64();
+            this.i64Ingot = this.ReadInt64();
+            this.iLotteries = this.ReadInt();
+            this.dwFascination = this.ReadInt();
+            this.szSignDescr = this.ReadString(128);
+            this.szRealName = this.ReadString(20);
+            this.szIDCardNo = this.ReadString(36);
+            this.szMobileNo = this.ReadString(50);
+            // Jumps to absolute offset 1188, so bytes between the mobile number and that offset
+            // are skipped. isLock is always read from there, however long the fields before it
+            // are.
+            this.SkipTo(1188);
+            this.isLock = this.ReadInt();
+        }
+    }
+}

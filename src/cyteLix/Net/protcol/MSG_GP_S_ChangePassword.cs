@@ -1,0 +1,30 @@
+namespace cyteLix.Net.protcol
+{
+    /// <summary>
+    /// Password change request. It is only packed.
+    /// </summary>
+    class MSG_GP_S_ChangePassword : DataBase
+    {
+        public int dwUserID;		                //Áî®Êà∑ I D
+        public string szHardID;			            //Á°¨‰ª∂ I D
+        public string szMD5OldPass;                 //MD5 ÂØÜÁ†Å
+        public string szMD5NewPass;                 //MD5 ÂØÜÁ†Å
+
+        public MSG_GP_S_ChangePassword()
+        {
+            header.bMainID = 115;
+            header.bAssistantID = 3;
+            header.bHandleCode = 0;
+        }
+
+        override protected void PackBody()
+        {
+            WriteInt(this.dwUserID);
+            // Widths are 24 for the hardware id and 80 for each password. The server expects
+            // exactly these.
+            WriteSting(this.szHardID, 24);
+            WriteSting(this.szMD5OldPass, 80);
+            WriteSting(this.szMD5NewPass, 80);
+        }
+    }
+}
