@@ -177,7 +177,7 @@ public class Gun: MonoBehaviour {
     }
 
     void ShootBullet() {
-        if (mPlayer.mState == PlayerState.Normal) {
+        if (mPlayer.mState == PlayerState.Default) {
             bullet = PoolController.spawnPool.Spawn("bullet" + (mPlayer.chairID + 1) + "_" + mLv);
         }else {
             bullet = PoolController.spawnPool.Spawn("bulletIon_" + mLv);

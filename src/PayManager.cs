@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using System.Runtime.InteropServices;
-using Umeng.GA;
+using static Umeng.GA;
 
 public class PayManager : MonoBehaviour
 {

@@ -92,8 +92,8 @@ public class Player : MonoBehaviour {
     public bool isRobot;
     private long mFishScore;
 
-    private PlayerState state = PlayerState.Normal;
-    private ShootState shoot = ShootState.TouchShot;
+    private PlayerState state = PlayerState.Default;
+    private ShootState shoot = ShootState.Normal;
     public int lickedIndex = 0;
     public Fish robot_last_lock = null;
 
@@ -235,7 +235,7 @@ public class Player : MonoBehaviour {
         set {
             // Only real changes to Normal or PowerPlay are applied. Other values, or the same
             // state set again, are ignored.
-            if (state != PlayerState.Normal && value == PlayerState.Normal) {
+            if (state != PlayerState.Default && value == PlayerState.Default) {
                 state = value;
                 UIManager.gamePanel.HidePowerSign(chairID);
                 mGun.ChangeSkin();
@@ -296,7 +296,7 @@ public class Player : MonoBehaviour {
         if (UIManager.instance.disPlay > 0 || FishGameController.Instance.switchScene) {
             return;
         }
-        if (mShoot == ShootState.TouchShot) {
+        if (mShoot == ShootState.Normal) {
             mGun.TouchShoot();
         }else if (mShoot == ShootState.Auto) {
             mGun.AutoShoot();

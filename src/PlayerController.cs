@@ -1,13 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// The values follow the camera: RollBack is the scene turned by 180 degrees.
-/// </summary>
-public enum FishGameView {
-    Default = 1,RollBack = 0
-}
-
 public class PlayerController : MonoBehaviour {
 
     public static Player currentPlayer;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Common.Utility;
 
 public class SameKindBomb : Fish {
     private SpriteRenderer[] renders;

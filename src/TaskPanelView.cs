@@ -74,7 +74,7 @@ public class TaskPanelView : MonoBehaviour
 
 
         // Tasks still in progress cannot be claimed; otherwise the server is asked for the prize.
-        if (task.state == TaskState.ToBe)
+        if (task.state == TaskState.UnDone)
         {
             return;
         }

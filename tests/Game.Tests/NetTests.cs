@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using cyteLix.Net;
+using cyteLix.Net.protcol;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class NetTests : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+
+        public NetTests()
+        {
+            World.Reset();
+            listener.Start();
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+            World.Reset();
+        }
+
+        int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+        static byte[] Header(uint size, uint main, uint assistant, uint handle, uint reserve)
+        {
+            MemoryStream m = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(m);
+            w.Write(size); w.Write(main); w.Write(assistant); w.Write(handle); w.Write(reserve);
+            return m.ToArray();
+        }
+
+        static uint[] ReadHeader(NetworkStream s)
+        {
+            byte[] b = new byte[20];
+            int got = 0;
+            while (got < 20) got += s.Read(b, got, 20 - got);
+            uint[] h = new uint[5];
+            for (int i = 0; i < 5; i++) h[i] = BitConverter.ToUInt32(b, i * 4);
+            byte[] body = new byte[h[0] - 20];
+            got = 0;
+            while (got < body.Length) got += s.Read(body, got, body.Length - got);
+            return h;
+        }
+
+        static void Wait(Func<bool> condition, Action step)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10), "timed out");
+                step();
+                Thread.Sleep(1);
+            }
+        }
+
+        class Recorder : IHandler
+        {
+            public readonly string name;
+            readonly bool result;
+            readonly List<string> log;
+            public readonly List<NetPacket> packets = new List<NetPacket>();
+            public int thread;
+            public Recorder(string name, bool result, List<string> log) { this.name = name; this.result = result; this.log = log; }
+            public bool Handler(NetPacket packet)
+            {
+                log.Add(name);
+                packets.Add(packet);
+                thread = Thread.CurrentThread.ManagedThreadId;
+                return result;
+            }
+        }
+
+        [Fact]
+        public void MessagePacksToItsLayoutAndUnpacksBack()
+        {
+            MSG_GP_RS_SendOrGetMoney pro = new MSG_GP_RS_SendOrGetMoney();
+            pro.UserID = 7;
+            pro.destUserID = 9;
+            pro.i64Money = 5000000000L;
+            pro.szMD5Pass = "abc";
+            pro.szNickName = "玩家";
+            pro.szDestNickName = string.Empty;
+            pro.bUseDestID = 1;
+            pro.uHandleCode = 3;
+            pro.i64TranNoFetMon = -2;
+            pro.header.bReserve = 44;
+            pro.Pack();
+
+            byte[] b = pro.bytes;
+            // The 8-byte money is aligned from the body's start (offset 20), so it sits at 28.
+            Assert.Equal(212u, BitConverter.ToUInt32(b, 0));
+            Assert.Equal(121u, BitConverter.ToUInt32(b, 4));
+            Assert.Equal(24u, BitConverter.ToUInt32(b, 8));
+            Assert.Equal(44u, BitConverter.ToUInt32(b, 16));
+            Assert.Equal(7, BitConverter.ToInt32(b, 20));
+            Assert.Equal(5000000000L, BitConverter.ToInt64(b, 28));
+            // Fixed-width GB2312 strings: 50 bytes each, NUL-padded.
+            Assert.Equal((byte)'a', b[48]);
+            Assert.Equal(new byte[] { 0xCD, 0xE6, 0xBC, 0xD2, 0 }, new[] { b[98], b[99], b[100], b[101], b[102] });
+            Assert.Equal(1, b[198]);
+            Assert.Equal(3, BitConverter.ToInt32(b, 200));
+            Assert.Equal(-2L, BitConverter.ToInt64(b, 204));
+
+            MSG_GP_RS_SendOrGetMoney back = new MSG_GP_RS_SendOrGetMoney();
+            back.UnPack(b);
+            Assert.Equal(212u, back.header.uMessageSize);
+            Assert.Equal(9, back.destUserID);
+            Assert.Equal(5000000000L, back.i64Money);
+            Assert.Equal("玩家", back.szNickName);
+            Assert.Equal(3, back.uHandleCode);
+            Assert.Equal(-2L, back.i64TranNoFetMon);
+        }
+
+        [Fact]
+        public void SplitPacketReachesHandlersInOrderOnTheCallingThread()
+        {
+            ClientSocket cs = new ClientSocket();
+            List<string> log = new List<string>();
+            Recorder first = new Recorder("first", false, log), second = new Recorder("second", true, log), third = new Recorder("third", true, log);
+            cs.netManager.AddHandler(first);
+            cs.netManager.AddHandler(second);
+            cs.netManager.AddHandler(third);
+            cs.Connect("127.0.0.1", Port);
+            using (TcpClient peer = listener.AcceptTcpClient())
+            {
+                peer.NoDelay = true;
+                NetworkStream s = peer.GetStream();
+                s.Write(Header(24, 9, 7, 5, 0), 0, 20);
+                s.Flush();
+                s.Write(new byte[] { 1, 2, 3, 4 }, 0, 4);
+                Wait(() => log.Count > 0, cs.netManager.OnUpdate);
+            }
+            Assert.Equal(new[] { "first", "second" }, log);
+            NetPacket p = second.packets[0];
+            Assert.Equal(9u, p.header.bMainID);
+            Assert.Equal(7u, p.header.bAssistantID);
+            Assert.Equal(5u, p.header.bHandleCode);
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, new[] { p.bytes[20], p.bytes[21], p.bytes[22], p.bytes[23] });
+            Assert.Equal(Thread.CurrentThread.ManagedThreadId, second.thread);
+        }
+
+        [Fact]
+        public void QueuedPacketIsACopyOfTheSocketsBuffer()
+        {
+            NetManager manager = new NetManager(null);
+            List<string> log = new List<string>();
+            Recorder r = new Recorder("r", true, log);
+            manager.AddHandler(r);
+            NetPacket reused = new NetPacket();
+            reused.bytes[20] = 1;
+            reused.header.bMainID = 100;
+            manager.AddPacket(reused);
+            reused.bytes[20] = 2;
+            reused.header.bMainID = 101;
+            manager.AddPacket(reused);
+            manager.OnUpdate();
+            Assert.Equal(2, r.packets.Count);
+            Assert.Equal(1, r.packets[0].bytes[20]);
+            Assert.Equal(100u, r.packets[0].header.bMainID);
+            Assert.Equal(2, r.packets[1].bytes[20]);
+        }
+
+        [Fact]
+        public void OversizedBodyRaisesDisconnect()
+        {
+            ClientSocket cs = new ClientSocket();
+            string reason = null;
+            cs.DisconnnectEvent += s => reason = s;
+            cs.Connect("127.0.0.1", Port);
+            using (TcpClient peer = listener.AcceptTcpClient())
+            {
+                peer.GetStream().Write(Header(20 + 2045, 1, 1, 0, 0), 0, 20);
+                Wait(() => reason != null, () => { });
+            }
+            Assert.Contains("读取消息头失败", reason);
+        }
+
+        [Fact]
+        public void HallSignsEveryHeaderAfterConnectAndAnswersEcho()
+        {
+            GameObject go = new GameObject("GameHall(Clone)");
+            GameHall hall = go.AddComponent<GameHall>();
+            World.Frames(1);
+            hall.connectSuccessEvent += () => hall.Login("player1", "secret", string.Empty);
+            hall.ConnectToServer("127.0.0.1", Port);
+            using (TcpClient peer = listener.AcceptTcpClient())
+            {
+                NetworkStream s = peer.GetStream();
+                byte[] body = new byte[16];
+                BitConverter.GetBytes(19830408L + 17L * 12345).CopyTo(body, 8);
+                s.Write(Header(36, 1, 3, 0, 0), 0, 20);
+                s.Write(body, 0, 16);
+
+                uint[] login = null;
+                Thread reader = new Thread(() => login = ReadHeader(s));
+                reader.Start();
+                World.Until(() => login != null, "the login request");
+                Assert.Equal(100u, login[1]);
+                Assert.Equal(1u, login[2]);
+                Assert.Equal(12345u, login[4]);
+                Assert.True(UserInfo.isConnect);
+
+                s.Write(Header(20, 1, 1, 0, 0), 0, 20);
+                uint[] echo = null;
+                reader = new Thread(() => echo = ReadHeader(s));
+                reader.Start();
+                World.Until(() => echo != null, "the echo reply");
+                Assert.Equal(new uint[] { 20, 1, 1, 0, 12345 }, echo);
+            }
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// What the Unity player does for a test: the code page, the frames, and a clean world.
+    /// </summary>
+    static class World
+    {
+        public const float Dt = 1 / 60f;
+
+        [ModuleInitializer]
+        internal static void RegisterCodePages()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
+        public static void Reset()
+        {
+            EngineHost.Reset();
+            EngineHost.SceneLoaded = null;
+        }
+
+        public static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++) EngineHost.Frame(Dt);
+        }
+
+        /// <summary>Runs frames until the condition holds; fails after ten seconds of real time.</summary>
+        public static void Until(Func<bool> condition, string what)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.Elapsed > TimeSpan.FromSeconds(10)) throw new TimeoutException("waited for " + what);
+                EngineHost.Frame(Dt);
+                Thread.Sleep(1);
+            }
+        }
+
+        /// <summary>Runs frames until the given game time has passed.</summary>
+        public static void Seconds(float seconds)
+        {
+            Frames((int)Math.Ceiling(seconds / Dt) + 1);
+        }
+    }
+}
