@@ -395,8 +395,8 @@ public class GameHall : MonoBehaviour
 		UserInfo.isConnect = false;
 		if (!isInitiativeBreakConnect) {
 			isConnectError = true;
-			isInitiativeBreakConnect = false;
 		}
+		isInitiativeBreakConnect = false;
 	}
 	
 	public void OnLoginSuccess (MSG_GP_R_LogonResult pro)

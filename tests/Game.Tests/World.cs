@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
@@ -17,16 +19,23 @@ namespace Game.Tests
     {
         public const float Dt = 1 / 60f;
 
+        static readonly Dictionary<FieldInfo, object> userInfo = new Dictionary<FieldInfo, object>();
+
         [ModuleInitializer]
         internal static void RegisterCodePages()
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            foreach (FieldInfo f in typeof(UserInfo).GetFields(BindingFlags.Static | BindingFlags.Public))
+                if (!f.IsLiteral) userInfo[f] = f.GetValue(null) is Array ? ((Array)f.GetValue(null)).Clone() : f.GetValue(null);
         }
 
+        /// <summary>An empty world, and UserInfo as the player starts with it.</summary>
         public static void Reset()
         {
             EngineHost.Reset();
             EngineHost.SceneLoaded = null;
+            foreach (KeyValuePair<FieldInfo, object> f in userInfo)
+                f.Key.SetValue(null, f.Value is Array ? ((Array)f.Value).Clone() : f.Value);
         }
 
         public static void Frames(int count)
