@@ -26,6 +26,13 @@ namespace GameServer
             else if (main == 101 && assistant == 1) GameList(c);
             else if (main == 101 && assistant == 3) RoomList(c, w);
             else if (main == 121 && assistant == 22) GameCoins(c);
+            else if (main == 121 && assistant == 21) OpenSafeBox(c);
+            else if (main == 121 && assistant == 23) BankGetOrSave(c, w);
+            else if (main == 121 && assistant == 24) SendMoney(c, w);
+            else if (main == 121 && assistant == 28) ChangeSafeBoxPassword(c, w);
+            else if (main == 115 && assistant == 3) ChangePassword(c, w);
+            else if (main == 115 && assistant == 10) NameById(c, w);
+            else if (main == 106 && assistant == 1) LockPhone(c, w);
             else Log("hall: no answer for " + main + "/" + assistant);
         }
 
@@ -35,7 +42,8 @@ namespace GameServer
             string name = w.Str(64);
             w.Str(128);
             string md5 = w.Str(NetConstDefine.PASSWORD_LEN + 2);
-            w.Str(64); w.Str(24); w.Str(24); w.Str(64);
+            string machine = w.Str(64);
+            w.Str(24); w.Str(24); w.Str(64);
             string code = w.Str(8);
             Account a = accounts.Find(x => x.name == name);
             uint fail = 0;
@@ -48,6 +56,12 @@ namespace GameServer
                 return;
             }
             else if (a.smsRequired && code != a.smsCode) fail = 34;
+            else if (a.locked && a.machine != machine)
+            {
+                Log("hall: " + name + " is locked to another machine");
+                c.Send(new Wire(100, 8, 0, null));
+                return;
+            }
             if (fail != 0)
             {
                 Log("hall: login of " + name + " refused, code " + fail);
@@ -105,6 +119,7 @@ namespace GameServer
 
         void GameList(Connection c)
         {
+            SendNotice(c);
             c.Send(new Wire(101, 1, 0, r => r.UInt(80).UInt(1).UInt(1).Str("牛牛", 61).Align(4).UInt(0)));
             c.Send(new Wire(101, 2, 0, r =>
             {
@@ -146,6 +161,125 @@ namespace GameServer
                 long money = c.account.coins[g.id];
                 c.Send(new Wire(121, 22, 0, r => r.Int((int)g.id).Str(g.name, 30).Align(8).Long(money)));
             }
+        }
+    
+
+        void SendNotice(Connection c)
+        {
+            c.Send(new Wire(107, 3, 0, r => r.Int(c.account.id).Int(0).Str(notice, 256)));
+        }
+
+        /// <summary>Sets the system notice and sends it to every player in the hall.</summary>
+        public void Notice(string text)
+        {
+            lock (sync)
+            {
+                notice = text;
+                foreach (Account a in accounts)
+                    if (a.hall != null) SendNotice(a.hall);
+            }
+        }
+
+        void OpenSafeBox(Connection c)
+        {
+            Account a = c.account;
+            c.Send(new Wire(121, 21, 0, r =>
+            {
+                r.Int(a.id).Align(8).Long(a.bank).Long(0).Long(0).Int(1);
+                for (int i = 0; i < NetConstDefine.PASSWORD_LEN; i++) r.Byte(0);
+                r.Align(4).Int(0).Int(0).Byte(1).Align(8).Long(0).Int(0).Align(8).Long(0).Byte(0).Align(8).Long(0).Long(0);
+                for (int i = 0; i < 6; i++) r.Double(TransferTax);
+            }));
+        }
+
+        // operate_type 1 takes coins out of the safe box into the game, 2 puts them back.
+        void BankGetOrSave(Connection c, Wire w)
+        {
+            MSG_GP_RS_BankGetOrSave pro = new MSG_GP_RS_BankGetOrSave();
+            pro.UnPack(w.bytes);
+            Account a = c.account;
+            Game g = GameById((uint)pro.game_id);
+            uint code = 0;
+            if (g == null || pro.money <= 0) code = (uint)SituationType.ST_NOT_ENOUGH_MONEY;
+            else if (pro.operate_type == 1 && pro.szMD5Pass != a.bankMd5) code = (uint)SituationType.ST_NOT_SAME_PASSWORD;
+            else if (pro.operate_type == 1 && a.bank < pro.money) code = (uint)SituationType.ST_NOT_ENOUGH_MONEY;
+            else if (pro.operate_type == 2 && a.coins[g.id] < pro.money) code = (uint)SituationType.ST_NOT_ENOUGH_MONEY;
+            else
+            {
+                long move = pro.operate_type == 1 ? pro.money : -pro.money;
+                a.bank -= move;
+                a.coins[g.id] += move;
+            }
+            Log("hall: " + a.name + (pro.operate_type == 1 ? " takes " : " saves ") + pro.money + ", code " + code);
+            c.Send(pro, code);
+        }
+
+        void SendMoney(Connection c, Wire w)
+        {
+            MSG_GP_RS_SendOrGetMoney pro = new MSG_GP_RS_SendOrGetMoney();
+            pro.UnPack(w.bytes);
+            Account a = c.account, to = accounts.Find(x => x.id == pro.destUserID);
+            uint code = 2;
+            if (to == null || to == a) code = (uint)SituationType.ST_TRANSFER_NOTFIND;
+            else if (pro.szMD5Pass != a.bankMd5) code = (uint)SituationType.ST_TRANSFER_PASSWORD;
+            else if (pro.i64Money <= 0) code = (uint)SituationType.ST_TRANSFER_LIMIT_MONEY;
+            else if (a.bank < pro.i64Money) code = (uint)SituationType.ST_TRANSFER_LIMIT_NOTENOUGH_MONEY;
+            if (code == 2)
+            {
+                pro.i64ActualTransfer = pro.i64Money - (long)(pro.i64Money * TransferTax);
+                a.bank -= pro.i64Money;
+                to.bank += pro.i64ActualTransfer;
+                pro.szNickName = a.nickName;
+                pro.szDestNickName = to.nickName;
+                pro.header.bMainID = 111;
+                pro.header.bAssistantID = 6;
+                if (to.hall != null) to.hall.Send(pro, 0);
+            }
+            Log("hall: " + a.name + " sends " + pro.i64Money + " to " + pro.destUserID + ", code " + code);
+            pro.header.bMainID = 121;
+            pro.header.bAssistantID = 24;
+            c.Send(pro, code);
+        }
+
+        void NameById(Connection c, Wire w)
+        {
+            MSG_GP_RS_GetNameByID pro = new MSG_GP_RS_GetNameByID();
+            pro.UnPack(w.bytes);
+            Account a = accounts.Find(x => x.id == pro.user_id);
+            pro.user_id = a == null ? 0 : a.id;
+            pro.nickname = a == null ? string.Empty : a.nickName;
+            c.Send(pro, 0);
+        }
+
+        void ChangePassword(Connection c, Wire w)
+        {
+            w.Int();
+            w.Str(24);
+            string old = w.Str(80), md5 = w.Str(80);
+            bool ok = old == c.account.md5;
+            if (ok) c.account.md5 = md5;
+            c.Send(new Wire(115, 3, ok ? 1u : 2u, null));
+        }
+
+        void ChangeSafeBoxPassword(Connection c, Wire w)
+        {
+            w.Int();
+            string old = w.Str(50), md5 = w.Str(50);
+            bool ok = old == c.account.bankMd5;
+            if (ok) c.account.bankMd5 = md5;
+            c.Send(new Wire(121, 28, ok ? 1u : 2u, null));
+        }
+
+        // 1 locks the account to the machine the request names and answers 15; 0 unlocks, 17.
+        void LockPhone(Connection c, Wire w)
+        {
+            w.UInt();
+            uint type = w.UInt();
+            string machine = w.Str(64);
+            Account a = c.account;
+            a.locked = type == 1;
+            a.machine = a.locked ? machine : null;
+            c.Send(new Wire(106, 1, 0, r => r.UInt((uint)a.id).UInt(type).UInt(a.locked ? 15u : 17u)));
         }
     }
 }

@@ -19,6 +19,7 @@ namespace GameServer
         public byte boy = 1;
         public long bank;
         public bool locked, smsRequired;
+        public string machine;
         public string smsCode;
         public readonly Dictionary<uint, long> coins = new Dictionary<uint, long>();
         public Connection hall;
@@ -118,6 +119,7 @@ namespace GameServer
         public readonly List<Account> accounts = new List<Account>();
         public readonly List<Game> games = new List<Game>();
         public const int GamePower = 7;
+        public const double TransferTax = 0.01;
         public Action<string> Log = Console.WriteLine;
         public string version = "1.6.0";
         public string notice = "欢迎光临游戏大厅";

@@ -80,12 +80,13 @@ namespace Game.Tests
             return c;
         }
 
-        /// <summary>A touch on the object, a frame after it showed up, as a hand is never faster.</summary>
+        /// <summary>A touch on the object with a frame before and after it, as a hand is never faster.</summary>
         public static void Click(Component c) { Click(c.gameObject); }
         public static void Click(GameObject go)
         {
             World.Frames(1);
             NGUIHost.Click(go);
+            World.Frames(1);
         }
     }
 }

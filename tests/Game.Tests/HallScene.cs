@@ -17,6 +17,18 @@ namespace Game.Tests
         public PnlRoomGrid roomGrid;
         public TipMSG tipMSG;
         public TipMobileCode tipMobileCode;
+        public TipConnectError tipConnectError;
+        public DlgSetting setting;
+        public DlgUserInfo userInfo;
+        public DlgUserPassword userPassword;
+        public DlgSafeBoxPassword safeBoxPassword;
+        public DlgSafeBox safeBox;
+        public SafeBoxPnlGet safeBoxGet;
+        public SafeBoxPnlSave safeBoxSave;
+        public SafeBoxPnlSend safeBoxSend;
+        public DlgVersionUpdate versionUpdate;
+        public DlgHelp help;
+        public DlgCharge charge;
         public readonly Dictionary<uint, BtnGame> games = new Dictionary<uint, BtnGame>();
 
         public HallScene()
@@ -74,7 +86,7 @@ namespace Game.Tests
             scene.dlgRegister = register.gameObject;
 
             tipMSG = Build.Fill(Build.Add<TipMSG>(r, "tipMSG"));
-            TipConnectError tipConnectError = Build.Fill(Build.Add<TipConnectError>(r, "tipConnectError"));
+            tipConnectError = Build.Fill(Build.Add<TipConnectError>(r, "tipConnectError"));
             TipConnect tipConnect = Build.Add<TipConnect>(r, "tipConnect");
             tipConnect.tipConnectError = tipConnectError.gameObject;
             tipMobileCode = Build.Fill(Build.Add<TipMobileCode>(r, "tipMobileCode"));
@@ -82,7 +94,36 @@ namespace Game.Tests
             scene.tipConnect = tipConnect.gameObject;
             scene.tipConnectError = tipConnectError.gameObject;
             scene.tipMobileCode = tipMobileCode.gameObject;
+            setting = Build.Fill(Build.Add<DlgSetting>(r, "dlgSetting"));
+            userInfo = Build.Fill(Build.Add<DlgUserInfo>(r, "dlgUserInfo"));
+            userPassword = Build.Fill(Build.Add<DlgUserPassword>(r, "dlgUserPassword"));
+            safeBoxPassword = Build.Fill(Build.Add<DlgSafeBoxPassword>(r, "dlgSafeBoxPassword"));
+            safeBox = Build.Fill(Build.Add<DlgSafeBox>(r, "dlgSafeBox"));
+            safeBoxGet = Build.Fill(Build.Add<SafeBoxPnlGet>(safeBox.btnGet.transform, "pnlGet"));
+            Build.Node(safeBoxGet.inputSafeBoxPassword.transform, "lblTip");
+            safeBoxSave = Build.Fill(Build.Add<SafeBoxPnlSave>(safeBox.btnSave.transform, "pnlSave"));
+            safeBoxSend = Build.Fill(Build.Add<SafeBoxPnlSend>(safeBox.btnSend.transform, "pnlSend"));
+            Build.Node(safeBox.btnSend.transform, "Off");
+            versionUpdate = Build.Fill(Build.Add<DlgVersionUpdate>(r, "dlgVersionUpdate"));
+            versionUpdate.slideLoad.AddComponent<UISlider>();
+            help = Build.Fill(Build.Add<DlgHelp>(r, "dlgHelp"));
+            charge = Build.Fill(Build.Add<DlgCharge>(r, "dlgCharge"));
+            charge.strTips = new[] { "充值即时到账" };
+            charge.lblTip_pad.gameObject.AddComponent<TypewriterEffect>();
+            charge.lblTip_phone.gameObject.AddComponent<TypewriterEffect>();
+            foreach (string n in new[] { "lblGoodName", "lblGoodPrice" }) Build.Add<UILabel>(charge.payMode.transform, n);
+            foreach (string n in new[] { "btnWxpay", "btnAlipay", "btnIOSPay", "btnClose" }) Build.Node(charge.payMode.transform, n);
+            charge.payMode.gameObject.SetActive(false);
+            scene.dlgSetting = setting.gameObject;
+            scene.dlgUserInfo = userInfo.gameObject;
+            scene.dlgUserPassword = userPassword.gameObject;
+            scene.dlgSafeBoxPassword = safeBoxPassword.gameObject;
+            scene.dlgSafeBox = safeBox.gameObject;
+            scene.dlgVersionUpdate = versionUpdate.gameObject;
+            scene.dlgHelp = help.gameObject;
+            scene.dlgCharge = charge.gameObject;
             Build.Fill(scene);
+            scene.audioBgHall = new AudioClip();
             // The shade fades in, and SceneLogin fades it out again when it is full.
             scene.shadeAnim.GetComponent<TweenAlpha>().from = 0;
 

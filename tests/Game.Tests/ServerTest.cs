@@ -10,9 +10,15 @@ namespace Game.Tests
 
         protected ServerTest()
         {
-            World.Reset();
             server.Log = s => { };
             server.Start();
+            Fresh();
+        }
+
+        /// <summary>An empty world with the client's settings pointed at the server.</summary>
+        protected void Fresh()
+        {
+            World.Reset();
             UserInfo.URL = "127.0.0.1";
             UserInfo.Port = server.HallPort;
             UserInfo.netChar = string.Empty;
