@@ -53,6 +53,9 @@ public static class Program
         }
         Console.WriteLine(result);
         if (!loggedIn) return 1;
+        // The login dialog keeps these for the room servers.
+        UserInfo.userAccount = account;
+        UserInfo.userPassword = password;
 
         MSG_GP_R_RoomListInfo rooms = null;
         hall.getRoomListEvent += pro => rooms = pro;

@@ -165,7 +165,7 @@ namespace GameServer
         public void Start()
         {
             Listen(hallPort, HandleHall, null);
-            foreach (Game g in games) Listen(g.port, HandleRoom, g);
+            foreach (Game g in games) { Game game = g; Listen(g.port, (c, w) => HandleRoom(c, w, game), g); }
         }
 
         void Listen(int port, Action<Connection, Wire> handle, Game game)

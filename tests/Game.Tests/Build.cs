@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-namespace Game.Tests
+namespace GameTests
 {
     /// <summary>
     /// Builds the objects a scene or prefab would hold. Every object it makes carries the pieces

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Game.Tests
+namespace GameTests
 {
     /// <summary>
     /// The login scene's objects as SceneLogin wires them: the login panel with its dialogs, the game

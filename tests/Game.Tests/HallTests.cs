@@ -3,7 +3,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class HallTests : ServerTest
     {

@@ -11,7 +11,7 @@ using cyteLix.Net.protcol;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class NetTests : IDisposable
     {

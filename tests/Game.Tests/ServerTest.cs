@@ -1,7 +1,7 @@
 using System;
 using GameServer;
 
-namespace Game.Tests
+namespace GameTests
 {
     /// <summary>A test with the server stand-in on free loopback ports and the client pointed at it.</summary>
     public abstract class ServerTest : IDisposable
@@ -18,16 +18,59 @@ namespace Game.Tests
         /// <summary>An empty world with the client's settings pointed at the server.</summary>
         protected void Fresh()
         {
+            if (GameBase.Instance && GameBase.Instance.client != null) GameBase.Instance.client.CloseConnect();
+            if (GameHall.Instance) GameHall.Instance.BreakConnect();
             World.Reset();
             UserInfo.URL = "127.0.0.1";
             UserInfo.Port = server.HallPort;
             UserInfo.netChar = string.Empty;
         }
 
+        /// <summary>Logs in through GameHall, as the login dialog does.</summary>
+        protected GameHall LogIn(string name, string password)
+        {
+            GameHall hall = GameHall.Instance;
+            if (!hall)
+            {
+                hall = new UnityEngine.GameObject("GameHall(Clone)").AddComponent<GameHall>();
+                World.Frames(1);
+            }
+            bool done = false;
+            GameHall.LoginSuccessDelegate ok = () => done = true;
+            GameHall.connectSuccessDelegate login = () => hall.Login(name, password, string.Empty);
+            hall.OnLoginSuccessEvent += ok;
+            hall.connectSuccessEvent += login;
+            hall.ConnectToServer(UserInfo.URL, UserInfo.Port);
+            World.Until(() => done, "the login");
+            hall.OnLoginSuccessEvent -= ok;
+            hall.connectSuccessEvent -= login;
+            UserInfo.userAccount = name;
+            UserInfo.userPassword = password;
+            return hall;
+        }
+
+        /// <summary>Picks the game's first room, as its game and room buttons do.</summary>
+        protected void ChooseRoom(global::Game game)
+        {
+            uint[] ids = { 10900200, 10900400, 10900600, 70601800 };
+            GameServer.Game g = server.GameById(ids[(int)game]);
+            UserInfo.gameSelected = game;
+            UserInfo.gameID = g.id;
+            UserInfo.roomID = g.roomId;
+            UserInfo.roomIP = server.roomIP;
+            UserInfo.roomPort = (uint)g.port;
+            bool coins = false;
+            GameHall.getGameCoinDelegate got = c => coins = true;
+            GameHall.Instance.getGameCoinEvent += got;
+            GameHall.Instance.GetGameCoin();
+            World.Until(() => coins, "the coins for the game");
+            GameHall.Instance.getGameCoinEvent -= got;
+        }
+
         public virtual void Dispose()
         {
             foreach (Exception e in UnityEngine.EngineHost.LoggedExceptions) Console.Error.WriteLine(e);
-            World.Reset();
+            Fresh();
             server.Stop();
         }
     }

@@ -10,7 +10,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Game.Tests
+namespace GameTests
 {
     /// <summary>
     /// What the Unity player does for a test: the code page, the frames, and a clean world.
