@@ -327,7 +327,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             else
             {
                 SceneNiuNiu4.Instance.tipMsg.SetActive(true);
-                SceneNiuNiu4.Instance.tipMsg.GetComponent<TipMsgNiuNiu2>().InitShow(str);
+                SceneNiuNiu4.Instance.tipMsg.GetComponent<TipMSGNiuNiu4>().InitShow(str);
             }
         }
 

@@ -134,23 +134,7 @@ namespace GameServer
             Settle(d, change);
         }
 
-        /// <summary>Coins change hands; each player's refresh (103/6) carries the change.</summary>
-        public void Settle(Desk d, long[] change)
-        {
-            for (int i = 0; i < d.chairs.Length; i++)
-            {
-                Seat s = d.chairs[i];
-                if (s == null) continue;
-                s.Coins += change[i];
-                long delta = change[i];
-                foreach (Seat o in room.seats)
-                    server.Send(o, new Wire(103, 6, 0, w => w.Int(s.id).Align(8).Long(0).Long(delta).Long(0).Byte(0).Byte(0).Byte(0).Byte(0)
-                        .Align(8).Byte(0).Align(8).Long(0).Long(0).Int(0).Int(0).Int(0).Int(0).Int(0)));
-            }
-            server.HandOver(room, d);
-        }
-
-        static byte[] Row(byte[,] cards, int chair)
+        public static byte[] Row(byte[,] cards, int chair)
         {
             byte[] row = new byte[5];
             for (int j = 0; j < 5; j++) row[j] = cards[chair, j];

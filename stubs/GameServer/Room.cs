@@ -35,7 +35,7 @@ namespace GameServer
     {
         public int no;
         public Seat[] chairs;
-        public bool playing;
+        public bool playing, played;
         public object hand;
     }
 
@@ -54,6 +54,22 @@ namespace GameServer
         public virtual void Play(Seat p, Desk d) { }
         /// <summary>How many of a desk's chairs the stand-in fills with its own players.</summary>
         public virtual int Robots { get { return room.game.seats - 1; } }
+
+        /// <summary>Coins change hands; each player's refresh (103/6) carries the change.</summary>
+        public void Settle(Desk d, long[] change)
+        {
+            for (int i = 0; i < d.chairs.Length; i++)
+            {
+                Seat s = d.chairs[i];
+                if (s == null) continue;
+                s.Coins += change[i];
+                long delta = change[i];
+                foreach (Seat o in room.seats)
+                    server.Send(o, new Wire(103, 6, 0, w => w.Int(s.id).Align(8).Long(0).Long(delta).Long(0).Byte(0).Byte(0).Byte(0).Byte(0)
+                        .Align(8).Byte(0).Align(8).Long(0).Long(0).Int(0).Int(0).Int(0).Int(0).Int(0)));
+            }
+            server.HandOver(room, d);
+        }
     }
 
     public class RoomState
@@ -89,6 +105,7 @@ namespace GameServer
         Rules NewRules(Game g)
         {
             if (g.id == 10900200) return new NiuNiu2();
+            if (g.id == 10900400) return new NiuNiu4();
             return null;
         }
 
@@ -192,10 +209,11 @@ namespace GameServer
             }
             int old = p.desk;
             if (old >= 0) Stand(r, p);
-            Desk d = r.desks.FirstOrDefault(x => x.no != old && !x.playing && x.chairs.Count(s => s != null && !s.Robot) == 0)
-                ?? r.desks.First(x => x.no != old && x.chairs.Contains(null));
+            // Players join a desk where others play and a chair is free, else an empty desk.
+            Desk d = r.desks.FirstOrDefault(x => x.no != old && x.chairs.Contains(null) && x.chairs.Any(s => s != null && !s.Robot))
+                ?? r.desks.First(x => x.no != old && x.chairs.All(s => s == null));
             // The stand-in's own players take the other chairs and are ready at once.
-            for (int i = 0; i < r.rules.Robots && d.chairs.Count(s => s == null) > 1; i++)
+            for (int i = 0; i < r.rules.Robots && d.chairs.All(s => s == null || s.Robot) && d.chairs.Count(s => s == null) > 1; i++)
             {
                 Seat robot = new Seat { id = nextRobotId++, game = r.game, boy = (byte)(nextRobotId % 2) };
                 robot.nickName = "机器人" + robot.id;
@@ -246,10 +264,11 @@ namespace GameServer
             pro.header.bMainID = 103;
             pro.header.bAssistantID = 3;
             foreach (Seat o in r.seats) Send(o, pro, 0);
-            if (d.chairs.All(s => s != null && s.state == 3))
+            Seat[] seated = d.chairs.Where(s => s != null).ToArray();
+            if (seated.Length > 1 && seated.All(s => s.state == 3))
             {
                 d.playing = true;
-                foreach (Seat s in d.chairs) s.state = 20;
+                foreach (Seat s in seated) s.state = 20;
                 r.rules.Begin(d);
             }
         }
@@ -258,6 +277,7 @@ namespace GameServer
         public void HandOver(RoomState r, Desk d)
         {
             d.playing = false;
+            d.played = true;
             d.hand = null;
             ToDesk(d, () => new Wire(103, 5, (uint)d.no, null));
             foreach (Seat s in d.chairs.Where(s => s != null).ToArray())

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using cyteLix.Net;
 using cyteLix.Net.protcol;
 using GameServer;
 using UnityEngine;
@@ -10,44 +8,13 @@ namespace GameTests
     public class HallServiceTests : ServerTest
     {
         /// <summary>A second hall connection, logged in without the scene.</summary>
-        class RawHall : IHandler
+        static RawClient RawHall(int port, string name, string password)
         {
-            public readonly ClientSocket cs = new ClientSocket();
-            public readonly List<NetPacket> packets = new List<NetPacket>();
-
-            public RawHall(int port, string name, string password)
-            {
-                cs.netManager.AddHandler(this);
-                cs.Connect("127.0.0.1", port);
-                Wait(1, 3);
-                cs.SendPro(new Wire(100, 1, 0, w => w.UInt(999).Str(name, 64).Str("", 128).Str(Server.Md5(password), 52)
-                    .Str("", 64).Str("", 24).Str("", 24).Str("", 64).Str("", 8).Align(4).Int(0).Int(-1)));
-                Wait(100, 5);
-            }
-
-            public NetPacket Wait(uint main, uint assistant)
-            {
-                NetPacket found = null;
-                World.Until(() =>
-                {
-                    cs.netManager.OnUpdate();
-                    found = packets.Find(p => p.header.bMainID == main && p.header.bAssistantID == assistant);
-                    return found != null;
-                }, "packet " + main + "/" + assistant);
-                return found;
-            }
-
-            public bool Handler(NetPacket packet)
-            {
-                if (packet.header.bMainID == 1 && packet.header.bAssistantID == 3)
-                {
-                    MSG_GRP_RS_ConnectSuccess pro = new MSG_GRP_RS_ConnectSuccess();
-                    pro.UnPack(packet.bytes);
-                    cs.m_iCheckCode = (int)((pro.i64CheckCode - 19830408L) / 17L);
-                }
-                packets.Add(packet);
-                return true;
-            }
+            RawClient raw = new RawClient(port);
+            raw.cs.SendPro(new Wire(100, 1, 0, w => w.UInt(999).Str(name, 64).Str("", 128).Str(Server.Md5(password), 52)
+                .Str("", 64).Str("", 24).Str("", 24).Str("", 64).Str("", 8).Align(4).Int(0).Int(-1)));
+            raw.Wait(100, 5);
+            return raw;
         }
 
         HallScene LoggedIn(string name, string password)
@@ -121,7 +88,7 @@ namespace GameTests
             Account alice = server.AddAccount("alice1", "secret1", 5000);
             Account bob = server.AddAccount("bob123", "secret2", 100);
             bob.nickName = "鲍勃";
-            RawHall bobHall = new RawHall(server.HallPort, "bob123", "secret2");
+            RawClient bobHall = RawHall(server.HallPort, "bob123", "secret2");
             HallScene s = InGame("alice1", "secret1", 10900200, "5000");
             Build.Click(s.menu.btnSafeBox);
             Build.Click(s.safeBox.btnSend);
