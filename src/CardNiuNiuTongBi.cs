@@ -237,6 +237,7 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 			if (!isThreeTen) {
 				for (int one = 0; one < 5; one++) {
 					if (one!=noReskinNumOne && one!=noReskinNumTwo) {
+						total = 0;
 						for (int i = 0; i < 5; i++) {
 							if (i!=noReskinNumOne && i!=noReskinNumTwo && i!=one) {
 								total+=tempCard[i];

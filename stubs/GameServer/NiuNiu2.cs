@@ -274,7 +274,7 @@ namespace GameServer
         /// <summary>The multiple a bull pays: bull-bull three, bulls seven to nine two, the rest one.</summary>
         public static int Times(int bull) { return bull == 10 ? 3 : bull >= 7 ? 2 : 1; }
 
-        static int Top(byte[] hand)
+        public static int Top(byte[] hand)
         {
             return hand.Max(c => c >= 78 ? 100 + c : ((c & 15) == 13 ? 1 : (c & 15) + 1) * 4 + (c >> 4));
         }

@@ -52,6 +52,8 @@ namespace GameServer
         public abstract void Status(Seat p, Desk d);
         /// <summary>A player who left in a hand is played for, as a robot would.</summary>
         public virtual void Play(Seat p, Desk d) { }
+        /// <summary>Whether a player who left in a hand keeps the seat after it, to come back to.</summary>
+        public virtual bool KeepsLeavers { get { return false; } }
         /// <summary>How many of a desk's chairs the stand-in fills with its own players.</summary>
         public virtual int Robots { get { return room.game.seats - 1; } }
 
@@ -83,7 +85,10 @@ namespace GameServer
     public partial class Server
     {
         public const uint DeskCount = 10;
-        public const int CutSeconds = 20;
+        /// <summary>Real seconds before a player who left in a hand is played for.</summary>
+        public double cutSeconds = 20;
+        /// <summary>Real seconds a TongBi deal lasts before the showing begins.</summary>
+        public double dealSeconds = 2;
         public readonly Dictionary<uint, RoomState> rooms = new Dictionary<uint, RoomState>();
         int nextRobotId = 90001;
 
@@ -106,6 +111,7 @@ namespace GameServer
         {
             if (g.id == 10900200) return new NiuNiu2();
             if (g.id == 10900400) return new NiuNiu4();
+            if (g.id == 10900600) return new TongBi();
             return null;
         }
 
@@ -264,9 +270,11 @@ namespace GameServer
             pro.header.bMainID = 103;
             pro.header.bAssistantID = 3;
             foreach (Seat o in r.seats) Send(o, pro, 0);
-            Seat[] seated = d.chairs.Where(s => s != null).ToArray();
-            if (seated.Length > 1 && seated.All(s => s.state == 3))
+            Seat[] seated = d.chairs.Where(s => s != null && !s.cut).ToArray();
+            if (seated.Length > 1 && seated.Any(s => !s.Robot) && seated.All(s => s.state == 3))
             {
+                // Leavers who did not come back before the next hand lose their seats.
+                foreach (Seat s in d.chairs.Where(s => s != null && s.cut).ToArray()) Drop(r, s);
                 d.playing = true;
                 foreach (Seat s in seated) s.state = 20;
                 r.rules.Begin(d);
@@ -282,15 +290,17 @@ namespace GameServer
             ToDesk(d, () => new Wire(103, 5, (uint)d.no, null));
             foreach (Seat s in d.chairs.Where(s => s != null).ToArray())
             {
-                s.state = 2;
-                if (!s.Robot && s.cut)
-                {
-                    Stand(r, s);
-                    r.seats.Remove(s);
-                    foreach (Seat o in r.seats) Send(o, new Wire(102, 6, 0, x => x.Int(s.id)));
-                }
+                s.state = (byte)(s.cut ? 20 : 2);
+                if (s.cut && !r.rules.KeepsLeavers) Drop(r, s);
             }
             foreach (Seat s in d.chairs) if (s != null && s.Robot) Agree(r, d, s);
+        }
+
+        void Drop(RoomState r, Seat s)
+        {
+            Stand(r, s);
+            r.seats.Remove(s);
+            foreach (Seat o in r.seats) Send(o, new Wire(102, 6, 0, x => x.Int(s.id)));
         }
 
         void Leave(Connection c, RoomState r)
@@ -304,7 +314,7 @@ namespace GameServer
                 p.cut = true;
                 Desk d = r.desks[p.desk];
                 Log("room " + r.game.name + ": " + p.nickName + " left in a hand");
-                After(CutSeconds, () => { if (p.cut && d.playing) r.rules.Play(p, d); });
+                After(cutSeconds, () => { if (p.cut && d.playing) r.rules.Play(p, d); });
                 return;
             }
             if (p.desk >= 0) Stand(r, p);
