@@ -229,7 +229,7 @@ public class Fish : SpriteAnimator
     public void PauseMove(float delay, float duration)
     {
         // Both delays count from now, so the fish stays paused for duration minus delay.
-        Invoke("MovePause", delay);
+        Invoke("PauseMove", delay);
         Invoke("MoveAgain", duration);
     }
     public void MoveAgain()

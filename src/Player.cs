@@ -468,7 +468,7 @@ public class Player : MonoBehaviour {
         if (lockedFishlist.Count == 0) {
             return FishGameController.fishController.GetLockFish(this);
         }
-        lickedIndex = lickedIndex >= lockedFishlist.Count ? 0 : lickedIndex++;
+        lickedIndex = lickedIndex >= lockedFishlist.Count ? 0 : lickedIndex + 1;
         while (lickedIndex < lockedFishlist.Count) {
             if (lockedFishlist[lickedIndex].inScreen) {
                 if (!locked || lockedFishlist[lickedIndex].kind > locked.kind) {

@@ -388,7 +388,7 @@ public class SceneTraces
 		// The line between them sets the wave's diagonal.
 		Vector3 oldPos = new Vector3(0f, (float)Screen.height - num5 / 2f);
 		Vector3 newPos = new Vector3((float)Screen.width - num5 / 2f, 0f);
-		float num7 = Mathf.Cos((newPos.x - oldPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
+		float num7 = Mathf.Acos((newPos.x - oldPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
 		float num8 = num4 * 4f;
 		float num9 = num8 + num4 / 2f;
 		Vector3 vector = default(Vector3);
@@ -420,7 +420,7 @@ public class SceneTraces
 		oldPos.y = Screen.height;
 		newPos.x = Screen.width;
 		newPos.y = num5 / 2f;
-		num7 = Mathf.Cos((newPos.x - oldPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
+		num7 = Mathf.Acos((newPos.x - oldPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
 		num8 = num4 * 4f;
 		num9 = num8 + num4 / 2f;
 		vector.x = oldPos.x - num9 * Mathf.Cos(num7);
@@ -447,7 +447,7 @@ public class SceneTraces
 		oldPos.y = Screen.height;
 		newPos.x = 0f;
 		newPos.y = num5 / 2f;
-		num7 = Mathf.Cos((oldPos.x - newPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
+		num7 = Mathf.Acos((oldPos.x - newPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
 		num8 = num4 * 4f;
 		num9 = num8 + num4 / 2f;
 		vector.x = oldPos.x + num9 * Mathf.Cos(num7);
@@ -474,7 +474,7 @@ public class SceneTraces
 		oldPos.y = (float)Screen.height - num5 / 2f;
 		newPos.x = num5 / 2f;
 		newPos.y = 0f;
-		num7 = Mathf.Cos((oldPos.x - newPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
+		num7 = Mathf.Acos((oldPos.x - newPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
 		num8 = num4 * 4f;
 		num9 = num8 + num4 / 2f;
 		vector.x = oldPos.x + num9 * Mathf.Cos(num7);
@@ -501,7 +501,7 @@ public class SceneTraces
 		oldPos.y = num5 / 2f;
 		newPos.x = num5 / 2f;
 		newPos.y = Screen.height;
-		num7 = Mathf.Cos((oldPos.x - newPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
+		num7 = Mathf.Acos((oldPos.x - newPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
 		num8 = num4 * 4f;
 		num9 = num8 + num4 / 2f;
 		vector.x = oldPos.x + num9 * Mathf.Cos(num7);
@@ -528,7 +528,7 @@ public class SceneTraces
 		oldPos.y = 0f;
 		newPos.x = 0f;
 		newPos.y = (float)Screen.height - num5 / 2f;
-		num7 = Mathf.Cos((oldPos.x - newPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
+		num7 = Mathf.Acos((oldPos.x - newPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
 		num8 = num4 * 4f;
 		num9 = num8 + num4 / 2f;
 		vector.x = oldPos.x + num9 * Mathf.Cos(num7);
@@ -555,7 +555,7 @@ public class SceneTraces
 		oldPos.y = 0f;
 		newPos.x = Screen.width;
 		newPos.y = (float)Screen.height - num5 / 2f;
-		num7 = Mathf.Cos((newPos.x - oldPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
+		num7 = Mathf.Acos((newPos.x - oldPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
 		num8 = num4 * 4f;
 		num9 = num8 + num4 / 2f;
 		vector.x = oldPos.x - num9 * Mathf.Cos(num7);
@@ -582,7 +582,7 @@ public class SceneTraces
 		oldPos.y = num5 / 2f;
 		newPos.x = (float)Screen.width - num5 / 2f;
 		newPos.y = (float)Screen.height;
-		num7 = Mathf.Cos((newPos.x - oldPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
+		num7 = Mathf.Acos((newPos.x - oldPos.x) / MathfAide.CalcDistance(newPos.x, newPos.y, oldPos.x, oldPos.y));
 		num8 = num4 * 4f;
 		num9 = num8 + num4 / 2f;
 		vector.x = oldPos.x - num9 * Mathf.Cos(num7);

@@ -89,6 +89,10 @@ namespace GameServer
         public double cutSeconds = 20;
         /// <summary>Real seconds a TongBi deal lasts before the showing begins.</summary>
         public double dealSeconds = 2;
+        /// <summary>The fishing room: seconds between fish, seconds of the power cannon, the kinds it sends, the least bullet, coins a score exchange takes.</summary>
+        public double fishSeconds = 2, powerSeconds = 8;
+        public int[] fishKinds = Enumerable.Range(0, 20).ToArray();
+        public int minBullet = 10, exchangeCount = 1000;
         public readonly Dictionary<uint, RoomState> rooms = new Dictionary<uint, RoomState>();
         int nextRobotId = 90001;
 
@@ -112,6 +116,7 @@ namespace GameServer
             if (g.id == 10900200) return new NiuNiu2();
             if (g.id == 10900400) return new NiuNiu4();
             if (g.id == 10900600) return new TongBi();
+            if (g.id == 70601800) return new FishRoom();
             return null;
         }
 

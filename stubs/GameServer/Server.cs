@@ -205,8 +205,11 @@ namespace GameServer
             }
         }
 
+        public volatile bool stopped;
+
         public void Stop()
         {
+            stopped = true;
             foreach (TcpListener l in listeners) l.Stop();
             lock (sync) foreach (Connection c in connections.ToArray()) c.Close();
         }

@@ -832,33 +832,51 @@ namespace UnityEngine
                 if (child.gameObject.active) Deactivate(child.gameObject);
         }
 
+        // As in Unity, the whole tree gets OnDisable, then OnDestroy, while it is still whole;
+        // only then is it taken apart.
         public static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
             GameObject go = obj as GameObject;
-            if (go != null)
+            if (go == null)
             {
-                foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-                bool live = go.activeInHierarchy;
-                foreach (Component c in go.components.ToArray()) DestroyComponent(c, live);
-                if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-                go.destroyed = true;
-                objects.Remove(go);
+                Component comp = (Component)obj;
+                MonoBehaviour mb = comp as MonoBehaviour;
+                if (mb != null && mb.awoken)
+                {
+                    if (mb.enabled && comp.gameObject.activeInHierarchy) Send(mb, "OnDisable");
+                    Send(mb, "OnDestroy");
+                }
+                Forget(comp);
+                comp.gameObject.components.Remove(comp);
                 return;
             }
-            Component comp = (Component)obj;
-            DestroyComponent(comp, comp.gameObject.activeInHierarchy);
-            comp.gameObject.components.Remove(comp);
+            if (go.activeInHierarchy) Deactivate(go);
+            List<GameObject> tree = new List<GameObject>();
+            Collect(go, tree);
+            foreach (GameObject g in tree)
+                foreach (Component c in g.components.ToArray())
+                {
+                    MonoBehaviour mb = c as MonoBehaviour;
+                    if (mb != null && mb.awoken && !mb.destroyed) Send(mb, "OnDestroy");
+                }
+            foreach (GameObject g in tree)
+            {
+                foreach (Component c in g.components) Forget(c);
+                g.destroyed = true;
+                objects.Remove(g);
+            }
+            if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
         }
 
-        static void DestroyComponent(Component c, bool live)
+        static void Collect(GameObject go, List<GameObject> tree)
         {
-            MonoBehaviour mb = c as MonoBehaviour;
-            if (mb != null && mb.awoken)
-            {
-                if (live && mb.enabled) Send(mb, "OnDisable");
-                Send(mb, "OnDestroy");
-            }
+            tree.Add(go);
+            foreach (Transform child in go.transform.children) Collect(child.gameObject, tree);
+        }
+
+        static void Forget(Component c)
+        {
             c.destroyed = true;
             invokes.RemoveAll(i => i.owner == c);
             coroutines.RemoveAll(r => r.owner == c);

@@ -80,6 +80,19 @@ namespace GameTests
             return c;
         }
 
+        /// <summary>The charge dialog with its pay mode chooser, as the hall and the fishing game hold it.</summary>
+        public static DlgCharge Charge(Transform parent, string name)
+        {
+            DlgCharge charge = Fill(Add<DlgCharge>(parent, name));
+            charge.strTips = new[] { "充值即时到账" };
+            charge.lblTip_pad.gameObject.AddComponent<TypewriterEffect>();
+            charge.lblTip_phone.gameObject.AddComponent<TypewriterEffect>();
+            foreach (string n in new[] { "lblGoodName", "lblGoodPrice" }) Add<UILabel>(charge.payMode.transform, n);
+            foreach (string n in new[] { "btnWxpay", "btnAlipay", "btnIOSPay", "btnClose" }) Node(charge.payMode.transform, n);
+            charge.payMode.gameObject.SetActive(false);
+            return charge;
+        }
+
         /// <summary>A touch on the object with a frame before and after it, as a hand is never faster.</summary>
         public static void Click(Component c) { Click(c.gameObject); }
         public static void Click(GameObject go)

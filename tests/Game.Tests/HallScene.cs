@@ -107,13 +107,7 @@ namespace GameTests
             versionUpdate = Build.Fill(Build.Add<DlgVersionUpdate>(r, "dlgVersionUpdate"));
             versionUpdate.slideLoad.AddComponent<UISlider>();
             help = Build.Fill(Build.Add<DlgHelp>(r, "dlgHelp"));
-            charge = Build.Fill(Build.Add<DlgCharge>(r, "dlgCharge"));
-            charge.strTips = new[] { "充值即时到账" };
-            charge.lblTip_pad.gameObject.AddComponent<TypewriterEffect>();
-            charge.lblTip_phone.gameObject.AddComponent<TypewriterEffect>();
-            foreach (string n in new[] { "lblGoodName", "lblGoodPrice" }) Build.Add<UILabel>(charge.payMode.transform, n);
-            foreach (string n in new[] { "btnWxpay", "btnAlipay", "btnIOSPay", "btnClose" }) Build.Node(charge.payMode.transform, n);
-            charge.payMode.gameObject.SetActive(false);
+            charge = Build.Charge(r, "dlgCharge");
             scene.dlgSetting = setting.gameObject;
             scene.dlgUserInfo = userInfo.gameObject;
             scene.dlgUserPassword = userPassword.gameObject;

@@ -69,9 +69,11 @@ namespace GameTests
 
         public virtual void Dispose()
         {
-            foreach (Exception e in UnityEngine.EngineHost.LoggedExceptions) Console.Error.WriteLine(e);
+            // What the scripts threw, Unity would have logged; a job that throws fails its test.
+            Exception[] thrown = UnityEngine.EngineHost.LoggedExceptions.ToArray();
             Fresh();
             server.Stop();
+            Xunit.Assert.Empty(thrown);
         }
     }
 }
