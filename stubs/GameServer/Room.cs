@@ -96,7 +96,7 @@ namespace GameServer
         public readonly Dictionary<uint, RoomState> rooms = new Dictionary<uint, RoomState>();
         int nextRobotId = 90001;
 
-        RoomState Room(Game g)
+        public RoomState Room(Game g)
         {
             RoomState r;
             if (!rooms.TryGetValue(g.id, out r))

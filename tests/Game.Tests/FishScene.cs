@@ -146,6 +146,7 @@ namespace GameTests
                     bullet.kind = (BulletKind)(lv - 1 + (c == 0 ? 4 : 0));
                     bullet.gameObject.AddComponent<SpriteRenderer>();
                     bullet.gameObject.AddComponent<Rigidbody2D>();
+                    bullet.runFrames = new[] { new Sprite { name = bullet.name } };
                     yield return bullet.transform;
                 }
             for (int i = 2; i <= 4; i++)
