@@ -223,5 +223,155 @@ namespace GameTests
             Assert.Contains(popups.GetComponentsInChildren<UILabel>(), l => l.text == gain.ToString());
             Assert.Equal(MathfAide.CoinCount((int)gain), popups.GetComponentsInChildren<UISprite>().Count(c => c.name.StartsWith("coin")));
         }
+
+        /// <summary>Hits the fish as often as its kind needs and waits until it is gone.</summary>
+        static void Catch(Fish fish)
+        {
+            int id = fish.ID;
+            Hit(fish, FishRoom.Hits((int)fish.kind));
+            World.Until(() => Alive(id) == null, "the catch of fish " + id);
+        }
+
+        [Fact]
+        public void BombsCatchWhatTheyCover()
+        {
+            Ready(server.AddAccount("alice1", "secret1", 5000));
+            int x = Screen.width / 2, y = Screen.height / 2;
+
+            // Same kind: its twin goes with it wherever it swims.
+            Fish same = NewFish(30), twin = NewFish(30);
+            Place(same, x, y);
+            Place(twin, -300, y);
+            Catch(same);
+            Assert.Null(Alive(twin.ID));
+
+            // Area: the fish beside it goes, the one far from it stays.
+            Fish area = NewFish((int)FishKind.FISHKIND_21), near = NewFish(0), far = NewFish(1);
+            Place(area, x, y);
+            Place(near, x + 100, y - 100);
+            Place(far, x + 600, y);
+            Catch(area);
+            Assert.Null(Alive(near.ID));
+            Assert.NotNull(Alive(far.ID));
+
+            // Full screen: every fish on the screen goes, one off it stays.
+            Fish screen = NewFish((int)FishKind.FISHKIND_23), off = NewFish(2);
+            Place(screen, x, y);
+            Place(off, -300, y);
+            Catch(screen);
+            Assert.Null(Alive(far.ID));
+            Assert.NotNull(Alive(off.ID));
+
+            // Freeze: the bomb goes and every fish stops where it is.
+            Fish freeze = NewFish((int)FishKind.FISHKIND_22), swimmer = NewFish(3);
+            Place(freeze, x, y);
+            Catch(freeze);
+            Vector3 at = swimmer.transform.position;
+            World.Seconds(1);
+            Assert.Equal(at, swimmer.transform.position);
+            Assert.Equal(FishState.Pause, FishGameController.fishController.fishState);
+        }
+
+        [Fact]
+        public void AFishTideSlidesTheBackgroundAndBuildsTheScenesFormation()
+        {
+            FishScene s = Ready(server.AddAccount("alice1", "secret1", 5000));
+            int old = NewFish(0).ID;
+            for (int scene = 0; scene < 5; scene++)
+            {
+                lock (server.sync) Room.Tide(DeskOf(), scene);
+                World.Until(() => FishGameController.Instance.switchScene, "the tide");
+                Assert.True(s.background.transform.Find("next").gameObject.activeSelf);
+                World.Until(() => !FishGameController.Instance.switchScene, "the new scene");
+                Assert.Equal(FishRoom.Formation[scene], FishGameController.fishController.list.Count);
+                Assert.Equal(s.background.sprites[scene % 3].name, s.background.GetComponent<SpriteRenderer>().sprite.name);
+                Assert.Null(Alive(old));
+            }
+        }
+
+        [Fact]
+        public void AKillCompletesItsTaskWhosePrizeIsClaimedFromTheMenusTaskPanel()
+        {
+            FishScene s = Ready(server.AddAccount("alice1", "secret1", 5000));
+            Transform task = s.Sub("TaskPanel/Tasks/1");
+            Assert.Equal("0/1", task.Find("progress").GetComponent<UILabel>().text);
+            Assert.Equal("100", task.Find("prize").GetComponent<UILabel>().text);
+            Fish fish = NewFish(0);
+            Place(fish, Screen.width / 2, Screen.height / 2);
+            Catch(fish);
+            Assert.Equal("1/1", task.Find("progress").GetComponent<UILabel>().text);
+            Assert.False(task.Find("done/un").gameObject.activeSelf);
+            Assert.True(s.Hud("Menu/point").gameObject.activeSelf);
+
+            Build.Click(s.Hud("Menu").gameObject);
+            Build.Click(s.Hud("Menu/MenuList/Task").gameObject);
+            World.Seconds(0.5f);
+            Assert.True(s.Sub("TaskPanel").gameObject.activeSelf);
+            long before = Me.fishScore;
+            Build.Click(task.Find("done").gameObject);
+            World.Until(() => Me.fishScore == before + 100, "the prize");
+            Assert.True(task.Find("receive").gameObject.activeSelf);
+            Assert.False(task.Find("done").gameObject.activeSelf);
+            Assert.False(s.Hud("Menu/point").gameObject.activeSelf);
+            Assert.Equal("x200", s.Sub("MessageBox/Coin/value").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
+        public void TheMenusSettingsSwitchMusicAndEffectsAndItsHelpHoldsTheGun()
+        {
+            FishScene s = Ready(server.AddAccount("alice1", "secret1", 5000));
+            Build.Click(s.Hud("Menu").gameObject);
+            Build.Click(s.Hud("Menu/MenuList/Set").gameObject);
+            Assert.True(s.Sub("SetPanel").gameObject.activeSelf);
+            Assert.True(s.Sub("SetPanel/music/opt").gameObject.activeSelf);
+            Build.Click(s.Sub("SetPanel/music").gameObject);
+            Assert.False(s.Sub("SetPanel/music/opt").gameObject.activeSelf);
+            Assert.False(s.audio.transform.Find("BGM").GetComponent<AudioSource>().enabled);
+            Assert.Equal(0, PlayerPrefs.GetInt("isMusicOpen"));
+            Build.Click(s.Sub("SetPanel/effect").gameObject);
+            Assert.False(UserInfo.isSoundOpen);
+            Build.Click(s.Sub("SetPanel/music").gameObject);
+            Assert.True(s.audio.transform.Find("BGM").GetComponent<AudioSource>().enabled);
+            Build.Click(s.Sub("SetPanel/close").gameObject);
+            World.Seconds(0.5f);
+            Assert.False(s.Sub("SetPanel").gameObject.activeSelf);
+
+            Build.Click(s.Hud("Menu/MenuList/Help").gameObject);
+            Assert.True(s.Sub("HelpPanel").gameObject.activeSelf);
+            // While a panel is up a touch does not fire.
+            EngineHost.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), true);
+            World.Seconds(0.5f);
+            EngineHost.SetMouse(Vector3.zero, false);
+            Assert.Empty(PoolController.spawnPool.GetComponentsInChildren<Bullet>());
+            Build.Click(s.Sub("HelpPanel/Bg").gameObject);
+            Assert.False(s.Sub("HelpPanel").gameObject.activeSelf);
+            Shoot();
+        }
+
+        [Fact]
+        public void QuittingSettlesTheScoreBackIntoCoinsThenGoesToTheLogin()
+        {
+            Account a = server.AddAccount("alice1", "secret1", 5000);
+            FishScene s = Ready(a);
+            Shoot();
+            Build.Click(s.Hud("Quit").gameObject);
+            World.Until(() => Application.loadedLevelName == "SceneLogin", "the login scene");
+            Assert.Equal(4990, UserInfo.userCoinFishGame);
+            lock (server.sync) Assert.Equal(4990, a.coins[Id]);
+        }
+
+        [Fact]
+        public void ALostConnectionShowsItsMessageWhoseConfirmQuits()
+        {
+            FishScene s = Ready(server.AddAccount("alice1", "secret1", 5000));
+            server.Stop();
+            // A closed peer is noticed when a shot can no longer be sent.
+            EngineHost.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), true);
+            World.Until(() => s.Sub("MessageBox/Message").gameObject.activeSelf, "the message");
+            EngineHost.SetMouse(Vector3.zero, false);
+            Assert.Equal("网络连接异常，请重新登录...", s.Sub("MessageBox/Message/Box/value").GetComponent<UILabel>().text);
+            Build.Click(s.Sub("MessageBox/Message/Box/confirm").gameObject);
+            World.Until(() => Application.loadedLevelName == "SceneLogin", "the login scene");
+        }
     }
 }
