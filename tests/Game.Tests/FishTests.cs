@@ -101,6 +101,14 @@ namespace GameTests
 
         static Fish Alive(int id) { return FishGameController.fishController.GetFish(id); }
 
+        /// <summary>Hits the fish as often as its kind needs and waits until it is gone.</summary>
+        static void Catch(Fish fish)
+        {
+            int id = fish.ID;
+            Hit(fish, FishRoom.Hits((int)fish.kind));
+            World.Until(() => Alive(id) == null, "the catch of fish " + id);
+        }
+
         [Fact]
         public void UnderTheRoomsLimitTheLackCoinBoxShowsAndTheGameWaits()
         {
@@ -210,11 +218,9 @@ namespace GameTests
         {
             FishScene s = Ready(server.AddAccount("alice1", "secret1", 5000));
             Fish fish = NewFish(0);
-            int id = fish.ID;
             Place(fish, Screen.width / 2, Screen.height / 2);
-            Hit(fish, 1);
+            Catch(fish);
             long gain = FishRoom.Multiple(0) * server.minBullet;
-            World.Until(() => Alive(id) == null, "the catch");
             World.Frames(2);
             long expected = server.exchangeCount - server.minBullet + gain;
             Assert.Equal(expected, Me.fishScore);
@@ -222,14 +228,6 @@ namespace GameTests
             Transform popups = PoolController.uiSpawnPool.transform;
             Assert.Contains(popups.GetComponentsInChildren<UILabel>(), l => l.text == gain.ToString());
             Assert.Equal(MathfAide.CoinCount((int)gain), popups.GetComponentsInChildren<UISprite>().Count(c => c.name.StartsWith("coin")));
-        }
-
-        /// <summary>Hits the fish as often as its kind needs and waits until it is gone.</summary>
-        static void Catch(Fish fish)
-        {
-            int id = fish.ID;
-            Hit(fish, FishRoom.Hits((int)fish.kind));
-            World.Until(() => Alive(id) == null, "the catch of fish " + id);
         }
 
         [Fact]
