@@ -101,7 +101,7 @@ public class TipMobileCode : MonoBehaviour
             UserInfo.userPassword = SceneLogin.Instance.userPassword;
             SceneLogin.Instance.dlgLogin.GetComponent<DlgLogin>().ReverseAnim();
             SceneLogin.Instance.PlayAnim();
-            Invoke("Hide", 0.3f);
+            SceneLogin.Instance.dlgLogin.GetComponent<DlgLogin>().InvokeAnim("Hide", 0.3f);
             SceneLogin.Instance.pnlGameMenu.SetActive(true);
             SceneLogin.Instance.pnlMenu.GetComponent<PnlMenu>().InvokeMethod("PlayAnim", 0.3f);
             SceneLogin.Instance.pnlGameGrid.GetComponent<PnlGameGrid>().Invoke("PlayAnim", 0.3f);

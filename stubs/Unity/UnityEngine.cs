@@ -943,20 +943,28 @@ namespace UnityEngine
             Time.delta = dt;
             Time.now += dt;
 
-            List<MonoBehaviour> live = new List<MonoBehaviour>();
-            foreach (GameObject go in objects.ToArray())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components.ToArray())
+            // As in Unity, a script enabled during the Start pass is started in the same pass.
+            List<MonoBehaviour> live;
+            bool startedAny;
+            do
+            {
+                live = new List<MonoBehaviour>();
+                foreach (GameObject go in objects.ToArray())
+                    if (go.activeInHierarchy)
+                        foreach (Component c in go.components.ToArray())
+                        {
+                            MonoBehaviour mb = c as MonoBehaviour;
+                            if (mb != null && mb.awoken && mb.enabled && !mb.destroyed) live.Add(mb);
+                        }
+                startedAny = false;
+                foreach (MonoBehaviour mb in live)
+                    if (!mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy)
                     {
-                        MonoBehaviour mb = c as MonoBehaviour;
-                        if (mb != null && mb.awoken && mb.enabled && !mb.destroyed) live.Add(mb);
+                        mb.started = true;
+                        startedAny = true;
+                        Send(mb, "Start");
                     }
-            foreach (MonoBehaviour mb in live)
-                if (!mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy)
-                {
-                    mb.started = true;
-                    Send(mb, "Start");
-                }
+            } while (startedAny);
             foreach (MonoBehaviour mb in live)
                 if (mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, "Update");
 

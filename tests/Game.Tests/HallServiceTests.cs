@@ -267,7 +267,9 @@ namespace GameTests
         public void SystemNoticeShowsTheServersText()
         {
             server.AddAccount("alice1", "secret1", 5000);
+            server.notice = "欢迎新玩家";
             HallScene s = LoggedIn("alice1", "secret1");
+            World.Until(() => s.menu.systemMSG.transform.Find("Panel/lblMessage").GetComponent<UILabel>().text == "欢迎新玩家", "the first notice");
             server.Notice("今晚十点维护");
             World.Until(() => s.menu.systemMSG.transform.Find("Panel/lblMessage").GetComponent<UILabel>().text == "今晚十点维护", "the notice");
         }

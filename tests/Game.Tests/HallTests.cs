@@ -87,7 +87,9 @@ namespace GameTests
             s.tipMobileCode.inputMobileCode.value = a.smsCode;
             Build.Click(s.tipMobileCode.btnConfirm);
             World.Until(() => s.scene.pnlGameMenu.activeSelf, "the game menu");
+            World.Seconds(0.5f);
             Assert.False(s.tipMobileCode.gameObject.activeSelf);
+            Assert.False(s.scene.pnlMain.activeSelf);
             Assert.Equal("carol1", PlayerPrefs.GetString("userName"));
         }
 
@@ -152,6 +154,16 @@ namespace GameTests
             Assert.Equal(10900400u, UserInfo.gameID);
             Assert.Equal((uint)server.GameById(10900400).port, UserInfo.roomPort);
             Assert.Equal("127.0.0.1", UserInfo.roomIP);
+            // Back from the game, the login scene lists the game's rooms again, every time.
+            for (int i = 0; i < 3; i++)
+            {
+                Application.LoadLevel("SceneLogin");
+                World.Frames(1);
+                s = new HallScene().Load();
+                World.Until(() => s.roomGrid.container.childCount > 0, "the four-player room list");
+                Application.LoadLevel("SceneNiuNiu4");
+                World.Frames(1);
+            }
 
             UserInfo.isConnect = false;
             s = LoggedIn("alice1", "secret1");

@@ -8,21 +8,16 @@ namespace cyteLix.Net
     /// </summary>
     public class NetManager
     {
-        public ClientSocket cs;
         private List<IHandler> handlers = new List<IHandler>();
         private Queue<NetPacket> packets = new Queue<NetPacket>();
 
         public NetManager(ClientSocket cs)
         {
-            this.cs = cs;
         }
 
         public void AddHandler(IHandler handler)
         {
-            lock (handlers)
-            {
-                handlers.Add(handler);
-            }
+            handlers.Add(handler);
         }
 
         /// <summary>
@@ -37,27 +32,23 @@ namespace cyteLix.Net
             }
         }
 
+        /// <summary>
+        /// Hands out the packets queued when it is called; those that arrive meanwhile wait for the
+        /// next frame.
+        /// </summary>
         public void OnUpdate()
         {
-            while (true)
+            NetPacket[] queued;
+            lock (packets)
             {
-                NetPacket packet;
-                lock (packets)
+                queued = packets.ToArray();
+                packets.Clear();
+            }
+            foreach (NetPacket packet in queued)
+            {
+                for (int i = 0; i < handlers.Count; i++)
                 {
-                    if (packets.Count == 0)
-                    {
-                        return;
-                    }
-                    packet = packets.Dequeue();
-                }
-                IHandler[] current;
-                lock (handlers)
-                {
-                    current = handlers.ToArray();
-                }
-                foreach (IHandler handler in current)
-                {
-                    if (handler.Handler(packet))
+                    if (handlers[i].Handler(packet))
                     {
                         break;
                     }
