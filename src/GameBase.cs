@@ -79,6 +79,7 @@ public class GameBase : MonoBehaviour
     /// </summary>
     public void ConnectToServer()
     {
+        UserInfo.isForceQuit = false;
         client = new ClientSocket();
         //游戏大厅逻辑对象
         gbl = new GameBaseLogic(client);

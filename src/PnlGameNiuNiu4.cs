@@ -536,6 +536,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
     public void OnUserStand(int chairID)
     {
+        CheckInvoke();
         // Starts at 1: the local player's own panel stays visible after standing.
         for (int i = 1; i < userInfo.Length; i++)
         {
@@ -1286,6 +1287,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                     userInfo[i].GetComponent<PnlUserInfo>().RefreshIsHog(true);
                 }
             }
+            GameNiuNiu4.Instance.isHog = pro.iUpGradePeople == UserInfo.chairID;
 
             timeCount.SetActive(true);
             timeCount.GetComponent<TimeCount>().InitTimeCount(pro.iCallScoreTime, 0.05f);

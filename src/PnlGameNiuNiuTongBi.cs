@@ -618,6 +618,7 @@ public class PnlGameNiuNiuTongBi : MonoBehaviour
 		}
 
 		mState = GameState_TB.WaitForAgree;
+		UserInfo.isContinueOnBreak = false;
 
 		// With auto-play on, the next round's ready is sent 4 seconds after the results appear.
 		if (isCol)
@@ -920,6 +921,7 @@ public class PnlGameNiuNiuTongBi : MonoBehaviour
 								for (int j = 0; j < 5; j++)
 									card[i].GetComponent<CardNiuNiuTongBi>().cardName[j] = pro.byUCard[j];
 								card[i].GetComponent<CardNiuNiuTongBi>().InitCardShow();
+								card[i].GetComponent<CardNiuNiuTongBi>().FigureCard();
 							}
 						}
 						else
@@ -955,6 +957,7 @@ public class PnlGameNiuNiuTongBi : MonoBehaviour
 				btnUnCol.gameObject.GetComponent<BoxCollider>().enabled = false;
 				btnUnCol.gameObject.GetComponent<BtnUnColAnim_TB>().PlayReverse();
 			}
+			mState = GameState_TB.WaitForShowCard;
 		}
 		else
 		{
@@ -1040,7 +1043,7 @@ public class PnlGameNiuNiuTongBi : MonoBehaviour
 								for (int j = 0; j < 5; j++)
 									card[i].GetComponent<CardNiuNiuTongBi>().cardName[j] = pro.byUCard[j];
 								card[i].GetComponent<CardNiuNiuTongBi>().InitCardShow();
-								// FigureCard is run here, unlike in OnSendCard, so that a
+								// FigureCard is run here, as in OnSendCard, so that a
 								// show-down request (manual or auto) has the evaluated cards and
 								// result to send.
 								card[i].GetComponent<CardNiuNiuTongBi>().FigureCard();

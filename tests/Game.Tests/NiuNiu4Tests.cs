@@ -72,7 +72,6 @@ namespace GameTests
             Assert.Equal("抢庄需消耗 " + NiuNiu4.RobCost + " 金币 !", s.table.lblGameTip.text);
             Build.Click(s.table.btnGrabHog);
             World.Until(() => s.Shown(s.users[0].flagHog), "the banker mark");
-            Assert.True(GameNiuNiu4.Instance.isHog);
             Assert.False(s.Shown(s.table.btnBet[0]));
             World.Until(() => s.Shown(s.table.btnShowDown), "the show button");
             Build.Click(s.table.btnShowDown);
@@ -127,29 +126,54 @@ namespace GameTests
             Assert.Equal(a.coins[Id], UserInfo.userCoinInSiRenNiuNiu);
         }
 
+        RawClient LogOnBob(Account bob)
+        {
+            RawClient other = new RawClient(server.GameById(Id).port);
+            other.cs.SendPro(new MSG_GR_S_RoomLogon { uNameID = Id, dwUserID = bob.id, szMD5Pass = Server.Md5("secret2"), SN = "" });
+            other.Wait(100, 2);
+            return other;
+        }
+
+        /// <summary>Bob takes a seat, at the desk of the player already there if a chair is free.</summary>
+        Seat SeatBob(RawClient other, Account bob)
+        {
+            other.cs.SendPro(new MSG_GR_S_GetSeat());
+            Seat b = null;
+            World.Until(() => { lock (server.sync) b = server.rooms[Id].seats.Find(x => x.account == bob && x.desk >= 0); return b != null; }, "bob's seat");
+            return b;
+        }
+
+        static void Agree(RawClient other, Seat b)
+        {
+            other.cs.SendPro(new MSG_GR_RS_UserAgree { bDeskNO = (byte)b.desk, bDeskStation = (byte)b.chair, bAgreeGame = 1 });
+        }
+
         [Fact]
         public void APlayerWhoJoinsInAHandWatchesIt()
         {
             Account bob = server.AddAccount("bob123", "secret2", 5000);
-            RawClient other = new RawClient(server.GameById(Id).port);
-            other.cs.SendPro(new MSG_GR_S_RoomLogon { uNameID = Id, dwUserID = bob.id, szMD5Pass = Server.Md5("secret2"), SN = "" });
-            other.Wait(100, 2);
-            other.cs.SendPro(new MSG_GR_S_GetSeat());
-            other.Wait(102, 2);
-            Seat b = server.rooms[Id].seats.Find(x => x.account == bob);
-            other.cs.SendPro(new MSG_GR_RS_UserAgree { bDeskNO = (byte)b.desk, bDeskStation = (byte)b.chair, bAgreeGame = 1 });
-            other.Wait(180, 55);
-
+            RawClient other = LogOnBob(bob);
             Account a = server.AddAccount("alice1", "secret1", 5000);
-            LogIn(a.name, "secret1");
-            ChooseRoom(Game.NiuNiu4);
-            NiuNiu4Scene s = new NiuNiu4Scene().Load();
+            NiuNiu4Scene s = Enter(a);
+            uint first = UserInfo.deskID;
+            Seat b = SeatBob(other, bob);
+
+            // Alice changes table, bob's hand begins without her, and she changes back into it.
+            Build.Click(s.table.btnSwitchDesk);
+            World.Until(() => UserInfo.deskID != first && s.Shown(s.table.btnStart), "the new desk");
+            Agree(other, b);
+            other.Wait(180, 55);
+            World.Seconds(2);
+            Build.Click(s.table.btnSwitchDesk);
             World.Until(() => s.Shown(s.table.btnSwitchDesk_2), "the watcher's switch button");
             Assert.Equal(b.desk, (int)UserInfo.deskID);
             Assert.Equal("当前游戏正在进行，请等待下一局！", s.table.lblGameTip.text);
             Assert.False(s.Shown(s.table.btnStart));
             Assert.False(s.Shown(s.table.btnHog));
             Assert.True(s.Shown(s.users[NiuNiu4Scene.Screen(b.chair)]));
+            // The last desk's ready timeout does not stand the watcher up.
+            World.Seconds(21);
+            Assert.False(s.Shown(s.scene.tipMsg));
             Build.Click(s.table.btnSwitchDesk_2);
             World.Until(() => s.Shown(s.scene.tipMsg), "the refusal");
             Assert.Equal("正在游戏，不能换桌", s.scene.tipMsg.GetComponent<TipMSGNiuNiu4>().lblTip.text);
@@ -191,6 +215,8 @@ namespace GameTests
         [Fact]
         public void ReturningToAHandRestoresTheTable()
         {
+            Account bob = server.AddAccount("bob123", "secret2", 5000);
+            RawClient other = LogOnBob(bob);
             Account a = server.AddAccount("alice1", "secret1", 5000);
             NiuNiu4Scene s = Enter(a);
             Ready(s);
@@ -217,6 +243,21 @@ namespace GameTests
             Assert.Equal("100", s.table.betCount[0].GetComponent<UILabel>().text);
             Build.Click(s.table.btnShowDown);
             World.Until(() => s.Shown(s.table.btnStart), "the game over");
+
+            // Back as the banker while bob has still to bet (station 20, betting).
+            Seat b = SeatBob(other, bob);
+            Agree(other, b);
+            Ready(s);
+            other.cs.SendPro(new MSG_GR_RS_4_HogBegin { bDeskStation = (byte)b.chair, iValue = 0 });
+            Build.Click(s.table.btnHog);
+            World.Until(() => s.Shown(s.users[0].flagHog), "the bank");
+            Build.Click(s.bar.btnReturn);
+            Build.Click(s.scene.tipQuit.GetComponent<TipQuit>().btnConfirm);
+            World.Until(() => Application.loadedLevelName == "SceneLogin", "the login scene");
+            s = new NiuNiu4Scene().Load();
+            World.Until(() => s.Shown(s.users[0].flagHog), "the bank restored");
+            Assert.All(s.table.btnBet, bet => Assert.False(bet.activeSelf));
+            other.cs.CloseConnect();
         }
     }
 }

@@ -34,6 +34,20 @@ namespace GameTests
 
         Desk DeskOf() { return server.rooms[Id].desks[UserInfo.deskID]; }
 
+        /// <summary>Deals the chair a hand that makes a bull: 2, 6 and 9 make ten, and 3 and 4 leave nine.</summary>
+        void DealBull(Desk d, int chair)
+        {
+            byte[] hand = { 2, 6, 9, 3, 4 }, baseCards;
+            lock (server.sync)
+            {
+                object h = d.hand;
+                byte[,] cards = (byte[,])h.GetType().GetField("cards").GetValue(h), down = (byte[,])h.GetType().GetField("down").GetValue(h);
+                ((int[])h.GetType().GetField("shape").GetValue(h))[chair] = TongBi.Best(hand, out baseCards);
+                for (int j = 0; j < 5; j++) cards[chair, j] = hand[j];
+                for (int j = 0; j < 3; j++) down[chair, j] = baseCards[j];
+            }
+        }
+
         [Fact]
         public void EnteringSeatsEachStationOnItsSlot()
         {
@@ -180,6 +194,28 @@ namespace GameTests
             World.Until(() => s.Shown(s.table.btnStart), "the start button");
             Assert.True(s.Shown(s.table.btnSwitchDesk));
             Assert.False(s.Shown(s.table.btnShowDown));
+
+            // Back while dealing with a bull: auto-play shows the evaluated hand.
+            server.cutSeconds = 20;
+            server.dealSeconds = 5;
+            Build.Click(s.table.btnStart);
+            World.Until(() => d.playing, "the next hand");
+            DealBull(d, (int)UserInfo.chairID);
+            Build.Click(s.bar.btnReturn);
+            World.Until(() => Application.loadedLevelName == "SceneLogin", "the login scene");
+            s = new TongBiScene().Load();
+            World.Until(() => s.Shown(s.table.btnShowDown), "the dealt hand");
+            Build.Click(s.table.btnCol);
+            World.Until(() => { lock (log) return log.Exists(l => l.EndsWith(a.id + " shows 2,6,9 as 9")); }, "the evaluated hand shown");
+            Assert.True(s.Shown(s.cards[0]));
+            Assert.Equal("Niu_9", s.cards[0].sptResult.GetComponent<UISprite>().spriteName);
+
+            // After that hand, a change of table finds the new table's players.
+            Build.Click(s.table.btnUnCol);
+            World.Until(() => s.Shown(s.table.btnStart) && !d.playing, "the game over");
+            uint desk = UserInfo.deskID;
+            Build.Click(s.table.btnSwitchDesk);
+            World.Until(() => UserInfo.deskID != desk && UserInfo.deskID != 111 && DeskOf().chairs.Where(c => c != null && c.Robot).All(c => s.Shown(s.users[TongBiScene.Slot(c.chair)])), "the new table");
         }
 
         [Theory]
