@@ -1,6 +1,7 @@
 // Part of the plain stand-in for the game's servers (see Program.cs): the fishing room. Every
 // fishSeconds it sends each desk with players a few fish (ids, kinds from fishKinds, straight or
-// curved paths across the 1366x768 field); it echoes fire, takes its cost from the seat's score and
+// curved paths across the 1366x768 field), and every TideTicks of those a tide of one of the
+// scenes' formations instead; it echoes fire, takes its cost from the seat's score and
 // decides catches from the bullet and the fish: a fish needs 1 + kind/10 hits and pays its multiple
 // times the bullet. A caught bomb (kinds 21, 22, 23 and 31 up) goes back to its catcher, who names
 // the fish it covers. Catching kind 17 gives the power cannon for powerSeconds. Scores are
@@ -15,7 +16,7 @@ namespace GameServer
     public class FishRoom : Rules
     {
         public static readonly int[] Formation = { 210, 214, 242, 64, 236 };
-        const int Tasks = 21;
+        const int Tasks = 21, TideTicks = 30;
 
         class FishSeat
         {
@@ -36,6 +37,7 @@ namespace GameServer
             public readonly Dictionary<int, Swimmer> fish = new Dictionary<int, Swimmer>();
             public readonly Dictionary<int, Seat> bombs = new Dictionary<int, Seat>();
             public DateTime quietUntil;
+            public int ticks;
         }
 
         readonly Dictionary<Seat, FishSeat> scores = new Dictionary<Seat, FishSeat>();
@@ -76,6 +78,11 @@ namespace GameServer
             foreach (Desk d in room.desks)
             {
                 if (!d.chairs.Any(s => s != null && s.Human) || !ponds.ContainsKey(d) || DateTime.UtcNow < ponds[d].quietUntil) continue;
+                if (++ponds[d].ticks % TideTicks == 0)
+                {
+                    Tide(d, random.Next(Formation.Length));
+                    continue;
+                }
                 foreach (int id in ponds[d].fish.Where(f => DateTime.UtcNow - f.Value.born > TimeSpan.FromMinutes(1)).Select(f => f.Key).ToList()) ponds[d].fish.Remove(id);
                 for (int i = 0; i < 2; i++) SendFish(d, server.fishKinds[random.Next(server.fishKinds.Length)]);
             }

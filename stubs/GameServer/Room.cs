@@ -91,7 +91,7 @@ namespace GameServer
         public double dealSeconds = 2;
         /// <summary>The fishing room: seconds between fish, seconds of the power cannon, the kinds it sends, the least bullet, coins a score exchange takes.</summary>
         public double fishSeconds = 2, powerSeconds = 8;
-        public int[] fishKinds = Enumerable.Range(0, 20).ToArray();
+        public int[] fishKinds = Enumerable.Range(0, 23).Concat(new[] { 30 }).ToArray();
         public int minBullet = 10, exchangeCount = 1000;
         public readonly Dictionary<uint, RoomState> rooms = new Dictionary<uint, RoomState>();
         int nextRobotId = 90001;
@@ -140,7 +140,7 @@ namespace GameServer
                 .UInt(0x0100007F).Byte(u.boy).Str(u.nickName, 61);
         }
 
-        void SitOrStand(RoomState r, Seat p, uint assistant, int desk, int chair)
+        void SitOrStand(RoomState r, Seat p, uint assistant, int desk, int chair, Seat only = null)
         {
             MSG_GR_R_UserSitOrStand pro = new MSG_GR_R_UserSitOrStand
             {
@@ -148,7 +148,7 @@ namespace GameServer
             };
             pro.header.bMainID = 102;
             pro.header.bAssistantID = assistant;
-            foreach (Seat o in r.seats) Send(o, pro, 0);
+            foreach (Seat o in r.seats) if (only == null || o == only) Send(o, pro, 0);
         }
 
         void HandleRoom(Connection c, Wire w, Game g)
@@ -183,7 +183,8 @@ namespace GameServer
             }
             // A player who left in a hand takes the seat back.
             Seat p = r.seats.Find(s => s.account == a);
-            if (p == null)
+            bool arrives = p == null;
+            if (arrives)
             {
                 p = new Seat { id = a.id, nickName = a.nickName, boy = a.boy, account = a, game = r.game };
                 r.seats.Add(p);
@@ -204,6 +205,9 @@ namespace GameServer
                     x.At(20 + 792 * part.Count);
                 }));
             }
+            // The others hear of a newcomer; a player back at a kept seat is told the seat.
+            if (arrives) foreach (Seat o in r.seats) if (o != p) Send(o, new Wire(102, 5, 0, x => User(x, p)));
+            if (p.desk >= 0) SitOrStand(r, p, 2, p.desk, p.chair, p);
         }
 
         void TakeSeat(RoomState r, Seat p)
@@ -315,11 +319,13 @@ namespace GameServer
             p.conn = null;
             if (p.desk >= 0 && r.desks[p.desk].playing)
             {
-                // Left in a hand: the seat is kept and played for after a while.
+                // Left in a hand: the seat is kept and, after a while, played for until the hand ends.
                 p.cut = true;
                 Desk d = r.desks[p.desk];
                 Log("room " + r.game.name + ": " + p.nickName + " left in a hand");
-                After(cutSeconds, () => { if (p.cut && d.playing) r.rules.Play(p, d); });
+                Action play = null;
+                play = () => { if (p.cut && d.playing) { r.rules.Play(p, d); After(1, play); } };
+                After(cutSeconds, play);
                 return;
             }
             if (p.desk >= 0) Stand(r, p);

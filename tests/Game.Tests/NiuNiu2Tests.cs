@@ -195,11 +195,11 @@ namespace GameTests
             Account a = server.AddAccount("alice1", "secret1", 5000);
             NiuNiu2Scene s = Enter(a);
             Ready(s);
-            Build.Click(s.bar.btnReturn);
-            Build.Click(s.scene.tipQuit.GetComponent<TipQuit>().btnConfirm);
-            World.Until(() => Application.loadedLevelName == "SceneLogin", "the login scene");
 
-            // Back while the bank is being grabbed (station 20).
+            // Back while the bank is being grabbed (station 20), from a new start of the program.
+            Fresh();
+            LogIn(a.name, "secret1");
+            ChooseRoom(Game.NiuNiu2);
             s = new NiuNiu2Scene().Load();
             World.Until(() => s.Shown(s.table.btnHog), "the grab buttons");
             Assert.True(UserInfo.isContinueOnBreak);

@@ -215,8 +215,6 @@ namespace GameTests
         [Fact]
         public void ReturningToAHandRestoresTheTable()
         {
-            Account bob = server.AddAccount("bob123", "secret2", 5000);
-            RawClient other = LogOnBob(bob);
             Account a = server.AddAccount("alice1", "secret1", 5000);
             NiuNiu4Scene s = Enter(a);
             Ready(s);
@@ -244,8 +242,11 @@ namespace GameTests
             Build.Click(s.table.btnShowDown);
             World.Until(() => s.Shown(s.table.btnStart), "the game over");
 
-            // Back as the banker while bob has still to bet (station 20, betting).
+            // Bob comes to the room and the table; back as the banker while he has still to bet (station 20, betting).
+            Account bob = server.AddAccount("bob123", "secret2", 5000);
+            RawClient other = LogOnBob(bob);
             Seat b = SeatBob(other, bob);
+            World.Until(() => s.Shown(s.users[NiuNiu4Scene.Screen(b.chair)]), "bob at the table");
             Agree(other, b);
             Ready(s);
             other.cs.SendPro(new MSG_GR_RS_4_HogBegin { bDeskStation = (byte)b.chair, iValue = 0 });
@@ -257,7 +258,13 @@ namespace GameTests
             s = new NiuNiu4Scene().Load();
             World.Until(() => s.Shown(s.users[0].flagHog), "the bank restored");
             Assert.All(s.table.btnBet, bet => Assert.False(bet.activeSelf));
+
+            // Bob leaves in the hand: his seat is played for until the hand ends.
+            server.cutSeconds = 0.2;
             other.cs.CloseConnect();
+            World.Until(() => s.Shown(s.table.btnShowDown), "the show button");
+            Build.Click(s.table.btnShowDown);
+            World.Until(() => s.Shown(s.table.btnStart), "the game over");
         }
     }
 }

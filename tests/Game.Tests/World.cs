@@ -43,15 +43,19 @@ namespace GameTests
             for (int i = 0; i < count; i++) EngineHost.Frame(Dt);
         }
 
-        /// <summary>Runs frames until the condition holds; fails after ten seconds of real time.</summary>
+        /// <summary>
+        /// Runs frames until the condition holds; fails after ten seconds of real time. Game time runs
+        /// at most four times as fast as real time, so a slow reply does not outlast the scripts' timeouts.
+        /// </summary>
         public static void Until(Func<bool> condition, string what)
         {
             Stopwatch watch = Stopwatch.StartNew();
+            float start = Time.time;
             while (!condition())
             {
                 if (watch.Elapsed > TimeSpan.FromSeconds(10)) throw new TimeoutException("waited for " + what);
                 EngineHost.Frame(Dt);
-                Thread.Sleep(1);
+                do Thread.Sleep(1); while (Time.time - start > 4 * watch.Elapsed.TotalSeconds);
             }
         }
 
