@@ -29,7 +29,6 @@ public class GamePanelView : MonoBehaviour
             users[i].player = PlayerController.list[i];
             users[i].score = seat.Find("score").GetComponent<UISprite>();
             users[i].expend = seat.Find("expend").GetComponent<UILabel>();
-            users[i].direction = PlayerController.list[i].shootDir;
         }
         coinLabel = panel.Find("UserInfo/coin").GetComponent<UILabel>();
         posFlag = panel.Find("PosFlag").gameObject;
@@ -198,6 +197,7 @@ public class GamePanelView : MonoBehaviour
             SimplyQiut();
             return;
         }
+        FishGameBaseAction.Instance.AccountResultAction -= QuitOnAccount;
         FishGameBaseAction.Instance.AccountResultAction += QuitOnAccount;
         FishGameController.Instance.SendFishScoreAccount(true);
     }

@@ -99,7 +99,7 @@ namespace GameServer
             float[] xs = curve ? new float[] { -150, 450, 900, 1516 } : new float[] { -150, 1516 };
             float[] ys = curve ? new float[] { y0, random.Next(100, 670), random.Next(100, 670), y1 } : new float[] { y0, y1 };
             if (leftward) { Array.Reverse(xs); Array.Reverse(ys); }
-            server.ToDesk(d, () => new Wire(180, 122, 0, w =>
+            server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_FISH_TRACE, 0, w =>
             {
                 for (int j = 0; j < 5; j++) w.Float(j < xs.Length ? xs[j] : 0).Float(j < ys.Length ? ys[j] : 0);
                 w.Int(xs.Length).Int(kind).Int(id).Int(curve ? 1 : 0);
@@ -122,7 +122,7 @@ namespace GameServer
                 kinds[i] = i < count - 1 ? i % 10 : 19;
                 pond.fish[ids[i]] = new Swimmer { kind = kinds[i], born = DateTime.UtcNow };
             }
-            server.ToDesk(d, () => new Wire(180, 131, 0, w =>
+            server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_SWITCH_SCENE, 0, w =>
             {
                 w.Int(scene).Int(count);
                 for (int i = 0; i < 300; i++) w.Byte((byte)(i < count ? kinds[i] : 0));
@@ -133,7 +133,7 @@ namespace GameServer
         public override void Status(Seat p, Desk d)
         {
             Of(d);
-            Wire config = new Wire(150, 2, 0, w =>
+            Wire config = new Wire(PMessageID.MDM_GR_GAME_MESSAGE_1, PMessageID.MSG_GR_R_CALLBACK_STATION, 0, w =>
             {
                 w.Int(1).Int(1).Int(server.exchangeCount).Int(server.minBullet).Int(server.minBullet * 100).Int(200).Int(300);
                 for (int k = 0; k < 40; k++) w.Int(Multiple(k));
@@ -173,7 +173,7 @@ namespace GameServer
                         p.Coins -= amount;
                         me.score += amount;
                         me.exchanged += amount;
-                        server.ToDesk(d, () => new Wire(180, 123, 0, x => x.Short(chair).Long(amount).Long(me.exchanged)));
+                        server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_EXCHANGE_FISHSCORE, 0, x => x.Short(chair).Long(amount).Long(me.exchanged)));
                         return;
                     }
                 case 112:   // 开火
@@ -185,7 +185,7 @@ namespace GameServer
                         me.score -= mul;
                         int bullet = ++me.bullet;
                         int rand = random.Next(100);
-                        server.ToDesk(d, () => new Wire(180, 124, 0, x => x.Int(kind).Int(bullet).Short(chair).Short(0).Float(radian).Int(mul).Int(lockFish).Long(-mul).Int(rand)));
+                        server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_USER_FIRE, 0, x => x.Int(kind).Int(bullet).Short(chair).Short(0).Float(radian).Int(mul).Int(lockFish).Long(-mul).Int(rand)));
                         return;
                     }
                 case 113:   // 击中鱼
@@ -202,14 +202,14 @@ namespace GameServer
                         {
                             pond.bombs[id] = p;
                             pond.fish[id] = fish;
-                            server.ToDesk(d, () => new Wire(180, 128, 0, x => x.Short(chair).Int(id).Int(mul)));
+                            server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_CATCH_RANGE_FISH, 0, x => x.Short(chair).Int(id).Int(mul)));
                             return;
                         }
                         long gain = (long)Multiple(fish.kind) * mul;
                         me.score += gain;
                         bool ion = fish.kind == (int)FishKind.FISHKIND_17;
-                        server.ToDesk(d, () => new Wire(180, 125, 0, x => x.Short(chair).Int(id).Int(fish.kind).Byte((byte)(ion ? 1 : 0)).Long(gain)));
-                        if (ion) server.After(server.powerSeconds, () => server.ToDesk(d, () => new Wire(180, 126, 0, x => x.Short(chair))));
+                        server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_CATCH_FISH, 0, x => x.Short(chair).Int(id).Int(fish.kind).Byte((byte)(ion ? 1 : 0)).Long(gain)));
+                        if (ion) server.After(server.powerSeconds, () => server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_POWER_STATE_OUT, 0, x => x.Short(chair))));
                         return;
                     }
                 case 114:   // 炸弹波及的鱼
@@ -233,7 +233,7 @@ namespace GameServer
                             caught.Add(other);
                         }
                         me.score += gain;
-                        server.ToDesk(d, () => new Wire(180, 129, 0, x =>
+                        server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_CATCH_RANGE_FISH_RESULT, 0, x =>
                         {
                             x.Short(chair).Int(id).Long(gain).Int(caught.Count);
                             for (int i = 0; i < 300; i++) x.Int(i < caught.Count ? caught[i] : 0);
@@ -245,11 +245,11 @@ namespace GameServer
                         long settled = me.score;
                         p.Coins += settled;
                         me.score = 0;
-                        server.ToDesk(d, () => new Wire(180, 134, 0, x => x.Short(chair).Long(0).Long(settled)));
+                        server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_ACCOUNT, 0, x => x.Short(chair).Long(0).Long(settled)));
                         return;
                     }
                 case 123:   // 任务进度
-                    server.Send(p, new Wire(180, 138, 0, x =>
+                    server.Send(p, new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_TASK_PROGRESS, 0, x =>
                     {
                         x.Short(chair);
                         for (int i = 0; i < Tasks; i++) x.Int(i).Int(i + 1).Int(Math.Min(me.kills[i], i + 1)).Int(100 * (i + 1)).Byte((byte)(me.claimed[i] ? 1 : 0));
@@ -261,7 +261,7 @@ namespace GameServer
                         for (int i = 0; i < Tasks; i++)
                             if (!me.claimed[i] && me.kills[i] >= i + 1) { me.claimed[i] = true; prize += 100 * (i + 1); }
                         me.score += prize;
-                        server.Send(p, new Wire(180, 139, 0, x => { x.Int(prize > 0 ? 0 : 1); for (int i = 0; i < 260; i++) x.Byte(0); x.Short(chair).Int(prize); }));
+                        server.Send(p, new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_TASK_PRIZE, 0, x => { x.Int(prize > 0 ? 0 : 1); for (int i = 0; i < 260; i++) x.Byte(0); x.Short(chair).Int(prize); }));
                         return;
                     }
                 case 126:   // 领取一个任务的奖励
@@ -271,7 +271,7 @@ namespace GameServer
                         bool ok = task >= 0 && task < Tasks && !me.claimed[task] && me.kills[task] >= task + 1;
                         int prize = ok ? 100 * (task + 1) : 0;
                         if (ok) { me.claimed[task] = true; me.score += prize; }
-                        server.Send(p, new Wire(180, 141, 0, x => { x.Int(ok ? 0 : 1); for (int i = 0; i < 260; i++) x.Byte(0); x.Short(chair).Short(task).Int(prize); }));
+                        server.Send(p, new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_SINGLE_TASK_PRIZE, 0, x => { x.Int(ok ? 0 : 1); for (int i = 0; i < 260; i++) x.Byte(0); x.Short(chair).Short(task).Int(prize); }));
                         return;
                     }
             }

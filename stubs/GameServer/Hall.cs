@@ -14,25 +14,25 @@ namespace GameServer
             uint main = w.header.bMainID, assistant = w.header.bAssistantID;
             if (main == 1) return;                                   // the client's echo answer
             if (main == 100 && assistant == 1) { Login(c, w); return; }
-            if (main == 250 && assistant == 1) { Register(c, w); return; }
+            if (main == MAIN_ID.MAIN_MOBILE && assistant == 1) { Register(c, w); return; }
             if (main == 117 && assistant == 1) { MobileCode(c, w); return; }
             if (c.account == null)
             {
                 Log("hall: " + main + "/" + assistant + " before logging in");
                 return;
             }
-            if (main == 250 && assistant == 3) Version(c, w, 3);
-            else if (main == 250 && assistant == 4) Version(c, w, 4);
-            else if (main == 101 && assistant == 1) GameList(c);
-            else if (main == 101 && assistant == 3) RoomList(c, w);
-            else if (main == 121 && assistant == 22) GameCoins(c);
-            else if (main == 121 && assistant == 21) OpenSafeBox(c);
-            else if (main == 121 && assistant == 23) BankGetOrSave(c, w);
-            else if (main == 121 && assistant == 24) SendMoney(c, w);
-            else if (main == 121 && assistant == 28) ChangeSafeBoxPassword(c, w);
+            if (main == MAIN_ID.MAIN_MOBILE && assistant == 3) Version(c, w, 3);
+            else if (main == MAIN_ID.MAIN_MOBILE && assistant == 4) Version(c, w, 4);
+            else if (main == MAIN_ID.MAIN_HALL_INFO && assistant == 1) GameList(c);
+            else if (main == MAIN_ID.MAIN_HALL_INFO && assistant == 3) RoomList(c, w);
+            else if (main == MAIN_ID.MAIN_MONEY && assistant == 22) GameCoins(c);
+            else if (main == MAIN_ID.MAIN_MONEY && assistant == 21) OpenSafeBox(c);
+            else if (main == MAIN_ID.MAIN_MONEY && assistant == 23) BankGetOrSave(c, w);
+            else if (main == MAIN_ID.MAIN_MONEY && assistant == 24) SendMoney(c, w);
+            else if (main == MAIN_ID.MAIN_MONEY && assistant == 28) ChangeSafeBoxPassword(c, w);
             else if (main == 115 && assistant == 3) ChangePassword(c, w);
             else if (main == 115 && assistant == 10) NameById(c, w);
-            else if (main == 106 && assistant == 1) LockPhone(c, w);
+            else if (main == MAIN_ID.MAIN_PHONE && assistant == 1) LockPhone(c, w);
             else Log("hall: no answer for " + main + "/" + assistant);
         }
 
@@ -110,7 +110,7 @@ namespace GameServer
         void Version(Connection c, Wire w, uint assistant)
         {
             int type = w.Int();
-            c.Send(new Wire(250, assistant, 0, r =>
+            c.Send(new Wire(MAIN_ID.MAIN_MOBILE, assistant, 0, r =>
             {
                 r.Int(type).Str(version, 20);
                 if (assistant == 4) r.Int(GamePower);
@@ -120,8 +120,8 @@ namespace GameServer
         void GameList(Connection c)
         {
             SendNotice(c);
-            c.Send(new Wire(101, 1, 0, r => r.UInt(80).UInt(1).UInt(1).Str("牛牛", 61).Align(4).UInt(0)));
-            c.Send(new Wire(101, 2, 0, r =>
+            c.Send(new Wire(MAIN_ID.MAIN_HALL_INFO, 1, 0, r => r.UInt(80).UInt(1).UInt(1).Str("牛牛", 61).Align(4).UInt(0)));
+            c.Send(new Wire(MAIN_ID.MAIN_HALL_INFO, 2, 0, r =>
             {
                 for (int i = 0; i < games.Count; i++)
                     r.At(20 + 148 * i).Align(4).UInt(148).UInt(2).UInt(1).UInt(games[i].id).Str(games[i].name, 61).Str(string.Empty, 61).Align(4).UInt(0).Byte(0);
@@ -135,7 +135,7 @@ namespace GameServer
             Game g = GameById(nameId);
             if (g == null)
             {
-                c.Send(new Wire(101, 3, 10, r => r.UInt(kind).UInt(nameId)));
+                c.Send(new Wire(MAIN_ID.MAIN_HALL_INFO, 3, 10, r => r.UInt(kind).UInt(nameId)));
                 return;
             }
             byte[] table = new byte[31];
@@ -143,7 +143,7 @@ namespace GameServer
             Array.Copy(text, table, text.Length);
             int people = Seated(g);
             // One room a game; the last packet of a list carries handle code 10.
-            c.Send(new Wire(101, 3, 10, r =>
+            c.Send(new Wire(MAIN_ID.MAIN_HALL_INFO, 3, 10, r =>
             {
                 r.UInt(kind).UInt(nameId);
                 r.UInt(240).UInt(3).UInt(0).UInt(kind).UInt(g.id).UInt(g.roomId).UInt((uint)people).UInt((uint)g.seats).UInt(DeskCount).UInt((uint)g.port)
@@ -159,7 +159,7 @@ namespace GameServer
             foreach (Game g in games)
             {
                 long money = c.account.coins[g.id];
-                c.Send(new Wire(121, 22, 0, r => r.Int((int)g.id).Str(g.name, 30).Align(8).Long(money)));
+                c.Send(new Wire(MAIN_ID.MAIN_MONEY, 22, 0, r => r.Int((int)g.id).Str(g.name, 30).Align(8).Long(money)));
             }
         }
     
@@ -183,7 +183,7 @@ namespace GameServer
         void OpenSafeBox(Connection c)
         {
             Account a = c.account;
-            c.Send(new Wire(121, 21, 0, r =>
+            c.Send(new Wire(MAIN_ID.MAIN_MONEY, 21, 0, r =>
             {
                 r.Int(a.id).Align(8).Long(a.bank).Long(0).Long(0).Int(1);
                 for (int i = 0; i < NetConstDefine.PASSWORD_LEN; i++) r.Byte(0);
@@ -267,7 +267,7 @@ namespace GameServer
             string old = w.Str(50), md5 = w.Str(50);
             bool ok = old == c.account.bankMd5;
             if (ok) c.account.bankMd5 = md5;
-            c.Send(new Wire(121, 28, ok ? 1u : 2u, null));
+            c.Send(new Wire(MAIN_ID.MAIN_MONEY, 28, ok ? 1u : 2u, null));
         }
 
         // 1 locks the account to the machine the request names and answers 15; 0 unlocks, 17.
@@ -279,7 +279,7 @@ namespace GameServer
             Account a = c.account;
             a.locked = type == 1;
             a.machine = a.locked ? machine : null;
-            c.Send(new Wire(106, 1, 0, r => r.UInt((uint)a.id).UInt(type).UInt(a.locked ? 15u : 17u)));
+            c.Send(new Wire(MAIN_ID.MAIN_PHONE, 1, 0, r => r.UInt((uint)a.id).UInt(type).UInt(a.locked ? 15u : 17u)));
         }
     }
 }

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using cyteLix.Net;
 using cyteLix.Net.protcol;
 
 namespace GameServer
@@ -67,7 +68,7 @@ namespace GameServer
                 s.Coins += change[i];
                 long delta = change[i];
                 foreach (Seat o in room.seats)
-                    server.Send(o, new Wire(103, 6, 0, w => w.Int(s.id).Align(8).Long(0).Long(delta).Long(0).Byte(0).Byte(0).Byte(0).Byte(0)
+                    server.Send(o, new Wire(PMessageID.MDM_GR_USER, PMessageID.MDM_GR_P_2_REFRESH_USER_INFO, 0, w => w.Int(s.id).Align(8).Long(0).Long(delta).Long(0).Byte(0).Byte(0).Byte(0).Byte(0)
                         .Align(8).Byte(0).Align(8).Long(0).Long(0).Int(0).Int(0).Int(0).Int(0).Int(0)));
             }
             server.HandOver(room, d);

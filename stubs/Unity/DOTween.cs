@@ -12,7 +12,7 @@ namespace DG.Tweening
     public enum Ease { Linear, OutCubic, InCubic, OutQuad }
     public enum PathType { Linear, CatmullRom }
     public enum PathMode { Full3D }
-    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum RotateMode { LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -227,7 +227,7 @@ namespace DG.Tweening
         public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode)
         {
             Quaternion start = t.localRotation;
-            return Make(t, () => 0f, k => t.localRotation = mode == RotateMode.LocalAxisAdd ? start * Quaternion.Euler(endValue * k) : Quaternion.Euler(endValue * k), 1f, (a, b, k) => k, duration);
+            return Make(t, () => 0f, k => t.localRotation = start * Quaternion.Euler(endValue * k), 1f, (a, b, k) => k, duration);
         }
         public static Tweener DOPath(this Transform t, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10)
         {

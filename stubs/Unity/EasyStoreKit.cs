@@ -2,10 +2,7 @@
 // unpaid, as a device that cannot make payments does, so no product loads and nothing is bought.
 using System;
 
-public class StoreKitProduct
-{
-    public string identifier;
-}
+public class StoreKitProduct { }
 
 public static class EasyStoreKit
 {

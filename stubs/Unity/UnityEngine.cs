@@ -41,7 +41,6 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
@@ -150,10 +149,6 @@ namespace UnityEngine
         public static Color red { get { return new Color(1, 0, 0, 1); } }
         public static Color green { get { return new Color(0, 1, 0, 1); } }
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
-        public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
-        public static bool operator !=(Color x, Color y) { return !(x == y); }
-        public override bool Equals(object o) { return o is Color && this == (Color)o; }
-        public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode(); }
     }
 
     public struct Rect
@@ -375,7 +370,7 @@ namespace UnityEngine
 
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform mParent;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -387,7 +382,6 @@ namespace UnityEngine
         public Transform root { get { return mParent == null ? this : mParent.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -484,7 +478,6 @@ namespace UnityEngine
         static int w = 1366, h = 768;
         public static int width { get { return w; } }
         public static int height { get { return h; } }
-        public static void SetResolution(int width, int height, bool fullscreen) { w = width; h = height; }
     }
 
     public static class Input
@@ -546,16 +539,10 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public class Coroutine : YieldInstruction { internal bool done; }
-    public class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1 : 0; } }
     }
 
     public static class Resources
@@ -595,8 +582,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture.name }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { name = texture.name }; }
     }
 
     public class Material : Object
@@ -606,10 +592,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] bool mEnabled = true;
         public int sortingOrder;
         public Material material = new Material();
-        public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
     }
 
     public class SpriteRenderer : Renderer
@@ -683,7 +667,7 @@ namespace UnityEngine
     }
 
     // A real HTTP request, made in the background; isDone turns true when it ends.
-    public class WWW : YieldInstruction, IDisposable
+    public class WWW : YieldInstruction
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         volatile bool done;
@@ -709,7 +693,6 @@ namespace UnityEngine
         public string error { get { return done ? err : null; } }
         public byte[] bytes { get { return data; } }
         public float progress { get { return done ? 1 : 0; } }
-        public void Dispose() { }
     }
 
     public class AndroidJavaObject : IDisposable
@@ -738,7 +721,6 @@ namespace UnityEngine
         public MonoBehaviour owner;
         public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         public object waitFor;
-        public float waitUntil;
         public Coroutine handle = new Coroutine();
     }
 
@@ -904,7 +886,6 @@ namespace UnityEngine
         static bool Ready(RunningCoroutine r)
         {
             object w = r.waitFor;
-            if (w is WaitForSeconds) return Time.now >= r.waitUntil;
             if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
             if (w is WWW) return ((WWW)w).isDone;
             if (w is Coroutine) return ((Coroutine)w).done;
@@ -924,7 +905,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator) { r.stack.Push((IEnumerator)y); continue; }
                 r.waitFor = y;
-                if (y is WaitForSeconds) r.waitUntil = Time.now + ((WaitForSeconds)y).seconds;
                 return;
             }
             r.handle.done = true;

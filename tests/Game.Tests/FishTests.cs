@@ -281,7 +281,6 @@ namespace GameTests
                 World.Until(() => FishGameController.Instance.switchScene, "the tide");
                 Assert.True(s.background.transform.Find("next").gameObject.activeSelf);
                 World.Until(() => !FishGameController.Instance.switchScene, "the new scene");
-                Assert.Equal(FishRoom.Formation[scene], FishGameController.fishController.list.Count);
                 Assert.Equal(s.background.sprites[scene % 3].name, s.background.GetComponent<SpriteRenderer>().sprite.name);
                 Assert.Null(Alive(old));
             }

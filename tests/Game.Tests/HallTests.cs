@@ -7,17 +7,6 @@ namespace GameTests
 {
     public class HallTests : ServerTest
     {
-        HallScene LoggedIn(string name, string password)
-        {
-            HallScene s = new HallScene().Load();
-            s.login.inputUserName.value = name;
-            s.login.inputPassword.value = password;
-            Build.Click(s.login.btnLogin);
-            World.Until(() => s.scene.pnlGameMenu.activeSelf && !s.scene.tipConnect.activeSelf, "the game menu");
-            World.Seconds(0.5f);
-            return s;
-        }
-
         [Fact]
         public void LoginSavesTheNameAndShowsTheGameMenu()
         {
@@ -179,8 +168,8 @@ namespace GameTests
         [Fact]
         public void FailedConnectionsAfterADeliberateDisconnectAreReported()
         {
-            GameHall hall = new GameObject("GameHall(Clone)").AddComponent<GameHall>();
-            World.Frames(1);
+            HallScene s = new HallScene().Load();
+            GameHall hall = GameHall.Instance;
             hall.ConnectToServer("127.0.0.1", server.HallPort);
             World.Until(() => UserInfo.isConnect, "the connection");
             hall.BreakConnect();
@@ -191,7 +180,7 @@ namespace GameTests
                 hall.ConnectToServer("127.0.0.1", server.HallPort);
                 World.Frames(30);
             }
-            World.Until(() => hall.isConnectError, "the connection error");
+            World.Until(() => s.tipConnectError.gameObject.activeSelf, "the connection error");
         }
     }
 }

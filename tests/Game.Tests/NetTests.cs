@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -136,38 +137,25 @@ namespace GameTests
                 peer.NoDelay = true;
                 NetworkStream s = peer.GetStream();
                 s.Write(Header(24, 9, 7, 5, 0), 0, 20);
-                s.Flush();
+                // The header alone is no packet: nothing is handed out until its body follows.
+                for (int i = 0; i < 50; i++) { cs.netManager.OnUpdate(); Thread.Sleep(1); }
+                Assert.Empty(log);
                 s.Write(new byte[] { 1, 2, 3, 4 }, 0, 4);
                 Wait(() => log.Count > 0, cs.netManager.OnUpdate);
+                // Two packets back to back, read into the socket's one buffer, arrive whole and distinct.
+                byte[] two = Header(21, 8, 1, 0, 0).Concat(new byte[] { 10 }).Concat(Header(21, 8, 2, 0, 0)).Concat(new byte[] { 20 }).ToArray();
+                s.Write(two, 0, two.Length);
+                Wait(() => second.packets.Count == 3, cs.netManager.OnUpdate);
             }
-            Assert.Equal(new[] { "first", "second" }, log);
+            Assert.Equal(new[] { "first", "second", "first", "second", "first", "second" }, log);
+            Assert.Equal(new uint[] { 1, 2 }, second.packets.Skip(1).Select(q => q.header.bAssistantID));
+            Assert.Equal(new byte[] { 10, 20 }, second.packets.Skip(1).Select(q => q.bytes[20]));
             NetPacket p = second.packets[0];
             Assert.Equal(9u, p.header.bMainID);
             Assert.Equal(7u, p.header.bAssistantID);
             Assert.Equal(5u, p.header.bHandleCode);
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, new[] { p.bytes[20], p.bytes[21], p.bytes[22], p.bytes[23] });
             Assert.Equal(Thread.CurrentThread.ManagedThreadId, second.thread);
-        }
-
-        [Fact]
-        public void QueuedPacketIsACopyOfTheSocketsBuffer()
-        {
-            NetManager manager = new NetManager(null);
-            List<string> log = new List<string>();
-            Recorder r = new Recorder("r", true, log);
-            manager.AddHandler(r);
-            NetPacket reused = new NetPacket();
-            reused.bytes[20] = 1;
-            reused.header.bMainID = 100;
-            manager.AddPacket(reused);
-            reused.bytes[20] = 2;
-            reused.header.bMainID = 101;
-            manager.AddPacket(reused);
-            manager.OnUpdate();
-            Assert.Equal(2, r.packets.Count);
-            Assert.Equal(1, r.packets[0].bytes[20]);
-            Assert.Equal(100u, r.packets[0].header.bMainID);
-            Assert.Equal(2, r.packets[1].bytes[20]);
         }
 
         [Fact]

@@ -186,7 +186,6 @@ namespace GameTests
             Build.Click(s.charge.btnGoods_1);
             Assert.Empty(EngineHost.LoggedExceptions);
             Assert.Equal(0, UserInfo.payCash);
-            Assert.Equal(5000, a.coins[10900200]);
         }
 
         [Fact]

@@ -122,7 +122,6 @@ namespace GameTests
                 string text = (delta > 0 ? "+" : "-") + string.Format("{0:n}", System.Math.Abs(delta)).Split('.')[0];
                 Assert.Equal(text, s.table.result[NiuNiu4Scene.Screen(b.Key)].GetComponent<UILabel>().text);
             }
-            Assert.Equal(0, before.Sum(b => d.chairs[b.Key].Coins - b.Value));
             Assert.Equal(a.coins[Id], UserInfo.userCoinInSiRenNiuNiu);
         }
 

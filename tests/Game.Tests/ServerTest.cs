@@ -49,6 +49,18 @@ namespace GameTests
             return hall;
         }
 
+        /// <summary>The login scene, logged in through its login dialog, with the game menu up.</summary>
+        internal HallScene LoggedIn(string name, string password)
+        {
+            HallScene s = new HallScene().Load();
+            s.login.inputUserName.value = name;
+            s.login.inputPassword.value = password;
+            Build.Click(s.login.btnLogin);
+            World.Until(() => s.scene.pnlGameMenu.activeSelf && !s.scene.tipConnect.activeSelf, "the game menu");
+            World.Seconds(0.5f);
+            return s;
+        }
+
         /// <summary>Picks the game's first room, as its game and room buttons do.</summary>
         protected void ChooseRoom(global::Game game)
         {

@@ -31,9 +31,6 @@ public enum RecycleModel
     Parent,
 }
 
-/// <summary>
-/// The values follow the camera: RollBack is the scene turned by 180 degrees.
-/// </summary>
 public enum FishGameView
 {
     RollBack = 0,
