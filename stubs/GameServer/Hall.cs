@@ -236,7 +236,7 @@ namespace GameServer
                 if (to.hall != null) to.hall.Send(pro, 0);
             }
             Log("hall: " + a.name + " sends " + pro.i64Money + " to " + pro.destUserID + ", code " + code);
-            pro.header.bMainID = 121;
+            pro.header.bMainID = MAIN_ID.MAIN_MONEY;
             pro.header.bAssistantID = 24;
             c.Send(pro, code);
         }

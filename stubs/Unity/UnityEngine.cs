@@ -505,7 +505,6 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.WriteLine(message); }
-        public static void LogException(Exception e) { Console.WriteLine(e); }
     }
 
     public static class PlayerPrefs
@@ -649,10 +648,9 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1;
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            float k = mode == ForceMode2D.Force ? 0.02f / mass : 1f / mass;
+            float k = mode == ForceMode2D.Force ? 0.02f : 1f;
             velocity = new Vector2(velocity.x + force.x * k, velocity.y + force.y * k);
             Engine.bodies.Add(this);
         }
@@ -769,7 +767,7 @@ namespace UnityEngine
         public static void Report(Exception e)
         {
             EngineHost.LoggedExceptions.Add(e);
-            Debug.LogException(e);
+            Debug.LogError(e);
         }
 
         public static string PathOf(GameObject go)

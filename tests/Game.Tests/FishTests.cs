@@ -11,11 +11,8 @@ namespace GameTests
     public class FishTests : ServerTest
     {
         const uint Id = 70601800;
-        readonly List<string> log = new List<string>();
-
         public FishTests()
         {
-            server.Log = s => { lock (log) log.Add(s); };
             server.fishSeconds = 1000;
         }
 

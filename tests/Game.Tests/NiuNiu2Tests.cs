@@ -8,13 +8,6 @@ namespace GameTests
 {
     public class NiuNiu2Tests : ServerTest
     {
-        readonly List<string> log = new List<string>();
-
-        public NiuNiu2Tests()
-        {
-            server.Log = s => { lock (log) log.Add(s); };
-        }
-
         NiuNiu2Scene Enter(Account a)
         {
             LogIn(a.name, "secret1");

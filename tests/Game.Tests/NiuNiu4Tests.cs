@@ -10,13 +10,6 @@ namespace GameTests
     public class NiuNiu4Tests : ServerTest
     {
         const uint Id = 10900400;
-        readonly List<string> log = new List<string>();
-
-        public NiuNiu4Tests()
-        {
-            server.Log = s => { lock (log) log.Add(s); };
-        }
-
         NiuNiu4Scene Enter(Account a)
         {
             LogIn(a.name, "secret1");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GameServer;
 
 namespace GameTests
@@ -7,10 +8,12 @@ namespace GameTests
     public abstract class ServerTest : IDisposable
     {
         protected readonly Server server = new Server(0, new[] { 0, 0, 0, 0 });
+        /// <summary>What the server stand-in logged.</summary>
+        protected readonly List<string> log = new List<string>();
 
         protected ServerTest()
         {
-            server.Log = s => { };
+            server.Log = s => { lock (log) log.Add(s); };
             server.Start();
             Fresh();
         }

@@ -9,11 +9,8 @@ namespace GameTests
     public class TongBiTests : ServerTest
     {
         const uint Id = 10900600;
-        readonly List<string> log = new List<string>();
-
         public TongBiTests()
         {
-            server.Log = s => { lock (log) log.Add(s); };
             server.dealSeconds = 0.3;
         }
 
