@@ -88,9 +88,10 @@ namespace GameTests
             pro.UserID = 7;
             pro.destUserID = 9;
             pro.i64Money = 5000000000L;
-            pro.szMD5Pass = "abc";
+            // Text longer than its field is cut before the field's last byte; a null one is written empty.
+            pro.szMD5Pass = new string('a', 60);
             pro.szNickName = "玩家";
-            pro.szDestNickName = string.Empty;
+            pro.szDestNickName = null;
             pro.bUseDestID = 1;
             pro.uHandleCode = 3;
             pro.i64TranNoFetMon = -2;
@@ -106,14 +107,18 @@ namespace GameTests
             Assert.Equal(7, BitConverter.ToInt32(b, 20));
             Assert.Equal(5000000000L, BitConverter.ToInt64(b, 28));
             // Fixed-width GB2312 strings: 50 bytes each, NUL-padded.
-            Assert.Equal((byte)'a', b[48]);
+            Assert.Equal((byte)'a', b[96]);
+            Assert.Equal(0, b[97]);
             Assert.Equal(new byte[] { 0xCD, 0xE6, 0xBC, 0xD2, 0 }, new[] { b[98], b[99], b[100], b[101], b[102] });
             Assert.Equal(1, b[198]);
             Assert.Equal(3, BitConverter.ToInt32(b, 200));
             Assert.Equal(-2L, BitConverter.ToInt64(b, 204));
 
+            // An empty text field reads empty, whatever follows its leading NUL.
+            b[150] = (byte)'x';
             MSG_GP_RS_SendOrGetMoney back = new MSG_GP_RS_SendOrGetMoney();
             back.UnPack(b);
+            Assert.Equal(string.Empty, back.szDestNickName);
             Assert.Equal(212u, back.header.uMessageSize);
             Assert.Equal(9, back.destUserID);
             Assert.Equal(5000000000L, back.i64Money);
@@ -159,18 +164,28 @@ namespace GameTests
         }
 
         [Fact]
-        public void OversizedBodyRaisesDisconnect()
+        public void OversizedBodyOrALostPeerRaisesDisconnect()
         {
-            ClientSocket cs = new ClientSocket();
-            string reason = null;
-            cs.DisconnnectEvent += s => reason = s;
-            cs.Connect("127.0.0.1", Port);
-            using (TcpClient peer = listener.AcceptTcpClient())
+            // An oversized body, a peer that closes before a header or inside a body, and a reset.
+            byte[][] sent = { Header(20 + 2045, 1, 1, 0, 0), new byte[0], Header(30, 1, 1, 0, 0).Concat(new byte[3]).ToArray(), new byte[0] };
+            string[] expected = { "读取消息头失败", "读取消息头失败", "读取消息体失败", "读取消息头失败" };
+            for (int i = 0; i < sent.Length; i++)
             {
-                peer.GetStream().Write(Header(20 + 2045, 1, 1, 0, 0), 0, 20);
-                Wait(() => reason != null, () => { });
+                ClientSocket cs = new ClientSocket();
+                string reason = null;
+                cs.DisconnnectEvent += s => reason = s;
+                cs.Connect("127.0.0.1", Port);
+                using (TcpClient peer = listener.AcceptTcpClient())
+                {
+                    Wait(() => cs.connectStatus, () => { });
+                    peer.GetStream().Write(sent[i], 0, sent[i].Length);
+                    if (i == 3) peer.LingerState = new LingerOption(true, 0);
+                    if (i > 0) peer.Close();
+                    Wait(() => reason != null, () => { });
+                }
+                Assert.Contains(expected[i], reason);
+                Assert.False(cs.connectStatus);
             }
-            Assert.Contains("读取消息头失败", reason);
         }
 
         [Fact]

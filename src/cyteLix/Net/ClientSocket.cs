@@ -89,11 +89,10 @@ namespace cyteLix.Net
             {
 
                 int iReadCount = packet.socket.EndReceive(ar);
-                // Zero bytes means the peer closed. The loop stops without raising
-                // DisconnnectEvent or clearing connectStatus.
+                // Zero bytes means the peer closed: reported below as a disconnect.
                 if (iReadCount < 1)
                 {
-                    return;
+                    throw new EndOfStreamException();
                 }
 
                 connectStatus = true;
@@ -128,13 +127,17 @@ namespace cyteLix.Net
                     }
                 }
             }
-            catch (SocketException)
-            {
-            }
             catch (Exception ex)
             {
-                // Any other failure, including the length check above, ends the loop because no
-                // new receive is started.
+                // Any failure, a closed or reset connection or the length check above, ends the
+                // loop because no new receive is started. A socket that Connect has since replaced
+                // ends quietly.
+                packet.socket.Close();
+                if (packet.socket != socket)
+                {
+                    return;
+                }
+                connectStatus = false;
                 if (this.DisconnnectEvent != null)
                 {
                     DisconnnectEvent("读取消息头失败-" + ex.ToString());
@@ -153,7 +156,7 @@ namespace cyteLix.Net
                 int iReadCount = packet.socket.EndReceive(ar);
                 if (iReadCount < 1)
                 {
-                    return;
+                    throw new EndOfStreamException();
                 }
                 packet.readLength += iReadCount;
                 if (packet.readLength < (int)packet.bodyLenght)
@@ -168,11 +171,14 @@ namespace cyteLix.Net
                     packet.socket.BeginReceive(packet.bytes, 0, NetPacket.HEAD_LEN, SocketFlags.None, ReceiveHeader, packet);
                 }
             }
-            catch (SocketException)
-            {
-            }
             catch (Exception ex)
             {
+                packet.socket.Close();
+                if (packet.socket != socket)
+                {
+                    return;
+                }
+                connectStatus = false;
                 if (this.DisconnnectEvent != null)
                 {
                     DisconnnectEvent("读取消息体失败-" + ex.ToString());

@@ -351,11 +351,11 @@ namespace cyteLix.Net
                 Array.Copy(bytes, ipos, tmp, 0, iLen);
                 ipos += iLen;
 
-                // Trailing NULs are dropped first. Then the text is cut at the first NUL found
-                // after position 0, so bytes after a terminator are dropped.
+                // Trailing NULs are dropped first. Then the text is cut at the first NUL, so bytes
+                // after a terminator are dropped.
                 strResult = System.Text.Encoding.GetEncoding("GB2312").GetString(tmp).TrimEnd((Char)0);
                 int index = strResult.IndexOf('\0');
-                if (index > 0)
+                if (index >= 0)
                 {
                     strResult = strResult.Substring(0, index);
                 }
@@ -558,10 +558,10 @@ namespace cyteLix.Net
         {
             try
             {
-                // The GB2312 bytes are copied as they are, without a terminator. The zeroed buffer
-                // supplies the NUL padding up to iLen.
-                byte[] tmp = System.Text.Encoding.GetEncoding("GB2312").GetBytes(s);
-                Array.Copy(tmp, 0, bytes, ipos, tmp.Length);
+                // The GB2312 bytes are copied as they are, cut to leave room for a terminator; the
+                // zeroed buffer supplies the NUL padding up to iLen. A null string is written empty.
+                byte[] tmp = System.Text.Encoding.GetEncoding("GB2312").GetBytes(s ?? string.Empty);
+                Array.Copy(tmp, 0, bytes, ipos, Math.Min(tmp.Length, iLen - 1));
                 // The cursor moves by iLen, not by the encoded length, so the next field stays at
                 // a fixed offset.
                 ipos += iLen;

@@ -238,8 +238,7 @@ namespace cyteLix.Net.protcol
             this.iCardShape = base.ReadInt();
             this.bGameType = base.ReadByte();
             this.iGameNoteSetType = base.ReadByte();
-            // bIsSuper is read as a full int straight after two bytes, with no pad before it,
-            // while later fields do have pads.
+            // bIsSuper is a full int after two bytes; ReadInt aligns it to 4 by itself.
             this.bIsSuper = base.ReadInt();
             base.Pad(4);
             this.iRobNtMoney = base.ReadInt();
