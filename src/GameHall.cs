@@ -142,6 +142,7 @@ public class GameHall : MonoBehaviour
 	public void ConnectToServer (string url, int port)
 	{
 		isStartReceiveData = true;
+		isInitiativeBreakConnect = false;
 		ghl = new GameHallLogic (client);
 		client.netManager.AddHandler (ghl);
 		try{
@@ -157,8 +158,8 @@ public class GameHall : MonoBehaviour
 	public void BreakConnect ()
 	{
 		UserInfo.isConnect = false;
-		client.CloseConnect ();
 		isInitiativeBreakConnect = true;
+		client.CloseConnect ();
 	}
 	
 	public void Login (string userName, string password, string mobileCode)
@@ -521,7 +522,7 @@ public class GameHall : MonoBehaviour
 			return;
 		}
 		
-		if (int.Parse (newVerSplit [0]) > int.Parse (currentVerSplit [0]) || int.Parse (newVerSplit [1]) > int.Parse (currentVerSplit [1])) {
+		if (int.Parse (newVerSplit [0]) > int.Parse (currentVerSplit [0]) || (int.Parse (newVerSplit [1]) > int.Parse (currentVerSplit [1]) && int.Parse (newVerSplit [0]) == int.Parse (currentVerSplit [0]))) {
 			
 			if (getVersionEvent != null) {
 				

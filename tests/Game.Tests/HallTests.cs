@@ -173,13 +173,16 @@ namespace GameTests
             hall.ConnectToServer("127.0.0.1", server.HallPort);
             World.Until(() => UserInfo.isConnect, "the connection");
             hall.BreakConnect();
+            World.Frames(30);
+            Assert.False(s.tipConnectError.gameObject.activeSelf);
+            hall.ConnectToServer("127.0.0.1", server.HallPort);
+            World.Until(() => UserInfo.isConnect, "the connection");
             server.Stop();
-            // Under .NET the deliberate close raises no event, so the first failure answers for it.
-            for (int i = 0; i < 2; i++)
-            {
-                hall.ConnectToServer("127.0.0.1", server.HallPort);
-                World.Frames(30);
-            }
+            World.Until(() => s.tipConnectError.gameObject.activeSelf, "the connection error");
+            // Broken on purpose with the connection already gone: the next failure is still reported.
+            s.tipConnectError.gameObject.SetActive(false);
+            hall.BreakConnect();
+            hall.ConnectToServer("127.0.0.1", server.HallPort);
             World.Until(() => s.tipConnectError.gameObject.activeSelf, "the connection error");
         }
     }
