@@ -146,7 +146,7 @@ public class BtnRoom : MonoBehaviour
 
         float cutMins;
         // Under 10000 the limit shows in thousands with decimals, so 2500 shows 2.5. Above that,
-        // integer division drops the fraction, so 15000 shows 1.
+        // it shows in ten-thousands, so 15000 shows 1.5.
         if (minCoinLimit < 10000)
         {
             cutMins = minCoinLimit / 1000.0f;
@@ -154,7 +154,7 @@ public class BtnRoom : MonoBehaviour
         }
         else
         {
-            cutMins = minCoinLimit / 10000;
+            cutMins = minCoinLimit / 10000.0f;
             lblCoinLimit.text = "(" + cutMins + "万)";
         }
         // Sprite bands: below 200000 is pri, 200000 to 2000000 is mid, anything above is adv.
@@ -183,7 +183,7 @@ public class BtnRoom : MonoBehaviour
         }
         else
         {
-            cutMins = minCoinLimit / 10000;
+            cutMins = minCoinLimit / 10000.0f;
             lblCoinLimit.text = "(" + cutMins + "万)";
         }
         try

@@ -14,7 +14,7 @@ public class DlgHelp : MonoBehaviour {
         PlayAnim();
     }
 
-    void OnDiable() {
+    void OnDisable() {
         ResetAnim();
     }
 

@@ -35,6 +35,12 @@ public class DlgSafeBoxPassword : MonoBehaviour {
         
     }
 
+    private void OnDestroy()
+    {
+        GameHall.Instance.changeSafeBoxPasswordSuccessEvent -= OnChangeSafeBoxPasswordSuccess;
+        GameHall.Instance.changeSafeBoxPasswordFailEvent -= OnChangeSafeBoxPasswordFail;
+    }
+
     //按钮单击事件
     private void InitUIEvent()
     {

@@ -33,6 +33,12 @@ public class DlgUserPassword : MonoBehaviour
 
 	}
 
+	void OnDestroy()
+	{
+		GameHall.Instance.changeUserPasswordSuccessEvent -= OnChangeUserPasswordSuccess;
+		GameHall.Instance.changeUserPasswordFailEvent -= OnChangeUserPasswordFail;
+	}
+
 	void InitUIEvent()
 	{
 		EventDelegate.Add(btnConfirm.onClick,OnBtnConfirmClick);

@@ -107,6 +107,7 @@ public class DlgVersionUpdate : MonoBehaviour
 			catch(System.Exception e)
 			{
 				Debug.LogError(e.ToString());
+				lblTip.text="安装失败！";
 			}
 		}
 		else

@@ -93,6 +93,10 @@ public class PnlGameNiuNiu2 : MonoBehaviour {
 		// auto-bet or auto-reveal fires for a table that is not on screen.
 		CancelInvoke();
 	}
+
+	void OnDestroy() {
+		GameHall.Instance.getGameCoinEvent -= OnGetGameCoin;
+	}
 	
 	/// <summary>
 	/// 初始化UI事件

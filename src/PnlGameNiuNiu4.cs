@@ -100,6 +100,11 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
         CancelInvoke();
     }
 
+    void OnDestroy()
+    {
+        GameHall.Instance.getGameCoinEvent -= OnGetGameCoin;
+    }
+
     void InitUIEvent()
     {
         EventDelegate.Add(btnStart.onClick, OnBtnStartClick);

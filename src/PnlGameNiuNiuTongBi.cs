@@ -95,6 +95,11 @@ public class PnlGameNiuNiuTongBi : MonoBehaviour
 		InitNetEvent_1();
 	}
 
+	void OnDestroy()
+	{
+		GameHall.Instance.getGameCoinEvent -= OnGetGameCoin;
+	}
+
 	/// <summary>
 	/// Each table button gets one click handler. Start and show-down are also called through Invoke
 	/// by name for auto-play, so they must keep these exact method names.

@@ -51,6 +51,8 @@ public class PnlMenu : MonoBehaviour
 
 	void OnDestroy()
 	{
+		GameHall.Instance.getGameCoinEvent -= OnGetGameCoinCount;
+		GameHall.Instance.onUpdateSystemMsg -= UpdateSystemMsg;
 		GameHall.Instance.getRoomListEvent -= OnGetRoomList;
 		GameHall.Instance.OnLoginSuccessEvent -= InitPanelShow;
 	}

@@ -31,6 +31,14 @@ public class SafeBoxPnlGet : MonoBehaviour
 		RefreshPanelShow();
 	}
 
+	void OnDestroy()
+	{
+		GameHall.Instance.getCoinFromSafeBoxSuccessEvent -= OnGetCoinSuccess;
+		GameHall.Instance.getCoinFromSafeBoxFailEvent -= OnGetCoinFail;
+		GameHall.Instance.getGameCoinEvent -= OnGetGameCoinSuccess;
+		GameHall.Instance.openSafeBoxEvent -= OnOpenSafeBox;
+	}
+
 	public void RefreshPanelShow()
 	{
 		switch(UserInfo.gameID)

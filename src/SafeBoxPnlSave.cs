@@ -22,6 +22,13 @@ public class SafeBoxPnlSave : MonoBehaviour
         RefreshPanelShow();
     }
 
+    void OnDestroy()
+    {
+        GameHall.Instance.saveCoinToSafeBoxSuccessEvent -= OnSaveCoinSuccess;
+        GameHall.Instance.saveCoinToSafeBoxFailEvent -= OnSaveCoinFail;
+        GameHall.Instance.getGameCoinEvent -= OnGetGameCoinSuccess;
+    }
+
     void RefreshPanelShow()
     {
         switch (UserInfo.gameID)

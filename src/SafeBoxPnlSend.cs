@@ -25,6 +25,14 @@ public class SafeBoxPnlSend : MonoBehaviour
         RefreshPanelShow();
     }
 
+    void OnDestroy()
+    {
+        GameHall.Instance.sendCoinSuccessEvent -= OnSendSuccess;
+        GameHall.Instance.sendCoinFailEvent -= OnSendFail;
+        GameHall.Instance.GetUserNameByIdSuccessEvent -= OnGetUserNameSuccess;
+        GameHall.Instance.GetUserNameByIdFailEvent -= OnGetUserNameFail;
+    }
+
     void RefreshPanelShow()
     {
         switch (UserInfo.gameID)

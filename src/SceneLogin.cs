@@ -195,7 +195,14 @@ public class SceneLogin : MonoBehaviour {
 
     void OnDestroy()
     {
+        GameHall.Instance.OnLoginSuccessEvent -= OnLoginSuccess;
+        GameHall.Instance.OnLoginFailEvent -= OnLoginFail;
+        GameHall.Instance.OnLoginUnlocalEvent -= OnLoginUnlocal;
+        GameHall.Instance.OnLoginLockEvent -= OnLoginLock;
+        GameHall.Instance.connectSuccessEvent -= OnConnectServerSuccess;
         GameHall.Instance.receiveUserCoinEvent -= OnReceiveUserCoin;
+        GameHall.Instance.getVersionEvent -= OnGetVersionMSG;
+        GameHall.Instance.loginLockMobileCodeEvent -= OnLoginLockMobileCode;
     }
 
     /// <summary> 播放背景音乐. </summary>

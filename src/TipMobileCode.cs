@@ -37,6 +37,14 @@ public class TipMobileCode : MonoBehaviour
         CancelInvoke();
     }
 
+    void OnDestroy()
+    {
+        GameHall.Instance.OnLoginSuccessEvent -= OnLoginSuccess;
+        GameHall.Instance.OnLoginFailEvent -= OnLoginFail;
+        GameHall.Instance.OnLoginUnlocalEvent -= OnLoginUnlocal;
+        GameHall.Instance.OnLoginLockEvent -= OnLoginLock;
+    }
+
     void InitUIEvent()
     {
         EventDelegate.Add(btnConfirm.onClick, OnBtnConfirmClick);

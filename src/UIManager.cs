@@ -317,7 +317,7 @@ public class UIManager : MonoBehaviour {
 
     public void OpenHelpPanel()
     {
-        GameObject a = subPanel.Find("HelpPanel").gameObject;
+        GameObject a = SubPanel.Find("HelpPanel").gameObject;
         if (!helpInit)
         {
             helpInit = true;

@@ -12,9 +12,9 @@ public class UmengManager : MonoBehaviour {
         Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
     }
 
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
-
+        isPause = pauseStatus;
         if (isPause)
         {
             Umeng.Analytics.onPause();
@@ -23,7 +23,6 @@ public class UmengManager : MonoBehaviour {
         { 
             Umeng.Analytics.onResume(Umeng.Analytics.AppKey,Umeng.Analytics.ChannelId);
         }
-        isPause = !isPause;
     }
 
     void OnApplicationQuit()

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -138,6 +140,8 @@ namespace GameTests
         {
             server.AddAccount("alice1", "secret1", 5000);
             HallScene s = LoggedIn("alice1", "secret1");
+            Build.Click(s.menu.btnSafeBox);
+            World.Frames(2);
             Build.Click(s.menu.btnStartGame);
             World.Until(() => Application.loadedLevelName == "SceneNiuNiu4", "the four-player scene");
             Assert.Equal(10900400u, UserInfo.gameID);
@@ -153,6 +157,10 @@ namespace GameTests
                 Application.LoadLevel("SceneNiuNiu4");
                 World.Frames(1);
             }
+            // The hall outlives the scene: none of its handlers is left on a destroyed object.
+            foreach (FieldInfo f in typeof(GameHall).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (f.GetValue(GameHall.Instance) is Delegate d)
+                    Assert.All(d.GetInvocationList(), h => Assert.False(h.Target is MonoBehaviour mb && mb == null, f.Name));
 
             UserInfo.isConnect = false;
             s = LoggedIn("alice1", "secret1");
