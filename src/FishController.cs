@@ -150,8 +150,9 @@ public class FishController : MonoBehaviour {
         {
             list[ids[i]].PauseMove();
         }
-        // Pausing resumes on its own after 10 seconds; MoveAgain does nothing if the state was
-        // already set back to Normal.
+        // Pausing resumes on its own 10 seconds after the last pause; MoveAgain does nothing if the
+        // state was already set back to Normal.
+        CancelInvoke("MoveAgain");
         Invoke("MoveAgain", 10);
     }
 
@@ -254,8 +255,8 @@ public class FishController : MonoBehaviour {
         if (locklist.Count == 0)
             return GetLockFish(PlayerController.currentPlayer);
 
-        // The index moves forward one step; once it is at or past the end it wraps to 0.
-        lockIndex = lockIndex >= locklist.Count ? 0 : lockIndex + 1;
+        // The index moves forward one step; past the last entry it wraps to 0.
+        lockIndex = lockIndex + 1 >= locklist.Count ? 0 : lockIndex + 1;
 
         // Entries that left the screen or equal the current target are removed in place, so the
         // same index is checked again after each removal.

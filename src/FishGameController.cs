@@ -424,9 +424,7 @@ public class FishGameController : MonoBehaviour
         }
         PlayerController.GetPlayerByID((int)single.chairID).fishScore += single.taskPrize;
         UIManager.taskPanel.Receive((int)single.taskID);
-        // The popup shows double the amount credited to the score. For example, a taskPrize of 50
-        // adds 50 but displays 100.
-        UIManager.messageBox.CoinReward(single.taskPrize*2);
+        UIManager.messageBox.CoinReward(single.taskPrize);
     }
 
     public void PutScore(MSG_GR_R_FangFen score)

@@ -73,12 +73,11 @@ public class Jetton : MonoBehaviour
     public void SetIndex(int index)
     {
         id = index;
-        // Only the chip in slot 0 expires, 2 s after it becomes active there. Any index change
-        // cancels the pending hide.
+        // Only the chip in slot 0 expires, 2 s after it last becomes active there. Any call
+        // cancels the pending hide first.
+        CancelInvoke("HideJetton");
         if (index == 0 && gameObject.activeSelf)
             Invoke("HideJetton", 2f);
-        else
-            CancelInvoke("HideJetton");
     }
     void HideJetton()
     {

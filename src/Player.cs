@@ -200,6 +200,7 @@ public class Player : MonoBehaviour {
         get { return _lockFish_c;}
         set { 
             if (value == null) {
+                RevokeLocked(_lockFish_c);
                 _lockFish_c = value;
                 HideLockline();
                 UIManager.gamePanel.CloseLockShoot();
@@ -468,7 +469,7 @@ public class Player : MonoBehaviour {
         if (lockedFishlist.Count == 0) {
             return FishGameController.fishController.GetLockFish(this);
         }
-        lickedIndex = lickedIndex >= lockedFishlist.Count ? 0 : lickedIndex + 1;
+        lickedIndex = lickedIndex + 1 >= lockedFishlist.Count ? 0 : lickedIndex + 1;
         while (lickedIndex < lockedFishlist.Count) {
             if (lockedFishlist[lickedIndex].inScreen) {
                 if (!locked || lockedFishlist[lickedIndex].kind > locked.kind) {

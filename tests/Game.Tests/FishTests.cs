@@ -208,6 +208,10 @@ namespace GameTests
             Transform gun = Me.transform.Find("gun");
             float turns = (gun.GetComponent<Gun>().ShootAngle(big[1].transform.position) - gun.localEulerAngles.z) / 360;
             Assert.Equal(System.Math.Round(turns), turns, 4);
+            // Past the last fish in the list, the lock comes round to the first again.
+            for (int i = 0; i < 3; i++) Build.Click(s.Hud("Lock").gameObject);
+            World.Frames(2);
+            Assert.Same(big[0], Me.lockFish_c);
         }
 
         [Fact]
@@ -307,7 +311,7 @@ namespace GameTests
             Assert.True(task.Find("receive").gameObject.activeSelf);
             Assert.False(task.Find("done").gameObject.activeSelf);
             Assert.False(s.Hud("Menu/point").gameObject.activeSelf);
-            Assert.Equal("x200", s.Sub("MessageBox/Coin/value").GetComponent<UILabel>().text);
+            Assert.Equal("x100", s.Sub("MessageBox/Coin/value").GetComponent<UILabel>().text);
         }
 
         [Fact]
