@@ -275,9 +275,11 @@ public class GameNiuNiu2 : MonoBehaviour
         }
         else
         {
-            // Add throws if the same user ID is already pending, for example after a second
-            // refresh inside the two-second window.
-            userListCurrent.Add((int)pro.dwUserID, pro.dwMoney);
+            // A second refresh inside the two-second window adds to the pending delta.
+            if (userListCurrent.ContainsKey((int)pro.dwUserID))
+                userListCurrent[(int)pro.dwUserID] += pro.dwMoney;
+            else
+                userListCurrent.Add((int)pro.dwUserID, pro.dwMoney);
             // One delayed flush serves every user queued before it runs.
             if (!IsInvoking("RefreshUserListInfo"))
             {

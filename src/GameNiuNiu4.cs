@@ -279,8 +279,11 @@ public class GameNiuNiu4 : MonoBehaviour
         else
         {
             Debug.LogError("刷新用户信息，当前用户不再用户列表之中");
-            // Add throws if this user ID is already waiting for the delayed flush.
-            userListCurrent.Add((int)pro.dwUserID, pro.dwMoney);
+            // A user ID already waiting for the delayed flush adds to its pending delta.
+            if (userListCurrent.ContainsKey((int)pro.dwUserID))
+                userListCurrent[(int)pro.dwUserID] += pro.dwMoney;
+            else
+                userListCurrent.Add((int)pro.dwUserID, pro.dwMoney);
             if (!IsInvoking("RefreshUserListInfo"))
             {
                 Invoke("RefreshUserListInfo", 2);

@@ -156,8 +156,11 @@ public class GameNiuNiuTongBi : MonoBehaviour
         }
         else
         {
-            // Add throws on a duplicate user ID while a flush is still pending.
-            userListCurrent.Add((int)pro.dwUserID, pro.dwMoney);
+            // A duplicate user ID while a flush is still pending adds to the pending delta.
+            if (userListCurrent.ContainsKey((int)pro.dwUserID))
+                userListCurrent[(int)pro.dwUserID] += pro.dwMoney;
+            else
+                userListCurrent.Add((int)pro.dwUserID, pro.dwMoney);
             if (!IsInvoking("RefreshUserListInfo"))
             {
                 Invoke("RefreshUserListInfo", 2);

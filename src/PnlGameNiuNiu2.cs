@@ -1013,7 +1013,7 @@ public class PnlGameNiuNiu2 : MonoBehaviour {
 		btnShowDown.gameObject.SetActive(true);
 			
 		timeCount.SetActive(true);
-		timeCount.GetComponent<TimeCount>().InitTimeCount(15, 0.05f);
+		timeCount.GetComponent<TimeCount>().InitTimeCount(pro.iCallScoreTime, 0.05f);
 			
 		CheckInvoke();
 			

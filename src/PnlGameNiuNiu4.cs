@@ -1303,8 +1303,10 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             }
 
             // This is the same one-fifth unit as in OnBetBegin, taken from this chair's limit in
-            // the reconnect message. The long value is cast to int before the division.
+            // the reconnect message, and the auto bet's stake. The long value is cast to int
+            // before the division.
             int maxCount = (int)pro.iLimitNote[UserInfo.chairID] / 5;
+            minBet = maxCount;
 
             if (!GameNiuNiu4.Instance.isHog && isPlayerInGame[0])
             {                
@@ -1474,9 +1476,8 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
         }
         
         timeCount.SetActive(true);
-        // The countdown display is fixed at 15 s, while the auto show-down fires after
-        // pro.iCallScoreTime.
-        timeCount.GetComponent<TimeCount>().InitTimeCount(15.0f, 0.05f);
+        // The countdown shows the time left, after which the auto show-down fires.
+        timeCount.GetComponent<TimeCount>().InitTimeCount(pro.iCallScoreTime, 0.05f);
         if (isPlayerInGame[0])
         {
             CheckInvoke();

@@ -687,52 +687,52 @@ public class PnlGameNiuNiuTongBi : MonoBehaviour
 	/// <param name="pro"></param>
 	public void OnCol(MSG_GR_RS_TB_Col pro)
 	{
-		// A bAutoCard of 0 means auto-play was switched off for that station. Any pending auto
-		// ready or auto show-down is then cancelled.
+		// A bAutoCard of 0 means auto-play was switched off for that station. For the local
+		// station any pending auto ready or auto show-down is then cancelled.
 		if (pro.bAutoCard == 0)
 		{
 			userInfo[(pro.bDeskStation + 6 - UserInfo.chairID) % 6].GetComponent<PnlUserInfo>().RefreshIsHog(false);
-			isPlayerCol[(pro.bDeskStation + 6 - UserInfo.chairID) % 6] = false;
+			isPlayerCol[pro.bDeskStation] = false;
 
 			if (pro.bDeskStation == UserInfo.chairID)
 			{
 				isCol = false;
 				btnCol.gameObject.SetActive(true);
+
+				if (IsInvoking("OnBtnStartClick"))
+					CancelInvoke("OnBtnStartClick");
+
+				if (IsInvoking("OnBtnShowCardClick"))
+					CancelInvoke("OnBtnShowCardClick");
 			}
-
-			if (IsInvoking("OnBtnStartClick"))
-				CancelInvoke("OnBtnStartClick");
-
-			if (IsInvoking("OnBtnShowCardClick"))
-				CancelInvoke("OnBtnShowCardClick");
 		}
 		else
 		{
 			userInfo[(pro.bDeskStation + 6 - UserInfo.chairID) % 6].GetComponent<PnlUserInfo>().RefreshIsHog(true);
-			isPlayerCol[(pro.bDeskStation + 6 - UserInfo.chairID) % 6] = false;
+			isPlayerCol[pro.bDeskStation] = true;
 
 			if (pro.bDeskStation == UserInfo.chairID)
 			{
 				isCol = true;
 				btnUnCol.gameObject.GetComponent<BoxCollider>().enabled = true;
 				btnUnCol.gameObject.GetComponent<BtnUnColAnim_TB>().PlayAnim();
-			}
 
-			// Turning auto-play on acts in the current phase after one second. Other states
-			// schedule nothing.
-			switch (mState)
-			{
-				case GameState_TB.WaitForAgree:
-					{
-						Invoke("OnBtnStartClick", 1);
-					}
-					break;
-				case GameState_TB.WaitForShowCard:
-					{
-						Invoke("OnBtnShowCardClick", 1);
-					}
-					break;
+				// Turning auto-play on acts in the current phase after one second. Other states
+				// schedule nothing.
+				switch (mState)
+				{
+					case GameState_TB.WaitForAgree:
+						{
+							Invoke("OnBtnStartClick", 1);
+						}
+						break;
+					case GameState_TB.WaitForShowCard:
+						{
+							Invoke("OnBtnShowCardClick", 1);
+						}
+						break;
 
+				}
 			}
 		}
 	}

@@ -135,7 +135,9 @@ namespace GameServer
             {
                 w.Byte();
                 w.Skip(8);
-                Bet(d, p.chair, w.Long());
+                long note = w.Long();
+                server.Log("room " + room.game.name + ": " + p.id + " bets " + note);
+                Bet(d, p.chair, note);
             }
             else if (a == 89 && h.dealt && !h.shown[p.chair])
             {

@@ -66,12 +66,17 @@ namespace GameServer
                 Seat s = d.chairs[i];
                 if (s == null) continue;
                 s.Coins += change[i];
-                long delta = change[i];
                 foreach (Seat o in room.seats)
-                    server.Send(o, new Wire(PMessageID.MDM_GR_USER, PMessageID.MDM_GR_P_2_REFRESH_USER_INFO, 0, w => w.Int(s.id).Align(8).Long(0).Long(delta).Long(0).Byte(0).Byte(0).Byte(0).Byte(0)
-                        .Align(8).Byte(0).Align(8).Long(0).Long(0).Int(0).Int(0).Int(0).Int(0).Int(0)));
+                    server.Send(o, Refresh(s.id, change[i]));
             }
             server.HandOver(room, d);
+        }
+
+        /// <summary>The refresh (103/6) of a user's coins by a change.</summary>
+        public static Wire Refresh(int userId, long delta)
+        {
+            return new Wire(PMessageID.MDM_GR_USER, PMessageID.MDM_GR_P_2_REFRESH_USER_INFO, 0, w => w.Int(userId).Align(8).Long(0).Long(delta).Long(0).Byte(0).Byte(0).Byte(0).Byte(0)
+                .Align(8).Byte(0).Align(8).Long(0).Long(0).Int(0).Int(0).Int(0).Int(0).Int(0));
         }
     }
 

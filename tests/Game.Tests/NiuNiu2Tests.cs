@@ -126,6 +126,7 @@ namespace GameTests
             Assert.Equal(a.coins[10900200], GameBase.Instance.userlist[a.id].i64Money);
             Assert.True(s.Shown(s.table.btnStart));
             Assert.True(s.Shown(s.table.btnSwitchDesk));
+            RefreshAnUnlistedUserTwice(10900200);
         }
 
         [Fact]

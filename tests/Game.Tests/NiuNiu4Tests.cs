@@ -116,23 +116,7 @@ namespace GameTests
                 Assert.Equal(text, s.table.result[NiuNiu4Scene.Screen(b.Key)].GetComponent<UILabel>().text);
             }
             Assert.Equal(a.coins[Id], UserInfo.userCoinInSiRenNiuNiu);
-        }
-
-        RawClient LogOnBob(Account bob)
-        {
-            RawClient other = new RawClient(server.GameById(Id).port);
-            other.cs.SendPro(new MSG_GR_S_RoomLogon { uNameID = Id, dwUserID = bob.id, szMD5Pass = Server.Md5("secret2"), SN = "" });
-            other.Wait(100, 2);
-            return other;
-        }
-
-        /// <summary>Bob takes a seat, at the desk of the player already there if a chair is free.</summary>
-        Seat SeatBob(RawClient other, Account bob)
-        {
-            other.cs.SendPro(new MSG_GR_S_GetSeat());
-            Seat b = null;
-            World.Until(() => { lock (server.sync) b = server.rooms[Id].seats.Find(x => x.account == bob && x.desk >= 0); return b != null; }, "bob's seat");
-            return b;
+            RefreshAnUnlistedUserTwice(Id);
         }
 
         static void Agree(RawClient other, Seat b)
@@ -144,11 +128,11 @@ namespace GameTests
         public void APlayerWhoJoinsInAHandWatchesIt()
         {
             Account bob = server.AddAccount("bob123", "secret2", 5000);
-            RawClient other = LogOnBob(bob);
+            RawClient other = LogOnBob(Id, bob);
             Account a = server.AddAccount("alice1", "secret1", 5000);
             NiuNiu4Scene s = Enter(a);
             uint first = UserInfo.deskID;
-            Seat b = SeatBob(other, bob);
+            Seat b = SeatBob(Id, other, bob);
 
             // Alice changes table, bob's hand begins without her, and she changes back into it.
             Build.Click(s.table.btnSwitchDesk);
@@ -219,8 +203,15 @@ namespace GameTests
             World.Until(() => s.Shown(s.table.btnHog), "the grab buttons");
             Assert.False(s.Shown(s.table.btnSwitchDesk_2));
             Decline(s);
-            Build.Click(s.table.btnBet[0]);
+            Build.Click(s.bar.btnReturn);
+            Build.Click(s.scene.tipQuit.GetComponent<TipQuit>().btnConfirm);
+            World.Until(() => Application.loadedLevelName == "SceneLogin", "the login scene");
+
+            // Back while betting (station 20): the bet timer bets the least stake.
+            s = new NiuNiu4Scene().Load();
+            World.Until(() => s.Shown(s.table.btnBet[0]), "the bet buttons");
             World.Until(() => s.Shown(s.table.btnShowDown), "the show button");
+            lock (log) Assert.Contains(log, l => l.EndsWith(a.id + " bets 100"));
             int[] cards = s.cards[0].cardName.ToArray();
             Build.Click(s.bar.btnReturn);
             Build.Click(s.scene.tipQuit.GetComponent<TipQuit>().btnConfirm);
@@ -236,8 +227,8 @@ namespace GameTests
 
             // Bob comes to the room and the table; back as the banker while he has still to bet (station 20, betting).
             Account bob = server.AddAccount("bob123", "secret2", 5000);
-            RawClient other = LogOnBob(bob);
-            Seat b = SeatBob(other, bob);
+            RawClient other = LogOnBob(Id, bob);
+            Seat b = SeatBob(Id, other, bob);
             World.Until(() => s.Shown(s.users[NiuNiu4Scene.Screen(b.chair)]), "bob at the table");
             Agree(other, b);
             Ready(s);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using cyteLix.Net.protcol;
 using GameServer;
 
 namespace GameTests
@@ -80,6 +81,33 @@ namespace GameTests
             GameHall.Instance.GetGameCoin();
             World.Until(() => coins, "the coins for the game");
             GameHall.Instance.getGameCoinEvent -= got;
+        }
+
+        /// <summary>Bob, password secret2, logs on to the game's room over a second connection.</summary>
+        internal RawClient LogOnBob(uint game, Account bob)
+        {
+            RawClient other = new RawClient(server.GameById(game).port);
+            other.cs.SendPro(new MSG_GR_S_RoomLogon { uNameID = game, dwUserID = bob.id, szMD5Pass = Server.Md5("secret2"), SN = "" });
+            other.Wait(100, 2);
+            return other;
+        }
+
+        /// <summary>Bob takes a seat, at the desk of the player already there if a chair is free.</summary>
+        internal Seat SeatBob(uint game, RawClient other, Account bob)
+        {
+            other.cs.SendPro(new MSG_GR_S_GetSeat());
+            Seat b = null;
+            World.Until(() => { lock (server.sync) b = server.rooms[game].seats.Find(x => x.account == bob && x.desk >= 0); return b != null; }, "bob's seat");
+            return b;
+        }
+
+        /// <summary>Two coin refreshes for a user the room has not listed, as for one who left; the table takes both.</summary>
+        protected void RefreshAnUnlistedUserTwice(uint game)
+        {
+            lock (server.sync)
+                foreach (Seat p in server.rooms[game].seats)
+                    for (int i = 0; i < 2; i++) server.Send(p, Rules.Refresh(999999, 10));
+            World.Seconds(3);
         }
 
         public virtual void Dispose()

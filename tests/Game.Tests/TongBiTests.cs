@@ -1,5 +1,10 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using cyteLix.Net;
+using cyteLix.Net.protcol;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -101,6 +106,7 @@ namespace GameTests
             }
             World.Until(() => UserInfo.userCoinInTongBiNiuNiu == a.coins[Id], "the coins");
             Assert.True(s.Shown(s.table.btnStart));
+            RefreshAnUnlistedUserTwice(Id);
         }
 
         [Fact]
@@ -124,6 +130,43 @@ namespace GameTests
             World.Until(() => s.Shown(s.table.btnStart), "the game over");
             World.Seconds(5);
             Assert.False(d.playing);
+        }
+
+        [Fact]
+        public void AnotherPlayersAutoPlayLeavesTheLocalTurnAlone()
+        {
+            Account a = server.AddAccount("alice1", "secret1", 5000);
+            TongBiScene s = Enter(a);
+            Account bob = server.AddAccount("bob123", "secret2", 5000);
+            RawClient other = LogOnBob(Id, bob);
+            Seat b = SeatBob(Id, other, bob);
+            GameObject bobsMark = s.users[TongBiScene.Slot(b.chair)].flagHog;
+            other.cs.SendPro(new MSG_GR_RS_TB_Col { bDeskStation = (byte)b.chair, bAutoCard = 1 });
+            World.Until(() => s.Shown(bobsMark), "bob's auto-play mark");
+            World.Seconds(2);
+            Assert.True(s.Shown(s.table.btnStart));
+
+            // Alice's auto-play and then bob's going off reach her table in one frame: her auto ready stays.
+            Queue<NetPacket> queued = (Queue<NetPacket>)typeof(NetManager).GetField("packets", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameBase.Instance.client.netManager);
+            void Echoed(int chair)
+            {
+                Stopwatch watch = Stopwatch.StartNew();
+                while (true)
+                {
+                    lock (queued) if (queued.Any(p => p.header.bAssistantID == 66 && p.bytes[20] == chair)) return;
+                    Assert.True(watch.Elapsed.TotalSeconds < 10, "the auto-play echo");
+                    Thread.Sleep(1);
+                }
+            }
+            NGUIHost.Click(s.table.btnCol.gameObject);
+            Echoed((int)UserInfo.chairID);
+            other.cs.SendPro(new MSG_GR_RS_TB_Col { bDeskStation = (byte)b.chair, bAutoCard = 0 });
+            Echoed(b.chair);
+            World.Seconds(1.5f);
+            Assert.True(s.Shown(s.users[0].flagHog));
+            Assert.False(s.Shown(bobsMark));
+            Assert.False(s.Shown(s.table.btnStart));
+            other.cs.CloseConnect();
         }
 
         [Fact]
