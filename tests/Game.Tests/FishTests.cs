@@ -363,10 +363,7 @@ namespace GameTests
         {
             FishScene s = Ready(server.AddAccount("alice1", "secret1", 5000));
             server.Stop();
-            // A closed peer is noticed when a shot can no longer be sent.
-            EngineHost.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), true);
             World.Until(() => s.Sub("MessageBox/Message").gameObject.activeSelf, "the message");
-            EngineHost.SetMouse(Vector3.zero, false);
             Assert.Equal("网络连接异常，请重新登录...", s.Sub("MessageBox/Message/Box/value").GetComponent<UILabel>().text);
             Build.Click(s.Sub("MessageBox/Message/Box/confirm").gameObject);
             World.Until(() => Application.loadedLevelName == "SceneLogin", "the login scene");

@@ -217,15 +217,10 @@ namespace GameTests
             Build.Click(s.table.btnShowDown);
             World.Until(() => s.Shown(s.table.lblMyResult), "the result");
 
-            // After leaving twice, a lost connection still shows its error; a closed peer is
-            // noticed when a request can no longer be sent.
+            // After leaving twice, a lost connection still shows its error.
             World.Until(() => s.Shown(s.table.btnSwitchDesk), "the game over");
             server.Stop();
-            World.Until(() =>
-            {
-                if (s.Shown(s.table.btnSwitchDesk)) Build.Click(s.table.btnSwitchDesk);
-                return s.Shown(s.scene.tipConnectError);
-            }, "the connection error");
+            World.Until(() => s.Shown(s.scene.tipConnectError), "the connection error");
         }
     
 
