@@ -47,6 +47,9 @@ namespace cyteLix.Net
 
         public void CloseConnect()
         {
+            // Cleared first, so the receive loop that this close ends reports nothing, and even if
+            // Close throws, for example when no socket exists yet.
+            connectStatus = false;
             try
             {
                 socket.Close();
@@ -54,8 +57,6 @@ namespace cyteLix.Net
             catch (Exception)
             {
             }
-            // Cleared even if Close throws, for example when no socket exists yet.
-            connectStatus = false;
         }
         void ConnectionCallback(IAsyncResult ar)
         {
@@ -130,10 +131,10 @@ namespace cyteLix.Net
             catch (Exception ex)
             {
                 // Any failure, a closed or reset connection or the length check above, ends the
-                // loop because no new receive is started. A socket that Connect has since replaced
-                // ends quietly.
+                // loop because no new receive is started. A socket that CloseConnect closed, or that
+                // Connect has since replaced, ends quietly.
                 packet.socket.Close();
-                if (packet.socket != socket)
+                if (packet.socket != socket || !connectStatus)
                 {
                     return;
                 }
@@ -174,7 +175,7 @@ namespace cyteLix.Net
             catch (Exception ex)
             {
                 packet.socket.Close();
-                if (packet.socket != socket)
+                if (packet.socket != socket || !connectStatus)
                 {
                     return;
                 }
