@@ -280,8 +280,8 @@ public class GameBase : MonoBehaviour
             case Game.NiuNiu2:
                 if (userlist.ContainsKey(UserInfo.userID))
                 {
-                    if (userlist[UserInfo.userID].bUserState == (int) 21 ||
-                        userlist[UserInfo.userID].bUserState == (int) 20)
+                    if (userlist[UserInfo.userID].bUserState == UserState.USER_PLAY_GAME ||
+                        userlist[UserInfo.userID].bUserState == UserState.USER_CUT_GAME)
                     {
                         if (isGetGameStatus)
                         {
@@ -302,8 +302,8 @@ public class GameBase : MonoBehaviour
             case Game.NiuNiu4:
                 if (userlist.ContainsKey(UserInfo.userID))
                 {
-                    if (userlist[UserInfo.userID].bUserState == (int) 21 ||
-                        userlist[UserInfo.userID].bUserState == (int) 20)
+                    if (userlist[UserInfo.userID].bUserState == UserState.USER_PLAY_GAME ||
+                        userlist[UserInfo.userID].bUserState == UserState.USER_CUT_GAME)
                     {
                         if (isGetGameStatus)
                         {
@@ -326,9 +326,9 @@ public class GameBase : MonoBehaviour
             case Game.NiuNiuTongBi:
                 if (userlist.ContainsKey(UserInfo.userID))
                 {
-                    if (userlist[UserInfo.userID].bUserState == (int) 22 ||
-                        userlist[UserInfo.userID].bUserState == (int) 20 ||
-                        userlist[UserInfo.userID].bUserState == (int) 21)
+                    if (userlist[UserInfo.userID].bUserState == 22 ||
+                        userlist[UserInfo.userID].bUserState == UserState.USER_CUT_GAME ||
+                        userlist[UserInfo.userID].bUserState == UserState.USER_PLAY_GAME)
                     {
                         if (isGetGameStatus)
                         {
@@ -498,19 +498,19 @@ public class GameBase : MonoBehaviour
     {
         foreach (UserInfoStruct s in userlist.Values)
         {
-            if (s.bDeskNO == (int) pro.bDeskNO && s.bDeskStation == (int) pro.bDeskStation)
+            if (s.bDeskNO == pro.bDeskNO && s.bDeskStation == pro.bDeskStation)
             {
-                userlist[s.dwUserID].bUserState = 3;//3为游戏中状态
+                userlist[s.dwUserID].bUserState = UserState.USER_ARGEE;
             }
         }
 
-        if (pro.bDeskNO == (int)UserInfo.deskID && pro.bDeskStation == (int)UserInfo.chairID)
+        if (pro.bDeskNO == UserInfo.deskID && pro.bDeskStation == UserInfo.chairID)
         {
             if (userAgreeEvent != null)
                 userAgreeEvent((int)UserInfo.chairID);
             UserInfo.userState = pro.bAgreeGame;
         }
-        if (pro.bDeskNO == (int)UserInfo.deskID && pro.bDeskStation != (int)UserInfo.chairID)
+        if (pro.bDeskNO == UserInfo.deskID && pro.bDeskStation != UserInfo.chairID)
         {
             if (otherUserAgreeEvent != null)
                 otherUserAgreeEvent(pro.bDeskStation);
@@ -559,9 +559,9 @@ public class GameBase : MonoBehaviour
         MD5 mD5 =  MD5.Create();
         byte[] bytes = mD5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(s));
         string result = string.Empty;
-        foreach (byte var in bytes)
+        foreach (byte b in bytes)
         {
-            result += var.ToString("x2");
+            result += b.ToString("x2");
         }
         return result;
     }

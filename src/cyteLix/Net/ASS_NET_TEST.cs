@@ -13,9 +13,9 @@ namespace cyteLix.Net
     {
         public ASS_NET_TEST()
         {
-            header.bMainID = (uint)1;
-            header.bAssistantID = (uint)1;
-            header.bHandleCode = (uint)0;
+            header.bMainID = 1;
+            header.bAssistantID = 1;
+            header.bHandleCode = 0;
         }
 
 

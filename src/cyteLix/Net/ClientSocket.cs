@@ -124,7 +124,7 @@ namespace cyteLix.Net
                         // From here readLength counts body bytes only. The body goes at offset 20,
                         // right after the header.
                         packet.readLength = 0;
-                        packet.socket.BeginReceive(packet.bytes, NetPacket.HEAD_LEN, (int)packet.bodyLenght, SocketFlags.None, ReceiveBody, packet);
+                        packet.socket.BeginReceive(packet.bytes, NetPacket.HEAD_LEN, packet.bodyLenght, SocketFlags.None, ReceiveBody, packet);
                     }
                 }
             }
@@ -160,9 +160,9 @@ namespace cyteLix.Net
                     throw new EndOfStreamException();
                 }
                 packet.readLength += iReadCount;
-                if (packet.readLength < (int)packet.bodyLenght)
+                if (packet.readLength < packet.bodyLenght)
                 {
-                    packet.socket.BeginReceive(packet.bytes, NetPacket.HEAD_LEN + packet.readLength, (int)packet.bodyLenght - packet.readLength, SocketFlags.None, ReceiveBody, packet);
+                    packet.socket.BeginReceive(packet.bytes, NetPacket.HEAD_LEN + packet.readLength, packet.bodyLenght - packet.readLength, SocketFlags.None, ReceiveBody, packet);
                 }
                 else
                 {

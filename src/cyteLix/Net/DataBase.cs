@@ -74,7 +74,7 @@ namespace cyteLix.Net
             // The buffer is new on every call, so any byte a body does not write, including
             // padding, is zero.
             ipos = 0; //打包从开始
-            bytes = new byte[MAX_SEND_SIZE + 20];
+            bytes = new byte[MAX_SEND_SIZE + HEAD_LEN];
             // Offset 0 is left open for the total size, which is only known after the body is
             // packed.
             ipos = 4;
@@ -105,8 +105,7 @@ namespace cyteLix.Net
             // An index past the end returns 0 instead of throwing.
             try
             {
-                byte result = new byte();
-                result = bytes[ipos];
+                byte result = bytes[ipos];
                 ipos++;
                 return result;
             }
@@ -133,7 +132,6 @@ namespace cyteLix.Net
                         ipos += 4 - pad;
                 }
 
-                uint result = 0;
                 byte[] tmp = new byte[4];
                 Array.Copy(bytes, ipos, tmp, 0, 4);
                 ipos += 4;
@@ -143,8 +141,7 @@ namespace cyteLix.Net
                 {
                     Array.Reverse(tmp);
                 }
-                result = BitConverter.ToUInt32(tmp, 0);
-                return result;
+                return BitConverter.ToUInt32(tmp, 0);
             }
             catch (Exception)
             {
@@ -168,7 +165,6 @@ namespace cyteLix.Net
                         ipos += 4 - pad;
                 }
 
-                int result = 0;
                 byte[] tmp = new byte[4];
                 Array.Copy(bytes, ipos, tmp, 0, 4);
                 ipos += 4;
@@ -176,8 +172,7 @@ namespace cyteLix.Net
                 {
                     Array.Reverse(tmp);
                 }
-                result = BitConverter.ToInt32(tmp, 0);
-                return result;
+                return BitConverter.ToInt32(tmp, 0);
             }
             catch (Exception)
             {
@@ -199,7 +194,6 @@ namespace cyteLix.Net
                     ipos += 2 - pad;
             }
 
-            short result = 0;
             byte[] tmp = new byte[2];
             Array.Copy(bytes, ipos, tmp, 0, 2);
             ipos += 2;
@@ -207,8 +201,7 @@ namespace cyteLix.Net
             {
                 Array.Reverse(tmp);
             }
-            result = BitConverter.ToInt16(tmp, 0);
-            return result;
+            return BitConverter.ToInt16(tmp, 0);
         }
 
         /// <summary>
@@ -228,7 +221,6 @@ namespace cyteLix.Net
                         ipos += 8 - pad;
                 }
 
-                long result = 0;
                 byte[] tmp = new byte[8];
                 Array.Copy(bytes, ipos, tmp, 0, 8);
                 ipos += 8;
@@ -236,8 +228,7 @@ namespace cyteLix.Net
                 {
                     Array.Reverse(tmp);
                 }
-                result = BitConverter.ToInt64(tmp, 0);
-                return result;
+                return BitConverter.ToInt64(tmp, 0);
             }
             catch (Exception)
             {
@@ -290,7 +281,6 @@ namespace cyteLix.Net
                     ipos += 4 - pad;
             }
 
-            float result = 0;
             byte[] tmp = new byte[4];
             Array.Copy(bytes, ipos, tmp, 0, 4);
             ipos += 4;
@@ -298,8 +288,7 @@ namespace cyteLix.Net
             {
                 Array.Reverse(tmp);
             }
-            result = BitConverter.ToSingle(tmp, 0);
-            return result;
+            return BitConverter.ToSingle(tmp, 0);
         }
 
         /// <summary>
@@ -317,7 +306,6 @@ namespace cyteLix.Net
                         ipos += 8 - pad;
                 }
 
-                double result = 0;
                 byte[] tmp = new byte[8];
                 Array.Copy(bytes, ipos, tmp, 0, 8);
                 ipos += 8;
@@ -325,9 +313,7 @@ namespace cyteLix.Net
                 {
                     Array.Reverse(tmp);
                 }
-                result = BitConverter.ToDouble(tmp, 0);
-
-                return result;
+                return BitConverter.ToDouble(tmp, 0);
             }
             catch (Exception)
             {

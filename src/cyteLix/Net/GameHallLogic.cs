@@ -127,7 +127,7 @@ namespace cyteLix.Net
 						#endregion
 						break;
 					}
-				case 101://游戏列表
+				case MAIN_ID.MAIN_HALL_INFO://游戏列表
 					{
 						#region 游戏列表
 						if (packet.header.bAssistantID == 1)//获取游戏种类
@@ -161,7 +161,7 @@ namespace cyteLix.Net
 						#endregion
 						break;
 					}
-				case 106://大厅辅助功能
+				case MAIN_ID.MAIN_PHONE://大厅辅助功能
 					{
 						#region 大厅辅助功能
 						if (packet.header.bAssistantID == 1)//获取锁机信息
@@ -229,7 +229,7 @@ namespace cyteLix.Net
 						#endregion
 						break;
 					}
-				case 121://银行
+				case MAIN_ID.MAIN_MONEY://银行
 					{
 						#region 银行MDM_RS_USER
 						if (packet.header.bAssistantID == 28)
@@ -374,7 +374,7 @@ namespace cyteLix.Net
 						#endregion
 						break;
 					}
-				case 250://账户服务
+				case MAIN_ID.MAIN_MOBILE://账户服务
 					{
 						#region MDM_GP_USER_SERVICE
 						if (packet.header.bAssistantID == 1)	//注册用户

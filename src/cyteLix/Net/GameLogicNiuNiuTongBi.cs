@@ -71,7 +71,7 @@ namespace cyteLix.Net
                             msg.UnPack(packet.bytes);
                             // The station sits in the nested bData structure here, unlike the
                             // other variants.
-                            gameStatus = (int)msg.bData.bGameStation;
+                            gameStatus = msg.bData.bGameStation;
                             GameNiuNiuTongBi.Instance.OnReceiveGameStatus(msg);
                         }
                         else if (packet.header.bAssistantID == 2)

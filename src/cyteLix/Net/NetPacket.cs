@@ -50,7 +50,6 @@ namespace cyteLix.Net
 
         protected uint readUInt()
         {
-            uint n = 0;
             byte[] tmpBytes = new byte[4];
             Array.Copy(bytes, ipos, tmpBytes, 0, 4);
             ipos = ipos + 4;
@@ -60,8 +59,7 @@ namespace cyteLix.Net
             {
                 Array.Reverse(tmpBytes);
             }
-            n = BitConverter.ToUInt32(tmpBytes, 0);
-            return n;
+            return BitConverter.ToUInt32(tmpBytes, 0);
         }
         /// <summary>
         /// Only the counters are cleared. The next header read overwrites the rest.

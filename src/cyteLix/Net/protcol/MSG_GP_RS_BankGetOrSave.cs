@@ -22,7 +22,7 @@ namespace cyteLix.Net.protcol
             WriteInt(operate_type);
             WriteInt(user_id);
             WriteInt(game_id);
-            WriteSting(szMD5Pass, 50);
+            WriteSting(szMD5Pass, NetConstDefine.PASSWORD_LEN);
             Pad(8);
             WriteInt64(money);
         }
@@ -32,7 +32,7 @@ namespace cyteLix.Net.protcol
             operate_type = ReadInt();
             user_id = ReadInt();
             game_id = ReadInt();
-            szMD5Pass = ReadString(50);
+            szMD5Pass = ReadString(NetConstDefine.PASSWORD_LEN);
             Pad(8);
             money = ReadInt64();
         }
@@ -42,7 +42,7 @@ namespace cyteLix.Net.protcol
 
         public MSG_GP_RS_BankGetOrSave()
         {
-            header.bMainID = 121;
+            header.bMainID = MAIN_ID.MAIN_MONEY;
             header.bAssistantID = 23;
             header.bHandleCode = 0;
         }

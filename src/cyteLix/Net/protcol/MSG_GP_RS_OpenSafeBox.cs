@@ -82,12 +82,12 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class TranMonBank
     {
-        public long i64FetchTotal;             //Â∑≤ÁªèÂèñÈÅìÈ¢ùÂ∫¶
+        public long i64FetchTotal;             //已经取道额度
         public int nFetchNum;
-        public long i64NoFetchTotal;           //È¢ùÂ∫¶
+        public long i64NoFetchTotal;           //额度
         public byte bFetch;
         public long i64FetchLimit;
-        public long i64TranMaxTax;             //‰∫§ÊòìÈôêÈ¢ù
+        public long i64TranMaxTax;             //交易限额
         public double nCommToComTax;
         public double nCommToParTax;
         public double nParToComTax;

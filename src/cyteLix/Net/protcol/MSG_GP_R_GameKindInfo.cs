@@ -28,10 +28,10 @@ namespace cyteLix.Net.protcol
 
         override protected void UnPackBody()
         {                   
-            uint HEADER_LEN = 80; //ÊöÇÊó∂ÂÆö‰πâÁöÑÔºåÂõ†‰∏∫C#ÁöÑÁªìÊûÑ‰Ωì‰ºöÂ¢ûÂä†ÂÜÖÂ≠òÁöÑÂØπÈΩêÂ≠óËäÇÔºå
+            uint rec_len = 80; //暂时定义的，因为C#的结构体会增加内存的对齐字节，
             // The record count comes from the body size divided by the fixed record width. A
             // 160-byte body after the header gives 2 records. Any leftover bytes are ignored.
-            uint rec_count = (header.uMessageSize - NetDefine.HEADER_LEN) / HEADER_LEN;
+            uint rec_count = (header.uMessageSize - NetDefine.HEADER_LEN) / rec_len;
             
             for (UInt32 i = 0; i < rec_count; i++)
             {

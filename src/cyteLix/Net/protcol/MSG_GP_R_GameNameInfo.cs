@@ -31,10 +31,10 @@ namespace cyteLix.Net.protcol
 
         override protected void UnPackBody()
         {
-            uint HEADER_LEN = 148; //ÊöÇÊó∂ÂÆö‰πâÁöÑÔºåÂõ†‰∏∫C#ÁöÑÁªìÊûÑ‰Ωì‰ºöÂ¢ûÂä†ÂÜÖÂ≠òÁöÑÂØπÈΩêÂ≠óËäÇÔºå
+            uint rec_len = 148; //暂时定义的，因为C#的结构体会增加内存的对齐字节，
             // The count uses the same rule as the game kind list: body bytes divided by 148. A
             // 296-byte body gives 2 entries.
-            uint rec_count = (header.uMessageSize - NetDefine.HEADER_LEN) / HEADER_LEN;
+            uint rec_count = (header.uMessageSize - NetDefine.HEADER_LEN) / rec_len;
             for (UInt32 i = 0; i < rec_count; i++)
             {
                 // Each entry starts with padding, so this step runs before the first field is

@@ -5,9 +5,9 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class MSG_GP_R_LockPhone : DataBase
     {
-        public uint dwUserID;                      //Áî®Êà∑I D
-        public uint dwCommanType;                  //COMMAN_OPEN(0x0001,//ÂºÄÈîÅ),COMMAN_CLOSE(0x0002,//ÈáäÊîæÈîÅÂÆö)
-        public uint dwCommanResult;                //Êìç‰ΩúÁªìÊûúÔºåÊàêÂäü‰∏∫Á©∫ÔºåÂ§±Ë¥•ÁöÑËØùÊúâÊèêÁ§∫
+        public uint dwUserID;                      //用户I D
+        public uint dwCommanType;                  //COMMAN_OPEN(0x0001,//开锁),COMMAN_CLOSE(0x0002,//释放锁定)
+        public uint dwCommanResult;                //操作结果，成功为空，失败的话有提示
         
         public MSG_GP_R_LockPhone()
         {

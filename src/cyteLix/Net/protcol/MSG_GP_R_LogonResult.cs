@@ -8,14 +8,14 @@ namespace cyteLix.Net.protcol
         public int dwUserID;
         public int dwGamePower;
         public int dwMasterPower;
-        public int dwMobile;                       //0  Ê≤°ÊúâÊâãÊú∫Â∏ÅÂè∑ÔºåÂ∏ÅÂè∑Â∞±ÊòØID Âè∑Á†Å,!0 Ôºå‰∏çÈúÄË¶ÅÂÜçÊ¨°ÁªëÂÆöÔºåÊúâÊâãÊú∫Âè∑Á†ÅÔºå‰∏çÊòØÂ∏ÅÂè∑
+        public int dwMobile;                       //0  没有手机币号，币号就是ID 号码,!0 ，不需要再次绑定，有手机号码，不是币号
         public int dwAccID;
-        public uint dwLastLogonIP;            //‰∏äÊ¨°ÁôªÂΩïIP
-        public uint dwNowLogonIP;                   //Êú¨Ê¨°ÁôªÂΩïIP
-        public uint bLogoID;                        //Áî®Êà∑ logo ÁºñÂè∑
-        public byte bBoy;                           //ÊòØ‰∏çÊòØÁî∑Â≠©
-        public string szName;                       //ÁôªÂΩïÂêç
-        public string TML_SN;						//Êú∫Âô®Áâπ‰æã
+        public uint dwLastLogonIP;            //上次登录IP
+        public uint dwNowLogonIP;                   //本次登录IP
+        public uint bLogoID;                        //用户 logo 编号
+        public byte bBoy;                           //是不是男孩
+        public string szName;                       //登录名
+        public string TML_SN;						//机器特例
         public string szMD5Pass;
         public string nickName;
         public long i64Money;
@@ -25,8 +25,8 @@ namespace cyteLix.Net.protcol
         public int dwFascination;
         public string szSignDescr;
         public string szRealName;
-        public string szIDCardNo;//Ë∫´‰ªΩËØÅÂè∑
-        public string szMobileNo;//Êú∫Âè∑
+        public string szIDCardNo;//身份证号
+        public string szMobileNo;//机号
         public int isLock;
 
         public MSG_GP_R_LogonResult()

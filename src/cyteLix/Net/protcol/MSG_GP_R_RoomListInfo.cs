@@ -40,11 +40,11 @@ namespace cyteLix.Net.protcol
         public byte[] szBattleGameTable = new byte[31];
         public byte bHasPassword;
         public uint dwTax;
-        public int iAgencyID;//ÊàøÈó¥ÊâÄÂ±ûÁöÑ‰ª£ÁêÜÂïÜIDÔºå-1Ë°®Á§∫Ê≤°Áî®‰ª£ÁêÜÂïÜ
+        public int iAgencyID;//房间所属的代理商ID，-1表示没用代理商
     }
 
     /// <summary>
-    /// ÊØè‰∏™ÊàøÈó¥ÈáåÈù¢ÁöÑ‰ø°ÊÅØ //Ëøô‰∏™ÁªìÊûÑ‰Ωì‰∏çËÉΩ‰ΩøÁî®Ëá™Âä®ÂØπÈΩêÔºàsequential Êõ¥Â•ΩÔºâÔºåÂê¶ÂàôÈúÄË¶ÅÊ≥®ÊÑèÂØπÈΩêÈóÆÈ¢òÔºåÂêéÂ∏Ç‰∏çÁî®
+    /// 每个房间里面的信息 //这个结构体不能使用自动对齐（sequential 更好），否则需要注意对齐问题，后市不用
     /// </summary>
     public class MSG_GP_R_RoomListInfo : DataBase
     {
@@ -65,10 +65,10 @@ namespace cyteLix.Net.protcol
             // off in the count below.
             uKindID = ReadUInt();
             uNameID = ReadUInt();
-            uint HEADER_LEN = 240; //ÊöÇÊó∂ÂÆö‰πâÁöÑÔºåÂõ†‰∏∫C#ÁöÑÁªìÊûÑ‰Ωì‰ºöÂ¢ûÂä†ÂÜÖÂ≠òÁöÑÂØπÈΩêÂ≠óËäÇÔºå
+            uint rec_len = 240; //暂时定义的，因为C#的结构体会增加内存的对齐字节，
             // Count equals body size, minus header, minus 8, divided by 240. A body of 8 plus 480
             // bytes gives 2 rooms.
-            uint rec_count = (header.uMessageSize - NetDefine.HEADER_LEN - 8) / HEADER_LEN;
+            uint rec_count = (header.uMessageSize - NetDefine.HEADER_LEN - 8) / rec_len;
             for (UInt32 i = 0; i < rec_count; i++)
             {
                 RoomInfoRec rec = new RoomInfoRec();
@@ -116,7 +116,7 @@ namespace cyteLix.Net.protcol
                 // After each record the reader jumps to offset 28 plus 240 times the record count
                 // so far: 268 after the first record, 508 after the second. Fields the server adds
                 // to the end of a record are skipped this way.
-                uint skip = 28 + HEADER_LEN * (i + 1);
+                uint skip = NetDefine.HEADER_LEN + 8 + rec_len * (i + 1);
 
                 SkipTo((int)skip);
             }

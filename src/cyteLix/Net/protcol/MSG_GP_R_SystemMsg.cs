@@ -6,8 +6,8 @@ namespace cyteLix.Net.protcol
     public class MSG_GP_R_SystemMsg : DataBase
     {
         public int iUserID;
-        public int iGMID;                    //Ëá™Â∑±ÂèëÁöÑÊó∂ÂÄô‰∏∫‰ªçÂèëÂá∫‰ΩçÁΩÆÁöÑÁî®Êà∑Id
-        public string msg;		            //ÊúÄÂ§ö256‰Ωç		
+        public int iGMID;                    //自己发的时候为仍发出位置的用户Id
+        public string msg;		            //最多256位		
 
         public MSG_GP_R_SystemMsg()
         {

@@ -5,10 +5,10 @@ namespace cyteLix.Net.protcol
     /// </summary>
     class MSG_GP_S_ChangePassword : DataBase
     {
-        public int dwUserID;		                //Áî®Êà∑ I D
-        public string szHardID;			            //Á°¨‰ª∂ I D
-        public string szMD5OldPass;                 //MD5 ÂØÜÁ†Å
-        public string szMD5NewPass;                 //MD5 ÂØÜÁ†Å
+        public int dwUserID;		                //用户 I D
+        public string szHardID;			            //硬件 I D
+        public string szMD5OldPass;                 //MD5 密码
+        public string szMD5NewPass;                 //MD5 密码
 
         public MSG_GP_S_ChangePassword()
         {

@@ -5,9 +5,9 @@ namespace cyteLix.Net.protcol
     /// </summary>
     class MSG_GP_S_ChangeSafeBoxPassword : DataBase
     {
-        public int dwUserID;                   //Áî®Êà∑ I D
-        public string szMD5OldPass;             //b64 Âä†ÂØÜ MD5 ÂØÜÁ†Å
-        public string szMD5NewPass;             //b64 Âä†ÂØÜ MD5 ÂØÜÁ†Å
+        public int dwUserID;                   //用户 I D
+        public string szMD5OldPass;             //b64 加密 MD5 密码
+        public string szMD5NewPass;             //b64 加密 MD5 密码
 
         public MSG_GP_S_ChangeSafeBoxPassword()
         {
@@ -19,8 +19,8 @@ namespace cyteLix.Net.protcol
         override protected void PackBody()
         {
             WriteInt(this.dwUserID);
-            WriteSting(this.szMD5OldPass, 50);
-            WriteSting(this.szMD5NewPass, 50);
+            WriteSting(this.szMD5OldPass, NetConstDefine.PASSWORD_LEN);
+            WriteSting(this.szMD5NewPass, NetConstDefine.PASSWORD_LEN);
         }
     }
 }

@@ -5,8 +5,8 @@ namespace cyteLix.Net.protcol
     /// </summary>
     class MSG_GP_S_GetRoomStruct : DataBase
     {
-        public uint uKindID;                //ÁßçÁ±ª
-        public uint uNameID;              //Ê∏∏Êàè
+        public uint uKindID;                //种类
+        public uint uNameID;              //游戏
 
         public MSG_GP_S_GetRoomStruct()
         {

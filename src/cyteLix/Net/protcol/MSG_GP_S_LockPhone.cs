@@ -5,11 +5,11 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class MSG_GP_S_LockPhone : DataBase
     {
-        public uint dwUserID;                      //Áî®Êà∑I D
-        public uint dwCommanType;                  //COMMAN_OPEN(0x0001,//ÂºÄÈîÅ),COMMAN_CLOSE(0x0002,//ÈáäÊîæÈîÅÂÆö)
-        public byte[] szMathineCode = new byte[64];//Êú∫Âô®Á†Å
-        public byte[] szMD5Pass = new byte[50];    //MD5ÁôªÂΩïÂØÜÁ†Å
-        public byte[] szMobileNo = new byte[50];   //ÊâãÊú∫Âè∑
+        public uint dwUserID;                      //用户I D
+        public uint dwCommanType;                  //COMMAN_OPEN(0x0001,//开锁),COMMAN_CLOSE(0x0002,//释放锁定)
+        public byte[] szMathineCode = new byte[64];//机器码
+        public byte[] szMD5Pass = new byte[NetConstDefine.PASSWORD_LEN];    //MD5登录密码
+        public byte[] szMobileNo = new byte[50];   //手机号
         
         public MSG_GP_S_LockPhone()
         {
@@ -26,7 +26,7 @@ namespace cyteLix.Net.protcol
             // Replacing an array with a shorter one throws here.
             for (int i = 0; i < 64; i++)
                 WriteByte(szMathineCode[i]);
-            for (int i = 0; i < 50; i++)
+            for (int i = 0; i < NetConstDefine.PASSWORD_LEN; i++)
                 WriteByte(szMD5Pass[i]);
             for (int i = 0; i < 50; i++)
                 WriteByte(szMobileNo[i]);

@@ -6,16 +6,16 @@ namespace cyteLix.Net.protcol
     class MSG_GP_S_LogonByNameStruct : DataBase
     {
         public uint uRoomVer;
-        public string szName;			            //ÊïôÂÆ§ÁôªÂΩïÂêç
-        public string TML_SN;						// Êú∫Âô®Áâπ‰æãÂè∑Á†Å
-        public string szMD5Pass;			        //b64 Âä†ÂØÜÁöÑ MD5 ÂØÜÁ†Å
-        public string szMathineCode;	            //‰∏ìÊú∫Á†Å
-        public string szCPUID;		                //CPU ÁºñÂè∑
-        public string szHardID;			            //Á°¨‰ª∂ÁºñÂè∑
-        public string szIDcardNo;                   //Ë∫´‰ªΩËØÅÂè∑
-        public string szMobileVCode;                //Áü≠‰ø°È™åËØÅÁ†Å
-        public int gsqPs;                           //ÂÜÖËÅîÊôÆÈÄöÁî®Êà∑ÁôªÈôÜ‰ΩøÁî®
-        public int iUserID;                         //ÁÆÄÊòìÁôªÈôÜÊñπÂºèÁî®ÁöÑ
+        public string szName;			            //教室登录名
+        public string TML_SN;						// 机器特例号码
+        public string szMD5Pass;			        //b64 加密的 MD5 密码
+        public string szMathineCode;	            //专机码
+        public string szCPUID;		                //CPU 编号
+        public string szHardID;			            //硬件编号
+        public string szIDcardNo;                   //身份证号
+        public string szMobileVCode;                //短信验证码
+        public int gsqPs;                           //内联普通用户登陆使用
+        public int iUserID;                         //简易登陆方式用的
 
         public MSG_GP_S_LogonByNameStruct()
         {

@@ -55,7 +55,7 @@ namespace cyteLix.Net.protcol
         /// </summary>
         public MSG_GRP_S_ForceExit()
         {
-            header.bMainID = 150;
+            header.bMainID = PMessageID.MDM_GR_GAME_MESSAGE_1;
             header.bAssistantID = 3;
             header.bHandleCode = 0;
         }
@@ -89,8 +89,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_CatchFish()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 125;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_CATCH_FISH;
             header.bHandleCode = 0;
         }
         #endregion
@@ -121,8 +121,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_CatchRangeFish()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 128;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_CATCH_RANGE_FISH;
             header.bHandleCode = 0;
         }
         #endregion
@@ -147,14 +147,14 @@ namespace cyteLix.Net.protcol
             catchFishCount = ReadInt();
             // Exactly 300 ids are always read, whatever catchFishCount says. Only the first
             // catchFishCount entries should be treated as caught fish.
-            catchFishIDAry = ReadIntAry(300);
+            catchFishIDAry = ReadIntAry(FishGameBaseHandler.MAXCATCHFISHCOUNT);
         }
         #endregion
         #region Methods
         public MSG_GR_R_CatchRangeFishResult()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 129;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_CATCH_RANGE_FISH_RESULT;
             header.bHandleCode = 0;
         }
         #endregion
@@ -163,7 +163,7 @@ namespace cyteLix.Net.protcol
         public int fishID;
         public Int64 fishScore;
         public int catchFishCount;
-        public int[] catchFishIDAry = new int[300];
+        public int[] catchFishIDAry = new int[FishGameBaseHandler.MAXCATCHFISHCOUNT];
         #endregion
         #region Statics
         #endregion
@@ -183,8 +183,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_DisPlayLK()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 130;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_DISPLAYLK;
             header.bHandleCode = 0;
         }
         #endregion
@@ -211,8 +211,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_ExchangeFishScore()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 123;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_EXCHANGE_FISHSCORE;
             header.bHandleCode = 0;
         }
         #endregion
@@ -243,8 +243,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_FangFen()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 140;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_PUTSCORE;
             header.bHandleCode = 0;
         }
         #endregion
@@ -277,28 +277,28 @@ namespace cyteLix.Net.protcol
             // round.
             bomb_rang_height = ReadInt();//手雷跳频参数
             bomb_rang_width = ReadInt();//手雷跳频参数
-            fish_mul = ReadIntAry(40);
+            fish_mul = ReadIntAry(FishGameBaseHandler.MAXFISHCOUNT);
             fish18_maxMul = ReadInt();//深海激光
             fish19_maxMul = ReadInt();//波纹海鱼
             fishLK_maxMul = ReadInt();//龙王海鱼
-            fish_speed = ReadIntAry(40);
-            fish_box_w = ReadIntAry(40);
-            fish_box_h = ReadIntAry(40);
-            fish_hit_radius = ReadIntAry(40);
-            bullet_speed = ReadIntAry(8);
-            net_radius = ReadIntAry(8);
+            fish_speed = ReadIntAry(FishGameBaseHandler.MAXFISHCOUNT);
+            fish_box_w = ReadIntAry(FishGameBaseHandler.MAXFISHCOUNT);
+            fish_box_h = ReadIntAry(FishGameBaseHandler.MAXFISHCOUNT);
+            fish_hit_radius = ReadIntAry(FishGameBaseHandler.MAXFISHCOUNT);
+            bullet_speed = ReadIntAry(FishGameBaseHandler.BULLETCOUNT);
+            net_radius = ReadIntAry(FishGameBaseHandler.BULLETCOUNT);
 
             // The embedded status block is read inline as part of this body.
             // MSG_GR_R_FishGameStatus never unpacks itself.
             gameStatus = new MSG_GR_R_FishGameStatus();
             gameStatus.version = ReadInt();
-            gameStatus.fishScoreAry = ReadInt64Ary(8);
-            gameStatus.bulletCount = ReadInt64Ary(8);
-            gameStatus.exchange_fishcore = ReadInt64Ary(8);
-            gameStatus.bulletScores = ReadInt64Ary(8);//最大子弹数量
+            gameStatus.fishScoreAry = ReadInt64Ary(FishGameBaseHandler.PLAYERCOUNT);
+            gameStatus.bulletCount = ReadInt64Ary(FishGameBaseHandler.PLAYERCOUNT);
+            gameStatus.exchange_fishcore = ReadInt64Ary(FishGameBaseHandler.PLAYERCOUNT);
+            gameStatus.bulletScores = ReadInt64Ary(FishGameBaseHandler.PLAYERCOUNT);//最大子弹数量
 
             // Three price tiers follow, each an int price and an int bullet count.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < FishGameBaseHandler.MAXBUYBULLETTYPE; i++)
             {
                 gameStatus.bulletPrice[i].price = ReadInt();//将当前玩家兑换子弹的价格换取子弹数
                 gameStatus.bulletPrice[i].bullets = ReadInt();//将当前玩家兑换子弹的数量换取子弹数
@@ -311,8 +311,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_FishGameConfig()
         {
-            header.bMainID = 150;
-            header.bAssistantID = 2;
+            header.bMainID = PMessageID.MDM_GR_GAME_MESSAGE_1;
+            header.bAssistantID = PMessageID.MSG_GR_R_CALLBACK_STATION;
             header.bHandleCode = 0;
         }
         #endregion
@@ -325,16 +325,16 @@ namespace cyteLix.Net.protcol
         public int maxBullet;
         public int bomb_rang_width;//手雷跳频
         public int bomb_rang_height;//手雷跳频
-        public int[] fish_mul = new int[40];//鱼倍数 ,
+        public int[] fish_mul = new int[FishGameBaseHandler.MAXFISHCOUNT];//鱼倍数 ,
         public int fish18_maxMul;
         public int fish19_maxMul;
         public int fishLK_maxMul;
-        public int[] fish_speed = new int[40];//鱼 
-        public int[] fish_box_w = new int[40];//鱼包围盒
-        public int[] fish_box_h = new int[40];//鱼包围盒
-        public int[] fish_hit_radius = new int[40];//捕获半径
-        public int[] bullet_speed = new int[8];//子弹速度
-        public int[] net_radius = new int[8];//网的半径
+        public int[] fish_speed = new int[FishGameBaseHandler.MAXFISHCOUNT];//鱼 
+        public int[] fish_box_w = new int[FishGameBaseHandler.MAXFISHCOUNT];//鱼包围盒
+        public int[] fish_box_h = new int[FishGameBaseHandler.MAXFISHCOUNT];//鱼包围盒
+        public int[] fish_hit_radius = new int[FishGameBaseHandler.MAXFISHCOUNT];//捕获半径
+        public int[] bullet_speed = new int[FishGameBaseHandler.BULLETCOUNT];//子弹速度
+        public int[] net_radius = new int[FishGameBaseHandler.BULLETCOUNT];//网的半径
 
         public MSG_GR_R_FishGameStatus gameStatus;
         public bool isSuper;
@@ -351,11 +351,11 @@ namespace cyteLix.Net.protcol
     public class MSG_GR_R_FishGameStatus : DataBase
     {
         public int version;
-        public Int64[] fishScoreAry = new Int64[8];
-        public Int64[] bulletCount = new Int64[8];//初始的子弹数
-        public Int64[] exchange_fishcore = new Int64[8];
-        public Int64[] bulletScores = new Int64[8];//最大子弹分数数;
-        public BulletPrice[] bulletPrice =new BulletPrice[3];
+        public Int64[] fishScoreAry = new Int64[FishGameBaseHandler.PLAYERCOUNT];
+        public Int64[] bulletCount = new Int64[FishGameBaseHandler.PLAYERCOUNT];//初始的子弹数
+        public Int64[] exchange_fishcore = new Int64[FishGameBaseHandler.PLAYERCOUNT];
+        public Int64[] bulletScores = new Int64[FishGameBaseHandler.PLAYERCOUNT];//最大子弹分数数;
+        public BulletPrice[] bulletPrice =new BulletPrice[FishGameBaseHandler.MAXBUYBULLETTYPE];
 
     }
 
@@ -376,8 +376,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_FishScoreAccount()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 134;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_ACCOUNT;
             header.bHandleCode = 0;
         }
         #endregion
@@ -398,15 +398,15 @@ namespace cyteLix.Net.protcol
         {
             // Each trace record is 56 bytes: 5 points of two 4-byte floats make 40 bytes, plus
             // four 4-byte ints make 16.
-            uint c = 56;
+            uint traceSize = 56;
             // The 20-byte header is subtracted before dividing by the record size. For example, a
             // message size of 132 gives (132 - 20) / 56 = 2 traces. Any leftover bytes are
             // ignored.
-            uint num = (header.uMessageSize - 20) / c;
+            uint traceCount = (header.uMessageSize - NetDefine.HEADER_LEN) / traceSize;
             // The list is cleared first, so reusing the same instance never keeps traces from an
             // earlier packet.
             list.Clear();
-            for (var i = 0; i < num; i++)
+            for (var i = 0; i < traceCount; i++)
             {
                 var fishTrace = new FishTrace();
                 fishTrace.points = new FPoint[5];
@@ -429,8 +429,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_FishTrace()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 122;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_FISH_TRACE;
             header.bHandleCode = 0;
         }
         #endregion
@@ -451,14 +451,14 @@ namespace cyteLix.Net.protcol
         {
             residueTimes = ReadInt64();
             // The message is read from a fixed 260-byte field.
-            message = ReadString(260);
+            message = ReadString(FishGameBaseHandler.MAXMESSAGELEN);
         }
         #endregion
         #region Methods
         public MSG_GR_R_MaintainReady()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 135;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_MAINTAIN_READY;
             header.bHandleCode = 0;
         }
         #endregion
@@ -481,8 +481,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_PowerStateOut()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 126;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_POWER_STATE_OUT;
             header.bHandleCode = 0;
         }
         #endregion
@@ -505,8 +505,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_RobotExit()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 137;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_RET_R_MAINTAIN_ROBOT_EXIT;
             header.bHandleCode = 0;
         }
         #endregion
@@ -565,7 +565,7 @@ namespace cyteLix.Net.protcol
             ret = ReadInt();
             // The 260-byte message block sits between ret and chairID, so it must be read in full
             // before the chair.
-            for (int i = 0; i < 260;i++ )
+            for (int i = 0; i < FishGameBaseHandler.MAXMESSAGELEN;i++ )
             {
                 message[i] = ReadByte();
             }
@@ -577,14 +577,14 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_SingleTaskPrize()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 141;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_SINGLE_TASK_PRIZE;
             header.bHandleCode = 0;
         }
         #endregion
         #region Members
         public int ret;
-        public byte[] message = new byte[260];
+        public byte[] message = new byte[FishGameBaseHandler.MAXMESSAGELEN];
         public Int16 chairID;
         public Int16 taskID;
         public int taskPrize;
@@ -617,8 +617,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_SwitchScene()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 131;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_SWITCH_SCENE;
             header.bHandleCode = 0;
         }
         #endregion
@@ -639,7 +639,7 @@ namespace cyteLix.Net.protcol
         protected override void UnPackBody()
         {
 	        ret = ReadInt();
-            for (int i = 0; i < 260; i++)
+            for (int i = 0; i < FishGameBaseHandler.MAXMESSAGELEN; i++)
             {
                 message[i] = ReadByte();
             }
@@ -650,14 +650,14 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_TaskFishPrize()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 139;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_TASK_PRIZE;
             header.bHandleCode = 0;
         }
         #endregion
         #region Members
         public int ret;
-        public byte[] message = new byte[260];
+        public byte[] message = new byte[FishGameBaseHandler.MAXMESSAGELEN];
         public Int16 chairID;
         public int taskPrize;
         #endregion
@@ -688,8 +688,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_TaskFishProgress()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 138;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_TASK_PROGRESS;
             header.bHandleCode = 0;
         }
         #endregion
@@ -731,8 +731,8 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_R_UserFire()
         {
-            header.bMainID = 180;
-            header.bAssistantID = 124;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
+            header.bAssistantID = PMessageID.MSG_GR_R_USER_FIRE;
             header.bHandleCode = 0;
         }
         #endregion
@@ -766,7 +766,7 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_S_CatchFish()
         {
-            header.bMainID = 180;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
             header.bAssistantID = 113;
             header.bHandleCode = 0;
         }
@@ -805,7 +805,7 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_S_CatchRangeFish()
         {
-            header.bMainID = 180;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
             header.bAssistantID = 114;
             header.bHandleCode = 0;
         }
@@ -815,7 +815,7 @@ namespace cyteLix.Net.protcol
         public int bullet_mul;
         public int fishID;
         public int fish_count;
-        public int[] range_id = new int[300];
+        public int[] range_id = new int[FishGameBaseHandler.MAXCATCHFISHCOUNT];
         #endregion
         #region Statics
         #endregion
@@ -835,7 +835,7 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_S_ExchangeFishScore()
         {
-            header.bMainID = 180;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
             header.bAssistantID = 111;
             header.bHandleCode = 0;
         }
@@ -862,7 +862,7 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_S_FishScoreAccount()
         {
-            header.bMainID = 180;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
             header.bAssistantID = 122;
             header.bHandleCode = 0;
         }
@@ -887,7 +887,7 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_S_HitLK()
         {
-            header.bMainID = 180;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
             header.bAssistantID = 115;
             header.bHandleCode = 0;
         }
@@ -950,7 +950,7 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_S_SingleTaskPrize()
         {
-            header.bMainID = 180;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
             header.bAssistantID = 126;
             header.bHandleCode = 0;
         }
@@ -975,7 +975,7 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_S_TaskFishPrize()
         {
-            header.bMainID = 180;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
             header.bAssistantID = 124;
             header.bHandleCode = 0;
         }
@@ -999,7 +999,7 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_S_TaskFishProgress()
         {
-            header.bMainID = 180;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
             header.bAssistantID = 123;
             header.bHandleCode = 0;
         }
@@ -1025,7 +1025,7 @@ namespace cyteLix.Net.protcol
         #region Methods
         public MSG_GR_S_UserFire()
         {
-            header.bMainID = 180;
+            header.bMainID = PMessageID.C_BEHAVIOR_ID;
             header.bAssistantID = 112;
             header.bHandleCode = 0;
         }

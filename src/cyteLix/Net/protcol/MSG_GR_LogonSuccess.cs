@@ -230,11 +230,11 @@ namespace cyteLix.Net.protcol
         protected override void UnPackBody()
         {
             // Each user record takes 792 bytes on the wire, more than the fields actually read.
-            uint tempinfosize = 792;
+            uint userInfoSize = 792;
             // For example, a message size of 1604 gives (1604 - 20) / 792 = 2 users.
-            uint overcount = (header.uMessageSize - 20) / tempinfosize;
+            uint userCount = (header.uMessageSize - NetDefine.HEADER_LEN) / userInfoSize;
 
-            for (uint ui = 0; ui < overcount; ui++)
+            for (uint ui = 0; ui < userCount; ui++)
             {
                 UserInfoStruct tempInfo = new UserInfoStruct();
                 tempInfo.dwUserID = ReadInt();
@@ -266,7 +266,7 @@ namespace cyteLix.Net.protcol
                 // The reader jumps to the start of the next 792-byte record, which skips the
                 // unread tail. For example, after the first user it moves to offset 20 + 792 =
                 // 812.
-                uint startIndex = 20 + tempinfosize * (ui + 1);
+                uint startIndex = NetDefine.HEADER_LEN + userInfoSize * (ui + 1);
                 SkipTo((int)startIndex);
 
             }

@@ -7,10 +7,10 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class MSG_GR_RS_2_HogBegin : DataBase
     {
-        public Byte bDeskStation;				//Áé©ÂÆ∂‰ΩçÁΩÆ
-        public int iValue;					    //Âè∑Á†Å
-        public Byte bCallScoreflag;             //true Ê≠£Â∏∏Áä∂ÊÄÅ   flase ÂÄíËÆ°Êó∂Áä∂ÊÄÅ
-        public Byte bPlayer;						//Áé©ÂÆ∂××Ö½Úº‰Üú÷µ
+        public Byte bDeskStation;				//玩家位置
+        public int iValue;					    //号码
+        public Byte bCallScoreflag;             //true 正常状态   flase 倒计时状态
+        public Byte bPlayer;						//玩家
 
         public MSG_GR_RS_2_HogBegin()
         {

@@ -87,7 +87,7 @@ namespace cyteLix.Net.protcol
         public Int64 i64Money;//操作金额
         public Int64 i64ActualTransfer;//实际到账
         public int bTranTax;//服务费
-        public byte[] szMD5Pass = new byte[50];//MD5加密密码
+        public byte[] szMD5Pass = new byte[NetConstDefine.PASSWORD_LEN];//MD5加密密码
         public byte[] szNickName = new byte[50];//此用户昵称
         public byte[] szDestNickName = new byte[50];//目标用户昵称
         public byte bUseDestID;//是否使用目标用户 ID

@@ -5,11 +5,11 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class MSG_GR_R_2_ReceiveGameStatus : DataBase
     {
-        public byte bGameStation;					//Ê∏∏ÊàèÁä∂ÊÄÅ
-        public byte bWatchOther;					//ÊóÅËßÇÊ†áÂøó
-        public byte bWaitTime;						//ÂáÜÂ§áÊ∏∏ÊàèÊó∂ÈÑÇ
-        public byte bReserve;						//È¢ÑÁïôÂ≠óÊÆµ
-        public string szMessage;						//1000‰ΩçÁöÑÊèêÁ§∫‰ø°ÊÅØ
+        public byte bGameStation;					//游戏状态
+        public byte bWatchOther;					//旁观标志
+        public byte bWaitTime;						//准备游戏时鄂
+        public byte bReserve;						//预留字段
+        public string szMessage;						//1000位的提示信息
 
         public MSG_GR_R_2_ReceiveGameStatus()
         {

@@ -8,31 +8,31 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class MSG_GR_R_2_StatusBetOrHog : DataBase
     {
-        public Byte iVersion;				/**< Ê∏∏Êàè‰∏ªË¶ÅÁâàÊú¨Âè∑ */
-        public Byte iVersion2;				/**< Ê∏∏ÊàèÊ¨°Ë¶ÅÁâàÊú¨Âè∑ */
-        public Byte iThinkTime;				/**< Ê∏∏ÊàèÊÄùËÄÉÊó∂Èó¥ */
-        public Byte iBeginTime;				/**< Ê∏∏ÊàèÂºÄÂßãÊó∂Èó¥ */
-        public Byte iAllCardCount;			/**< ‰∏ÄÂâØÁâåÁöÑÂº†Êï∞ */
-        public Byte iBeenPlayGame;			/**< ÂΩìÂâçÂ∑≤ÁªèËøõË°åÊ∏∏ÊàèÁöÑÊó∂Èó¥ */
-        public Byte iCallScoreTime;				/**< Âè´Âú∞‰∏ªÊó∂Èó¥ */
-        public Byte iXiaZhuTime;				/**< ‰∏ãÊ≥®Êó∂Èó¥ */
-        public Byte iSysCardCount;			     /**< Ê∏∏ÊàèÂ∫ïÁâåÂº†Êï∞ */
-        public Byte[] iUserCardCount = new Byte[2];		/**< ÊØè‰∏™Áé©ÂÆ∂ÁöÑÊâãÁâåÂº†Êï∞ */
-        public Byte[,] iUserCard = new Byte[2, 10];	/**< Áé©ÂÆ∂ÊâãÁâå */
-        public Byte[] iUserCardCountSplit = new Byte[2];		/**< ÊØè‰∏™Áé©ÂÆ∂ÂàÜÁâåÊâãÁâåÂº†Êï∞ */
-        public Byte[,] iUserCardSplit = new Byte[2, 10];	/**< Áé©ÂÆ∂ÂàÜÁâåÊâãÁâå */
+        public Byte iVersion;				/**< 游戏主要版本号 */
+        public Byte iVersion2;				/**< 游戏次要版本号 */
+        public Byte iThinkTime;				/**< 游戏思考时间 */
+        public Byte iBeginTime;				/**< 游戏开始时间 */
+        public Byte iAllCardCount;			/**< 一副牌的张数 */
+        public Byte iBeenPlayGame;			/**< 当前已经进行游戏的时间 */
+        public Byte iCallScoreTime;				/**< 叫地主时间 */
+        public Byte iXiaZhuTime;				/**< 下注时间 */
+        public Byte iSysCardCount;			     /**< 游戏底牌张数 */
+        public Byte[] iUserCardCount = new Byte[2];		/**< 每个玩家的手牌张数 */
+        public Byte[,] iUserCard = new Byte[2, 10];	/**< 玩家手牌 */
+        public Byte[] iUserCardCountSplit = new Byte[2];		/**< 每个玩家分牌手牌张数 */
+        public Byte[,] iUserCardSplit = new Byte[2, 10];	/**< 玩家分牌手牌 */
         public Byte iGameFlag;
-        public int iUpGradePeople;			/**< Á∫™Èåº‰∫∫Áâ©‰ª£Âè∑ */
-        public int iRoomBasePoint;			/**< ÊàøÈó¥Â∫ïÂàÜ*/
-        public int iRunPublish;				/**< Ë∑ëÂàÜ */
-        public long[] iLimitNote = new long[2];			/**< ÊàøÈó¥‰∏ãÊ≥®ÈôêÂà∂*/
-        public int iBaseNote;				/**< Â∫ïÊ≥®*/
-        public long[] iTotalNote = new long[2];			/**< Â§ßÂ∞èÁõ≤‰∏ãÊ≥®ÊÄªÈáè*/
-        public int iCardShape;						//Áâå ÁöÑÂΩ¢Áä∂
-        public Byte bGameType;				/**< Ê∏∏ÊàèÁ±ªÂûã 0-Êä¢Â∫ÑÁâå 1-Âõ∫ÂÆöÂ∫ÑÁâå*/
-        public Byte iGameNoteSetType;		/**< Ê∏∏Êàè‰∏ãÊ≥®ÊñπÂºè 0-Âõ∫ÂÆö ‰∏ãÊ≥® 1-Áé©ÂÆ∂Ëá™Ë°åËÆæÁΩÆ‰∏ãÊ≥®*/
-        public int bIsSuper;							//ÊòØÂê¶Ë∂ÖÁ∫ßÊàøÈó¥
-        public int bPlayer;							//ÊòØÂê¶Áé©ÂÆ∂×Ö½Úº‰Üú÷µ
+        public int iUpGradePeople;			/**< 纪錼人物代号 */
+        public int iRoomBasePoint;			/**< 房间底分*/
+        public int iRunPublish;				/**< 跑分 */
+        public long[] iLimitNote = new long[2];			/**< 房间下注限制*/
+        public int iBaseNote;				/**< 底注*/
+        public long[] iTotalNote = new long[2];			/**< 大小盲下注总量*/
+        public int iCardShape;						//牌 的形状
+        public Byte bGameType;				/**< 游戏类型 0-抢庄牌 1-固定庄牌*/
+        public Byte iGameNoteSetType;		/**< 游戏下注方式 0-固定 下注 1-玩家自行设置下注*/
+        public int bIsSuper;							//是否超级房间
+        public int bPlayer;							//是否玩家
         public tagUserResult_NiuNiu2 tag = new tagUserResult_NiuNiu2();
 
         public MSG_GR_R_2_StatusBetOrHog()
@@ -120,19 +120,19 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class tagUserResult_NiuNiu2
     {
-        public byte bCountNotePeople;		//ÂÄíËÆ°Êó∂‰∏ãÊ≥®‰∫∫Êï∞
-        public byte bAddTime;				//Áî®Êù•Ê†áËÆ∞‰∫Æ‰∫ÆÔºåÊòØÂê¶Â∑≤ÁªèËß¶ÂèëÂÄíËÆ°Êó∂Âä†‰∫Ü
-        public byte iNowBigNoteStyle;		//ÂΩìÂâçÊúÄÂ§ß‰∏ãÊ≥®ÊñπÂºè
-        public byte iNowBigPeople;			//ÂΩìÂâçÊúÄÂ§ß‰∏ãÊ≥®‰∫∫ÁöÑ‰ΩçÁΩÆËôöÊãüÂÄº
-        public byte iOutPeople;				//‰∏ãÊ≥®‰∫∫
-        public byte iSplitStation;			//ÂàÜÁâåÁé©ÂÆ∂
-        public int iNowBigNote;				//ÂΩìÂâçÊúÄÂ§ß‰∏ãÊ≥®ÈáëÈ¢ù
-        public int iTotalNote;				//Ê∏∏ÊàèÊÄªÁöÑ‰∏ãÊ≥®ÈáëÈ¢ù
+        public byte bCountNotePeople;		//倒计时下注人数
+        public byte bAddTime;				//用来标记亮亮，是否已经触发倒计时加了
+        public byte iNowBigNoteStyle;		//当前最大下注方式
+        public byte iNowBigPeople;			//当前最大下注人的位置虚拟值
+        public byte iOutPeople;				//下注人
+        public byte iSplitStation;			//分牌玩家
+        public int iNowBigNote;				//当前最大下注金额
+        public int iTotalNote;				//游戏总的下注金额
 
-        public int[] iUserStation = new int[2];		//Ê∏∏ÊàèÁé©ÂÆ∂Áé©ÂÆ∂Êã•ÊúâÁöÑÁâåÂ∫ßÂè∑Á†Å
-        public int iFirstOutPeople;			//Á¨¨‰∏Ä‰∏™‰∏ãÊ≥®‰∫∫
+        public int[] iUserStation = new int[2];		//游戏玩家玩家拥有的牌座号码
+        public int iFirstOutPeople;			//第一个下注人
 
-        public int[] iUserNote = new int[2];			//Áé©ÂÆ∂‰∏ãÁöÑÊ≥®
-        public byte bSplit;				    //ÊòØÂê¶ÂàÜÁâå
+        public int[] iUserNote = new int[2];			//玩家下的注
+        public byte bSplit;				    //是否分牌
     }
 }

@@ -8,21 +8,21 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class MSG_GR_R_2_WaitAgreeStatus : DataBase
     {
-        public Byte iVersion;               /**< Ê∏∏Êàè‰∏ªË¶ÅÁâàÊú¨Âè∑ */
-        public Byte iVersion2;				/**< Ê∏∏ÊàèÊ¨°Ë¶ÅÁâàÊú¨Âè∑ */
-        public Byte iThinkTime;				/**< Ê∏∏ÊàèÊÄùËÄÉÊó∂Èó¥ */
-        public Byte iBeginTime;				/**< Ê∏∏ÊàèÂºÄÂßãÊó∂Èó¥ */
-        public Byte iCallScoreTime;         /**< ÂÄíËÆ°Êó∂Êó∂Èó¥ */
-        public Byte iXiaZhuTime;            /**< ‰∏ãÊ≥®Êó∂Èó¥ */
-        public Byte iAllCardCount;          /**< ‰∏ÄÂâØÁâåÁöÑÂº†Êï∞ */
-        public int iRoomBasePoint;			/**< ÊàøÈó¥Â∫ïÂàÜ*/
-        public int iRunPublish;				/**< Ë∑ëÂàÜ */
-        public long[] iLimitNote = new long[2];			/**< ÊàøÈó¥‰∏ãÊ≥®ÈôêÂà∂*/
-        public int iBaseNote;				/**< Â∫ïÊ≥®*/
-        public int iCardShape;				//Áâå ÁöÑÂΩ¢Áä∂   ÊôÆÈÄöÊàøÈó¥‰∏çÂà§Êñ≠ËØ•Â≠óÊÆµ
-        public Byte bGameType;				/**< Ê∏∏ÊàèÁ±ªÂûã 0-Êä¢Â∫ÑÁâå 1-Âõ∫ÂÆöÂ∫ÑÁâå*/
-        public Byte iGameNoteSetType;		/**< Ê∏∏Êàè‰∏ãÊ≥®ÊñπÂºè 0-Âõ∫ÂÆö ‰∏ãÊ≥® 1-Áé©ÂÆ∂Ëá™Ë°åËÆæÁΩÆ‰∏ãÊ≥®*/
-        public Byte bIsSuper;               /**< ‰∏ãÊ≥® 1-Ë∂ÖÁ∫ßÊàøÈó¥*/
+        public Byte iVersion;               /**< 游戏主要版本号 */
+        public Byte iVersion2;				/**< 游戏次要版本号 */
+        public Byte iThinkTime;				/**< 游戏思考时间 */
+        public Byte iBeginTime;				/**< 游戏开始时间 */
+        public Byte iCallScoreTime;         /**< 倒计时时间 */
+        public Byte iXiaZhuTime;            /**< 下注时间 */
+        public Byte iAllCardCount;          /**< 一副牌的张数 */
+        public int iRoomBasePoint;			/**< 房间底分*/
+        public int iRunPublish;				/**< 跑分 */
+        public long[] iLimitNote = new long[2];			/**< 房间下注限制*/
+        public int iBaseNote;				/**< 底注*/
+        public int iCardShape;				//牌 的形状   普通房间不判断该字段
+        public Byte bGameType;				/**< 游戏类型 0-抢庄牌 1-固定庄牌*/
+        public Byte iGameNoteSetType;		/**< 游戏下注方式 0-固定 下注 1-玩家自行设置下注*/
+        public Byte bIsSuper;               /**< 下注 1-超级房间*/
         public long i64LimitNote;
 
         public MSG_GR_R_2_WaitAgreeStatus()

@@ -8,20 +8,20 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class MSG_GR_R_2_WaitForNext : DataBase
     {
-        public Byte iVersion;				/**< Ê∏∏Êàè‰∏ªË¶ÅÁâàÊú¨Âè∑ */
-        public Byte iVersion2;				/**< Ê∏∏ÊàèÊ¨°Ë¶ÅÁâàÊú¨Âè∑ */
-        public int iRoomBasePoint;			/**< ÊàøÈó¥Â∫ïÂàÜ*/
-        public int iRunPublish;				/**< Ë∑ëÂàÜ */
-        public Byte iThinkTime;				/**< Ê∏∏ÊàèÊÄùËÄÉÊó∂Èó¥ */
-        public Byte iBeginTime;				/**< Ê∏∏ÊàèÂºÄÂßãÊó∂Èó¥ */
-        public Byte iAllCardCount;			/**< ‰∏ÄÂâØÁâåÁöÑÂº†Êï∞ */
-        public Byte iCallScoreTime;				/**< ÂÄíËÆ°Êó∂Êó∂Èó¥ */
-        public Byte iXiaZhuTime;				/**< ‰∏ãÊ≥®Êó∂Èó¥ */
-        public int iUpGradePeople;			/**< Á∫™Èåº‰∫∫Áâ©‰ª£Âè∑ */
-        public Byte iBeenPlayGame;			/**< ÂΩìÂâçÂ∑≤ÁªèËøõË°åÊ∏∏ÊàèÁöÑÊó∂Èó¥ */
-        public int iCardShape;						//Áâå ÁöÑÂΩ¢Áä∂
-        public Byte bGameType;				/**< Ê∏∏ÊàèÁ±ªÂûã 0-Êä¢Â∫ÑÁâå 1-Âõ∫ÂÆöÂ∫ÑÁâå*/
-        public Byte iGameNoteSetType;		/**< Ê∏∏Êàè‰∏ãÊ≥®ÊñπÂºè 0-Âõ∫ÂÆö ‰∏ãÊ≥® 1-Áé©ÂÆ∂Ëá™Ë°åËÆæÁΩÆ‰∏ãÊ≥®*/
+        public Byte iVersion;				/**< 游戏主要版本号 */
+        public Byte iVersion2;				/**< 游戏次要版本号 */
+        public int iRoomBasePoint;			/**< 房间底分*/
+        public int iRunPublish;				/**< 跑分 */
+        public Byte iThinkTime;				/**< 游戏思考时间 */
+        public Byte iBeginTime;				/**< 游戏开始时间 */
+        public Byte iAllCardCount;			/**< 一副牌的张数 */
+        public Byte iCallScoreTime;				/**< 倒计时时间 */
+        public Byte iXiaZhuTime;				/**< 下注时间 */
+        public int iUpGradePeople;			/**< 纪錼人物代号 */
+        public Byte iBeenPlayGame;			/**< 当前已经进行游戏的时间 */
+        public int iCardShape;						//牌 的形状
+        public Byte bGameType;				/**< 游戏类型 0-抢庄牌 1-固定庄牌*/
+        public Byte iGameNoteSetType;		/**< 游戏下注方式 0-固定 下注 1-玩家自行设置下注*/
         public Byte bIsSuper;
 
         public MSG_GR_R_2_WaitForNext()

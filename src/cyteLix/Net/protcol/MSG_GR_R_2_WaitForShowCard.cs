@@ -7,41 +7,41 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class MSG_GR_R_2_WaitForShowCard : DataBase
     {
-        public Byte iVersion;                   //Ê∏∏Êàè‰∏ªË¶ÅÁâàÊú¨Âè∑ 
-        public Byte iVersion2;                  //Ê∏∏ÊàèÊ¨°Ë¶ÅÁâàÊú¨Âè∑ 
-        public Byte iThinkTime;                 //Ê∏∏ÊàèÊÄùËÄÉÊó∂Èó¥ 
-        public Byte iBeginTime;                 //Ê∏∏ÊàèÂºÄÂßãÊó∂Èó¥ 
-        public Byte iAllCardCount;			/**< ‰∏ÄÂâØÁâåÁöÑÂº†Êï∞ */
-        public Byte iBeenPlayGame;			/**< ÂΩìÂâçÂ∑≤ÁªèËøõË°åÊ∏∏ÊàèÁöÑÊó∂Èó¥ */
-        public Byte[] SysCard = new Byte[28];               //ÂêàÂπ∂ÂêéÁöÑÊâÄÊúâ‰ø°ÊÅØ ÊúÄÂ§ß28
-        public Byte iSysCardCount;			    /**< Ê∏∏ÊàèÂ∫ïÁâåÂº†Êï∞ */
-        public Byte iCallScoreTime;                  //‰∏ãÊ≥®ÊÄùËÄÉÊó∂Èó¥ 
-        public Byte iXiaZhuTime;                     //ÂèëÁâåÊÄùËÄÉÊó∂Èó¥ 
-        public long[] iLimitNote = new long[2];			/**< ÊàøÈó¥‰∏ãÊ≥®ÈôêÂà∂*/
-        public int iBaseNote;				/**< Â∫ïÊ≥®*/
-        public int iRoomBasePoint;			/**< ÊàøÈó¥Â∫ïÂàÜ*/
-        public int iRunPublish;				/**< Ë∑ëÂàÜ */
-        public int iUpGradePeople;				    //‰∏ªÂùê 
-        public int iOutCardPeople;					//‰∏ãÊ≥®‰∫∫ 
-        public int iFirstOutPeople;					//Á¨¨‰∏Ä‰∏™‰∏ãÊ≥®‰∫∫
-        public long[] iTotalNote = new long[2];			/**< Â§ßÂ∞èÁõ≤‰∏ãÊ≥®ÊÄªÈáè*/
-        public long[] iThisGameNote = new long[2];		/**< Â§ßÂ∞èÁõ≤‰∏ãÊ≥®ÊÄªÈáè*/
-        public int[] iTotalGameNote = new int[2];			/**< ÊâÄÊúâ‰∏ãÊ≥®‰∫∫ÊÄªÊ≥®Êï∞ */
-        public int[] iUserStation = new int[2];			    /**< Ê∏∏ÊàèÁé©ÂÆ∂Áé©ÂÆ∂Êã•ÊúâÁöÑÁâåÂ∫ßÂè∑Á†Å */
-        public Byte bSplit;				                //ÊòØÂê¶ÂàÜÁâå
-        public Byte iSplitStation;				            //ÂàÜÁâåÁé©ÂÆ∂
-        public int iCardShape;						//Áâå ÁöÑÂΩ¢Áä∂
-        public Byte bGameType;				/**< Ê∏∏ÊàèÁ±ªÂûã 0-Êä¢Â∫ÑÁâå 1-Âõ∫ÂÆöÂ∫ÑÁâå*/
-        public Byte iGameNoteSetType;		/**< Ê∏∏Êàè‰∏ãÊ≥®ÊñπÂºè 0-Âõ∫ÂÆö ‰∏ãÊ≥® 1-Áé©ÂÆ∂Ëá™Ë°åËÆæÁΩÆ‰∏ãÊ≥®*/
-        public int bIsSuper;						    //ÊòØÂê¶Ë∂ÖÁ∫ßÊàøÈó¥
-        public int bPlayer;							//ÊòØÂê¶Áé©ÂÆ∂×Ö½Úº‰Üú÷µ
+        public Byte iVersion;                   //游戏主要版本号 
+        public Byte iVersion2;                  //游戏次要版本号 
+        public Byte iThinkTime;                 //游戏思考时间 
+        public Byte iBeginTime;                 //游戏开始时间 
+        public Byte iAllCardCount;			/**< 一副牌的张数 */
+        public Byte iBeenPlayGame;			/**< 当前已经进行游戏的时间 */
+        public Byte[] SysCard = new Byte[28];               //合并后的所有信息 最大28
+        public Byte iSysCardCount;			    /**< 游戏底牌张数 */
+        public Byte iCallScoreTime;                  //下注思考时间 
+        public Byte iXiaZhuTime;                     //发牌思考时间 
+        public long[] iLimitNote = new long[2];			/**< 房间下注限制*/
+        public int iBaseNote;				/**< 底注*/
+        public int iRoomBasePoint;			/**< 房间底分*/
+        public int iRunPublish;				/**< 跑分 */
+        public int iUpGradePeople;				    //主坐 
+        public int iOutCardPeople;					//下注人 
+        public int iFirstOutPeople;					//第一个下注人
+        public long[] iTotalNote = new long[2];			/**< 大小盲下注总量*/
+        public long[] iThisGameNote = new long[2];		/**< 大小盲下注总量*/
+        public int[] iTotalGameNote = new int[2];			/**< 所有下注人总注数 */
+        public int[] iUserStation = new int[2];			    /**< 游戏玩家玩家拥有的牌座号码 */
+        public Byte bSplit;				                //是否分牌
+        public Byte iSplitStation;				            //分牌玩家
+        public int iCardShape;						//牌 的形状
+        public Byte bGameType;				/**< 游戏类型 0-抢庄牌 1-固定庄牌*/
+        public Byte iGameNoteSetType;		/**< 游戏下注方式 0-固定 下注 1-玩家自行设置下注*/
+        public int bIsSuper;						    //是否超级房间
+        public int bPlayer;							//是否玩家
 
         public tagUserResult_NiuNiu2 tag = new tagUserResult_NiuNiu2();
-        public Byte[] iUserCardCount = new Byte[2];		/**< ÊØè‰∏™Áé©ÂÆ∂ÁöÑÊâãÁâåÂº†Êï∞ */
-        public Byte[,] iUserCard = new Byte[2, 10];	/**< Áé©ÂÆ∂ÊâãÁâå */
-        public Byte[] bBullCard = new Byte[3];			////ÊëÜÊîæ‰ΩçÁΩÆ ÂÆûÈôÖÁöÑÊï∞ÊçÆ
-        public Byte[] iUserCardCountSplit = new Byte[2];		/**< ÊØè‰∏™Áé©ÂÆ∂ÂàÜÁâåÊâãÁâåÂº†Êï∞ */
-        public Byte[,] iUserCardSplit = new Byte[2, 10];	/**< Áé©ÂÆ∂ÂàÜÁâåÊâãÁâå */
+        public Byte[] iUserCardCount = new Byte[2];		/**< 每个玩家的手牌张数 */
+        public Byte[,] iUserCard = new Byte[2, 10];	/**< 玩家手牌 */
+        public Byte[] bBullCard = new Byte[3];			////摆放位置 实际的数据
+        public Byte[] iUserCardCountSplit = new Byte[2];		/**< 每个玩家分牌手牌张数 */
+        public Byte[,] iUserCardSplit = new Byte[2, 10];	/**< 玩家分牌手牌 */
 
         public MSG_GR_R_2_WaitForShowCard()
         {

@@ -27,7 +27,7 @@ namespace cyteLix.Net.protcol
             this.bReserve = base.ReadByte();
             // Reads a fixed 1000-byte text field, so the message body always includes that whole
             // block.
-            this.szMessage = base.ReadString(0x3e8);
+            this.szMessage = base.ReadString(1000);
         }
     }
 }

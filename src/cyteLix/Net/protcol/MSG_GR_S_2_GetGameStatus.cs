@@ -7,7 +7,7 @@ namespace cyteLix.Net.protcol
     /// </summary>
     public class MSG_GR_S_2_GetGameStatus : DataBase
     {
-        public Byte bEnableWatch;					//ÊòØÂê¶ÂÖÅËÆ∏ÊóÅËßÇ
+        public Byte bEnableWatch;					//是否允许旁观
 
         public MSG_GR_S_2_GetGameStatus()
         {

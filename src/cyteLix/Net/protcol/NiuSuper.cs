@@ -299,7 +299,7 @@ namespace cyteLix.Net.protcol
             this.iAllCardCount = base.ReadByte();
             this.iBeenPlayGame = base.ReadByte();
             // Reads 28 bytes, the length of SysCard; the two must stay equal.
-            for (int i = 0; i < 0x1c; i++)
+            for (int i = 0; i < 28; i++)
             {
                 this.SysCard[i] = base.ReadByte();
             }
