@@ -187,7 +187,7 @@ public class BtnGame : MonoBehaviour
                 btnRoom.uVer = room[i].uVer;
                 btnRoom.roomIndex = i + 1;
                 // tasteRoom is the single 8192 bit of dwRoomRule.
-                btnRoom.tasteRoom = (room[i].dwRoomRule & 8192ul) != 0 ? true : false;
+                btnRoom.tasteRoom = (room[i].dwRoomRule & 8192ul) != 0;
                 btnRoom.minCoinLimit = (int)room[i].i64LeaseTimeStart;
                 btnRoom.szBattleGameTable = Encoding.Default.GetString(room[i].szBattleGameTable);
                 btnRoom.InitRoomShow();

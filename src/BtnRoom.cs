@@ -58,27 +58,27 @@ public class BtnRoom : MonoBehaviour
     {
         // Seats per desk depend on uNameID: 2, 4, 6 or 8. An unknown id leaves 0, so the rate
         // stays 0 and shows roomState_pri.
-        int maxDesks = 0;
+        int maxSeats = 0;
         switch (uNameID)
         {
             case 10900200:
-                maxDesks = 2 * (int)uDeskCount;
+                maxSeats = 2 * (int)uDeskCount;
                 break;
             case 10900400:
-                maxDesks = 4 * (int)uDeskCount;
+                maxSeats = 4 * (int)uDeskCount;
                 break;
             case 10900600:
-                maxDesks = 6 * (int)uDeskCount;
+                maxSeats = 6 * (int)uDeskCount;
                 break;
             case 70601800:
-                maxDesks = 8 * (int)uDeskCount;
+                maxSeats = 8 * (int)uDeskCount;
                 break;
             default:
                 break;
         }
         // 100L makes the product 64-bit. For example, 10 desks of 4 seats with 18 people gives
         // 1800 / 40 = 45%, shown as mid.
-        int curRate = maxDesks > 0 ? (int)(uPeopleCount * 100L / maxDesks) : 0;
+        int curRate = maxSeats > 0 ? (int)(uPeopleCount * 100L / maxSeats) : 0;
         // Bands: up to 30 is pri, 31 to 69 is mid, 70 and over is adv.
         if (curRate <= 30)
         {

@@ -51,26 +51,26 @@ public class DlgUserPassword : MonoBehaviour
         string oldPassword = inputOldPassword.value;
 		string newPassword_1 = inputNewPassword_1.value;
         string newPassword_2 = inputNewPassword_2.value;
-        bool flag = true;
+        bool canSendRequest = true;
         
-        if(flag && !string.Equals(newPassword_1,newPassword_2))
+        if(canSendRequest && !string.Equals(newPassword_1,newPassword_2))
 		{
-            flag = false;
+            canSendRequest = false;
             SceneLogin.Instance.tipMSG.SetActive(true);
 			SceneLogin.Instance.tipMSG.GetComponent<TipMSG>().InitTip("两次密码不一致，请重输！",true);
 		}
 		
-        if(flag)
+        if(canSendRequest)
 		{
 			if(newPassword_1.Length < 6 || newPassword_1.Length > 20)
 			{
-				flag=false;
+				canSendRequest=false;
 				SceneLogin.Instance.tipMSG.SetActive(true);
 				SceneLogin.Instance.tipMSG.GetComponent<TipMSG>().InitTip("密码长度不合法，请重输！",true);
 			}
 		}
 		
-		if(flag)
+		if(canSendRequest)
 		{
 			GameHall.Instance.ChangePassword(oldPassword, newPassword_1);
             SceneLogin.Instance.tipConnect.SetActive(true);

@@ -27,7 +27,7 @@ public class PayManager : MonoBehaviour
             if (_instance == null)
             {
                 GameObject pm = new GameObject("pluginManager");
-                _instance = pm.AddComponent<PayManager>() as PayManager;  
+                _instance = pm.AddComponent<PayManager>();  
             }
             return _instance;
         }
@@ -79,7 +79,7 @@ public class PayManager : MonoBehaviour
             {
                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    jo.Call("wxPay", goodName[goodId], goodPrice[goodId].ToString(), (UserInfo.userID +","+ (int)(PayMode.Android_WX)).ToString());
+                    jo.Call("wxPay", goodName[goodId], goodPrice[goodId].ToString(), UserInfo.userID +","+ (int)(PayMode.Android_WX));
                 }
             }
             UserInfo.payCash = goodPrice[goodId];

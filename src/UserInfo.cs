@@ -117,7 +117,6 @@ public class UserInfo
     public static string GetUserPhotoName()
     {
         // Built from the sex code, so a sex of 0 gives "photo_0".
-        string headName = "photo_" + UserInfo.userSex;
-        return headName;
+        return "photo_" + UserInfo.userSex;
     }
 }
