@@ -134,16 +134,16 @@ public class Card : MonoBehaviour
 			PlayAnim ();
 			// The rank is the pair's point sum mod 10, where 0 shows as ten. For example, points 7
 			// and 3 give 0, which plays Niu_10 and the extra effect.
-			int num = (GetCardCount (cardName [wuNiu [0]]) + GetCardCount (cardName [wuNiu [1]])) % 10;
+			int rank = (GetCardCount (cardName [wuNiu [0]]) + GetCardCount (cardName [wuNiu [1]])) % 10;
 			if(isPlaySound&&UserInfo.isSoundOpen){
-				PlayAudio (num,sex);
+				PlayAudio (rank,sex);
 			}
 			sptResult.SetActive (true);
-			if (num == 0) {
+			if (rank == 0) {
 				sptResult.GetComponent<UISprite> ().spriteName = "Niu_10";
 				effectNiu10.SetActive (true);
 			} else {
-				sptResult.GetComponent<UISprite> ().spriteName = "Niu_" + num;
+				sptResult.GetComponent<UISprite> ().spriteName = "Niu_" + rank;
 			}
 		} else {
 			if(isPlaySound&&UserInfo.isSoundOpen){

@@ -55,25 +55,25 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 	/// </summary>
 	public void FigureCard(){
 		int[] tempCard = new int[5];
-		int noReskinCount=0;
-		int noReskinNumOne=0;
-		int noReskinNumTwo=0;
+		int jokerCount=0;
+		int firstJoker=0;
+		int secondJoker=0;
 		isHasNiu = false;
 		result = 0;
 		
 		for (int i = 0; i < tempCard.Length; i++) {
 			tempCard[i] = GetCardCount(cardName[i]);
 			if (tempCard[i] == 100) {
-				noReskinCount ++;
-				if (noReskinCount == 1) {
-					noReskinNumOne = i;
-				}else if (noReskinCount == 2) {
-					noReskinNumTwo = i;
+				jokerCount ++;
+				if (jokerCount == 1) {
+					firstJoker = i;
+				}else if (jokerCount == 2) {
+					secondJoker = i;
 				}
 			}
 		}
 		
-		switch (noReskinCount) {
+		switch (jokerCount) {
 		case 0:
 			// No joker: the first pair whose other three cards sum to a multiple of 10 decides the
 			// hand. For example, cards 3,7,10,4,5 leave the pair 4,5 for a result of 9.
@@ -120,7 +120,7 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 			// only the pair's value needs choosing.
 			isHasNiu = true;
 			for (int i = 0; i < 5; i++) {
-				if (i!=noReskinNumOne) {
+				if (i!=firstJoker) {
 					int anotherCount =0;
 					for(int k=0;k<5;k++){
 						if(k!=i){
@@ -133,7 +133,7 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 						result = 10;
 						int addNum = 0;
 						for (int k = 0; k < 5; k++) {
-							if (k != i && k!=noReskinNumOne) {
+							if (k != i && k!=firstJoker) {
 								cardHasNiu[addNum] = cardName[k];
 								addNum++;
 							}
@@ -146,13 +146,13 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 			
 			if (!isTen) {
 				for (int i = 0; i < 5; i++) {
-					if (i!=noReskinNumOne) {
+					if (i!=firstJoker) {
 						int node = 0;
 						int two = i;
 						bool cp=true;
 						while (cp) {
 							two++;
-							if (two != noReskinNumOne) {
+							if (two != firstJoker) {
 								if(two < 5){
 									node = tempCard[i]+tempCard[two];
 									if (node%10==0) {
@@ -181,12 +181,12 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 			if (!isKing && !isTen) {
 				int finalResult = 0;
 				for (int i = 0; i < 5; i++) {
-					if (i != noReskinNumOne) {
+					if (i != firstJoker) {
 						int two = i;
 						bool cp=true;
 						while (cp) {
 							two++;
-							if (two != noReskinNumOne) {
+							if (two != firstJoker) {
 								if (two < 5) {
 									if(finalResult<(tempCard[i]+tempCard[two])%10){
 										finalResult = (tempCard[i] + tempCard[two])%10;
@@ -219,7 +219,7 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 			bool isFourTen=false;
 			int total = 0;
 			for (int i = 0; i < 5; i++) {
-				if (i!=noReskinNumOne && i!=noReskinNumTwo) {
+				if (i!=firstJoker && i!=secondJoker) {
 					total+=tempCard[i];
 				}
 			}
@@ -227,7 +227,7 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 				isThreeTen=true;
 				int addNum = 0;
 				for (int i = 0; i < 5; i++) {
-					if (i != noReskinNumOne && i != noReskinNumTwo) {
+					if (i != firstJoker && i != secondJoker) {
 						cardHasNiu[addNum] = cardName[i];
 						addNum++;
 					}
@@ -236,10 +236,10 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 			
 			if (!isThreeTen) {
 				for (int one = 0; one < 5; one++) {
-					if (one!=noReskinNumOne && one!=noReskinNumTwo) {
+					if (one!=firstJoker && one!=secondJoker) {
 						total = 0;
 						for (int i = 0; i < 5; i++) {
-							if (i!=noReskinNumOne && i!=noReskinNumTwo && i!=one) {
+							if (i!=firstJoker && i!=secondJoker && i!=one) {
 								total+=tempCard[i];
 							}
 						}
@@ -248,12 +248,12 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 							isFourTen=true;
 							int addNum = 0;
 							for (int i = 0; i < 5; i++) {
-								if (i != noReskinNumOne && i!=noReskinNumTwo && i!=one) {
+								if (i != firstJoker && i!=secondJoker && i!=one) {
 									cardHasNiu[addNum] = cardName[i];
 									addNum++;
 								}
 							}
-							cardHasNiu[2] = cardName[noReskinNumOne];
+							cardHasNiu[2] = cardName[firstJoker];
 						}
 					}
 				}
@@ -262,7 +262,7 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 			if (!isFourTen && !isThreeTen) {
 				int tenNum = -1;
 				for (int i = 0; i < 5; i++) {
-					if(i!=noReskinNumOne && i!=noReskinNumTwo && tempCard[i]==10){
+					if(i!=firstJoker && i!=secondJoker && tempCard[i]==10){
 						tenNum = i;
 					}
 				}
@@ -270,22 +270,22 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 				if (tenNum>=0) {
 					int addNum = 0;
 					for (int i = 0; i < 5; i++) {
-						if (i != noReskinNumOne && i!=noReskinNumTwo && i!= tenNum) {
+						if (i != firstJoker && i!=secondJoker && i!= tenNum) {
 							cardHasNiu[addNum] = cardName[i];
 							addNum++;
 						}
 					}
-					cardHasNiu[2] = cardName[noReskinNumOne];
+					cardHasNiu[2] = cardName[firstJoker];
 					
 				}else{
 					int addNum = 0;
 					for (int i = 0; i < 5; i++) {
-						if (i != noReskinNumOne && i!=noReskinNumTwo) {
+						if (i != firstJoker && i!=secondJoker) {
 							if (addNum < 2) {
 								cardHasNiu[addNum] = cardName[i];
 								addNum++;
 							}else if (addNum == 2) {
-								cardHasNiu[addNum] = cardName[noReskinNumOne];
+								cardHasNiu[addNum] = cardName[firstJoker];
 							}
 						}
 					}
@@ -307,24 +307,24 @@ public class CardNiuNiuTongBi : MonoBehaviour {
 		}
 		
 		if (result > 0) {
-			int index1=-1;
-			int index2=-1;
+			int otherCard1=-1;
+			int otherCard2=-1;
 			card[0].GetComponent<UISprite>().spriteName = a1.ToString();
 			card[1].GetComponent<UISprite>().spriteName = a2.ToString();
 			card[2].GetComponent<UISprite>().spriteName = a3.ToString();
 			for (int j=0; j<cardName.Length; j++) {
-				if (index1==-1) {
+				if (otherCard1==-1) {
 					if (cardName[j]!=a1 && cardName[j]!=a2 && cardName[j]!=a3) {
-						index1 = cardName[j];
+						otherCard1 = cardName[j];
 					}
 				}else{
-					if (cardName[j]!=a1 && cardName[j]!=a2 && cardName[j]!=a3 && cardName[j]!=index1) {
-						index2 = cardName[j];
+					if (cardName[j]!=a1 && cardName[j]!=a2 && cardName[j]!=a3 && cardName[j]!=otherCard1) {
+						otherCard2 = cardName[j];
 					}
 				}
 			}
-			card[3].GetComponent<UISprite>().spriteName = index1.ToString();
-			card[4].GetComponent<UISprite>().spriteName = index2.ToString();
+			card[3].GetComponent<UISprite>().spriteName = otherCard1.ToString();
+			card[4].GetComponent<UISprite>().spriteName = otherCard2.ToString();
 		}
 		
 		if (result > 0) {

@@ -17,16 +17,16 @@ public class CoinResult : MonoBehaviour {
     //金币结果
     public void Init(long result)
     {
-        int num1 = Mathf.Abs((int)result);
+        int coinCount = Mathf.Abs((int)result);
         if (result > 0)
         {
             // "{0:n}" adds digit grouping and two decimals, and the split drops the decimals. With
             // a '.' separator, 12345 shows as +12,345.
-            GetComponent<UILabel>().text = "+" + string.Format("{0:n}", num1).Split('.')[0];
+            GetComponent<UILabel>().text = "+" + string.Format("{0:n}", coinCount).Split('.')[0];
         }
         else
         {
-            GetComponent<UILabel>().text = "-" + string.Format("{0:n}", num1).Split('.')[0];
+            GetComponent<UILabel>().text = "-" + string.Format("{0:n}", coinCount).Split('.')[0];
         }
     }
 }

@@ -86,8 +86,8 @@ public class GameNiuNiu2 : MonoBehaviour
 		pro.bDeskStation = (byte)UserInfo.chairID;
 		pro.iValue = isHog;
 		// The call-score flag and player byte are always sent as zero from this client.
-		pro.bCallScoreflag = (byte)0;
-		pro.bPlayer = (byte)0;
+		pro.bCallScoreflag = 0;
+		pro.bPlayer = 0;
 		GameBase.Instance.client.SendPro(pro);
 	}
 

@@ -98,8 +98,8 @@ public class GameNiuNiu4 : MonoBehaviour
         MSG_GR_RS_4_HogBegin pro = new MSG_GR_RS_4_HogBegin();
         pro.bDeskStation = (byte)UserInfo.chairID;
         pro.iValue = isHog;
-        pro.bCallScoreflag = (byte)0;
-        pro.bPlayer = (byte)0;
+        pro.bCallScoreflag = 0;
+        pro.bPlayer = 0;
         GameBase.Instance.client.SendPro(pro);
     }
 
