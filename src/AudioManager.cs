@@ -212,14 +212,14 @@ public class AudioManager : MonoBehaviour {
         }
         // If every source is busy with another clip, the pool grows by one child of Effect, named
         // by its index.
-        AudioSource a = new GameObject(list.Count.ToString()).AddComponent<AudioSource>();//创建新的子物体，添加音效源
-        a.playOnAwake = false;
-        a.transform.parent = effect;
-        a.clip = clip;
-        a.Play();
+        AudioSource source = new GameObject(list.Count.ToString()).AddComponent<AudioSource>();//创建新的子物体，添加音效源
+        source.playOnAwake = false;
+        source.transform.parent = effect;
+        source.clip = clip;
+        source.Play();
         // New sources take the current volume so they match those already adjusted.
-        a.volume = volume;
-        list.Add(a);
+        source.volume = volume;
+        list.Add(source);
     }
 
     /// <summary>

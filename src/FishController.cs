@@ -61,8 +61,8 @@ public class FishController : MonoBehaviour {
             }
             else
             {
-                int c = MathfAide.BulidLinear(trace.list[i].points, trace.list[i].count, fishSpeed, ref path);
-                fishTimes = c * TRACEPOINTSPEED;
+                int pointCount = MathfAide.BulidLinear(trace.list[i].points, trace.list[i].count, fishSpeed, ref path);
+                fishTimes = pointCount * TRACEPOINTSPEED;
             }
 
             if (fish.kind == FishKind.FISHKIND_21)

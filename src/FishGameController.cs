@@ -534,12 +534,12 @@ public class FishGameController : MonoBehaviour
     /// <summary>
     /// 发射连乱炮
     /// </summary>
-    /// <param name="array"></param> 
-    public void SendRangeFish(int fishID,int[] array)
+    /// <param name="rangeFish"></param> 
+    public void SendRangeFish(int fishID,int[] rangeFish)
     {
         // Oversized lists are dropped silently, with no request and no feedback. An empty list is
         // still sent with a count of zero.
-        if (array.Length > FishGameBaseHandler.MAXCATCHFISHCOUNT)
+        if (rangeFish.Length > FishGameBaseHandler.MAXCATCHFISHCOUNT)
         {
             return;
         }
@@ -548,12 +548,12 @@ public class FishGameController : MonoBehaviour
         msg.chairID = (short)PlayerController.currentPlayer.chairID;
         msg.bullet_mul = PlayerController.currentPlayer.bulletMul;
         msg.fishID = fishID;
-        msg.fish_count = array.Length;
-        if (array.Length != 0)
+        msg.fish_count = rangeFish.Length;
+        if (rangeFish.Length != 0)
         {
             // range_id must already be allocated with room for MAXCATCHFISHCOUNT entries;
             // otherwise CopyTo throws.
-            array.CopyTo(msg.range_id, 0);
+            rangeFish.CopyTo(msg.range_id, 0);
         }
         msg.Pack();
         GameBase.Instance.client.SendPro(msg);

@@ -45,10 +45,10 @@ public class MathfAide
     /// </summary>
     public float CalcAngle(float x1, float y1, float x2, float y2)
     {
-        float instance = CalcDistance(x1, y1, x2, y2);
-        if (instance == 0.0f)
+        float distance = CalcDistance(x1, y1, x2, y2);
+        if (distance == 0.0f)
             return 0.0f;
-        float cosValue = (x1 - x2) / instance;
+        float cosValue = (x1 - x2) / distance;
         float angle = Mathf.Acos(cosValue);
         if (y1 < y2)
             angle = Mathf.PI * 2 - angle;
@@ -120,8 +120,7 @@ public class MathfAide
         path.Add(new Vector3(init_x[0], init_y[0], 0));
         path.Add(new Vector3(init_x[init_count - 1], init_y[init_count - 1], 0));
 
-        int count = (int)(Vector3.Distance(path[0], path[1]) / speed) + 2;
-        return count;
+        return (int)(Vector3.Distance(path[0], path[1]) / speed) + 2;
     }
 
 
@@ -178,8 +177,7 @@ public class MathfAide
         path.Add(new Vector3(points[0].x, points[0].y, 0));
         path.Add(new Vector3(points[init_count - 1].x, points[init_count - 1].y, 0));
 
-        int count = (int)(Vector3.Distance(path[0], path[1]) / speed) + 2;
-        return count;
+        return (int)(Vector3.Distance(path[0], path[1]) / speed) + 2;
     }
 
 
@@ -236,7 +234,6 @@ public class MathfAide
 
         float t = 0;
         int count = init_count - 1;
-        float melt = distance;
 
         Vector3 result = Vector3.zero;
         float temp = 0;
@@ -259,7 +256,7 @@ public class MathfAide
                 Vector3 temp_x = trace_vector[trace_vector.Count - 1];
                 range = CalcDistance(temp_x.x, temp_x.y, result.x, result.y);
             }
-            if ((range >= melt) || trace_vector.Count == 0)
+            if ((range >= distance) || trace_vector.Count == 0)
             {
                 trace_vector.Add(result);
             }
@@ -274,7 +271,6 @@ public class MathfAide
 
         float t = 0;
         int count = init_count - 1;
-        float melt = distance;
 
         Vector3 result = Vector3.zero;
         float temp = 0;
@@ -297,7 +293,7 @@ public class MathfAide
                 Vector3 temp_x = trace_vector[trace_vector.Count - 1];
                 range = CalcDistance(temp_x.x, temp_x.y, result.x, result.y);
             }
-            if ((range >= melt) || trace_vector.Count == 0)
+            if ((range >= distance) || trace_vector.Count == 0)
             {
                 trace_vector.Add(result);
             }
@@ -315,7 +311,6 @@ public class MathfAide
 
         float t = 0;
         int count = init_count - 1;
-        float melt = distance;
 
         Vector3 result = Vector3.zero;
         float temp = 0;
@@ -336,7 +331,7 @@ public class MathfAide
                 Vector3 temp_x = trace_vector[trace_vector.Count - 1];
                 range = CalcDistance(temp_x.x, temp_x.y, result.x, result.y);
             }
-            if ((range >= melt) || trace_vector.Count == 0)
+            if ((range >= distance) || trace_vector.Count == 0)
             {
                 trace_vector.Add(result);
                 pre_value.x = result.x;

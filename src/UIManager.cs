@@ -222,28 +222,28 @@ public class UIManager : MonoBehaviour {
 
     public static Vector3 WorldToNGUIPos(Vector3 point)
     {
-        Vector3 a = Camera.main.WorldToScreenPoint(point);
-        a.z = 0;
-        return UICamera.ScreenToWorldPoint(a);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(point);
+        screenPos.z = 0;
+        return UICamera.ScreenToWorldPoint(screenPos);
     }
 
     //添加工具条高度时世界坐标转NGUI坐标
     public static Vector3 WorldToNGUIPos2(Vector3 point)
     {
-        Vector3 a = Camera.main.WorldToScreenPoint(point);
-        a.z = 0;
-        a.y += PlayerController.uiToolsBarH;
-        return UICamera.ScreenToWorldPoint(a);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(point);
+        screenPos.z = 0;
+        screenPos.y += PlayerController.uiToolsBarH;
+        return UICamera.ScreenToWorldPoint(screenPos);
     }
 
     //3d 坐标转化2d NGUI UI坐标的预算
     public static Vector3 TurnNGUIPos(Vector3 world)
     {
-        Vector3 a = Camera.main.WorldToScreenPoint(world);
-        a.x = Screen.width - a.x;
-        a.y = Screen.height - a.y;
-        a.z = 0;
-        return UICamera.ScreenToWorldPoint(a);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(world);
+        screenPos.x = Screen.width - screenPos.x;
+        screenPos.y = Screen.height - screenPos.y;
+        screenPos.z = 0;
+        return UICamera.ScreenToWorldPoint(screenPos);
     }
 
     //播放面板显示动画
@@ -317,15 +317,15 @@ public class UIManager : MonoBehaviour {
 
     public void OpenHelpPanel()
     {
-        GameObject a = SubPanel.Find("HelpPanel").gameObject;
+        GameObject helpPanel = SubPanel.Find("HelpPanel").gameObject;
         if (!helpInit)
         {
             helpInit = true;
-            GameObject Bg = a.transform.Find("Bg").gameObject;
+            GameObject Bg = helpPanel.transform.Find("Bg").gameObject;
             UIEventListener.Get(Bg).onClick = CloseHelpPanel;
         }
         
-        a.SetActive(true);
+        helpPanel.SetActive(true);
         disPlay++;
     }
 
