@@ -52,7 +52,7 @@ public class PlayerController : MonoBehaviour {
     public void Init() {
         list.Clear();
         ReSetPlayerPos();
-        for (int i = 0; i < 8; i ++) {
+        for (int i = 0; i < PLAYERCOUNT; i ++) {
             Transform chair = PoolController.spawnPool.Spawn("Player");
             chair.position = PlayerPos[i];
             chair.name = ("Player" + (i+1));
