@@ -255,7 +255,7 @@ public class GameNiuNiu2 : MonoBehaviour
         {
             if (user.bDeskNO == handle)
             {
-                user.bUserState = 2;
+                user.bUserState = UserState.USER_SITTING;
             }
         }
         isHog = false;

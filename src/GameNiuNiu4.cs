@@ -260,7 +260,7 @@ public class GameNiuNiu4 : MonoBehaviour
         {
             if (user.bDeskNO == handle)
             {
-                user.bUserState = 2;
+                user.bUserState = UserState.USER_SITTING;
             }
         }
         isHog = false;

@@ -392,7 +392,7 @@ public class PnlGameNiuNiu2 : MonoBehaviour {
 						
 						// An opponent already in user state 3 is shown with the ready flag, as
 						// OnOtherUserAgree would show it.
-						if(userInfo.bUserState == 3) {
+						if(userInfo.bUserState == UserState.USER_ARGEE) {
 							otherPrepareFlag.SetActive(true);
 						}
 					}

@@ -384,7 +384,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                         // user states 20 or 21. Between hands, every seated player counts.
                         if (isInGame)
                         {
-                            if (user.bUserState == 20 || user.bUserState == 21)
+                            if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                             {
                                 isPlayerInGame[1] = true;
                             }
@@ -402,7 +402,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                         userInfo[1].GetComponent<PnlUserInfo>().RefreshUserInfo("photo_" + user.bBoy, user.nickName, user.i64Money);
 
                         // The ready flag is shown only for user state 3.
-                        if (user.bUserState == 3)
+                        if (user.bUserState == UserState.USER_ARGEE)
                         {
                             prepareFlag[1].SetActive(true);
                         }                             
@@ -414,7 +414,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
                         if (isInGame)
                         {
-                            if (user.bUserState == 20 || user.bUserState == 21)
+                            if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                             {
                                 isPlayerInGame[2] = true;
                             }
@@ -431,7 +431,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                         userInfo[2].SetActive(true);
                         userInfo[2].GetComponent<PnlUserInfo>().RefreshUserInfo("photo_" + user.bBoy, user.nickName, user.i64Money);
 
-                        if (user.bUserState == 3)
+                        if (user.bUserState == UserState.USER_ARGEE)
                         {
                             prepareFlag[2].SetActive(true);
                         }
@@ -443,7 +443,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
                         if (isInGame)
                         {
-                            if (user.bUserState == 20 || user.bUserState == 21)
+                            if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                             {
                                 isPlayerInGame[3] = true;
                             }
@@ -460,7 +460,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                         userInfo[3].SetActive(true);
                         userInfo[3].GetComponent<PnlUserInfo>().RefreshUserInfo("photo_" + user.bBoy, user.nickName, user.i64Money);
 
-                        if (user.bUserState == 3)
+                        if (user.bUserState == UserState.USER_ARGEE)
                         {
                             prepareFlag[3].SetActive(true);
                         }
@@ -1207,7 +1207,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             {
                 if (user.bDeskStation == (uint)(UserInfo.chairID + 1) % 4)
                 {
-                    if (user.bUserState == 20 || user.bUserState == 21)
+                    if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
                         isPlayerInGame[1] = true;
                     }
@@ -1225,7 +1225,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
                 if (user.bDeskStation == (uint)(UserInfo.chairID + 2) % 4)
                 {
-                    if (user.bUserState == 20 || user.bUserState == 21)
+                    if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
                         isPlayerInGame[2] = true;
                     }
@@ -1242,7 +1242,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
                 if (user.bDeskStation == (uint)(UserInfo.chairID + 3) % 4)
                 {
-                    if (user.bUserState == 20 || user.bUserState == 21)
+                    if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
                         isPlayerInGame[3] = true;
                     }
@@ -1380,7 +1380,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             {
                 if (user.bDeskStation == (uint)(UserInfo.chairID + 1) % 4)
                 {
-                    if (user.bUserState == 20 || user.bUserState == 21)
+                    if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
                         isPlayerInGame[1] = true;
                     }
@@ -1398,7 +1398,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
                 if (user.bDeskStation == (uint)(UserInfo.chairID + 2) % 4)
                 {
-                    if (user.bUserState == 20 || user.bUserState == 21)
+                    if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
                         isPlayerInGame[2] = true;
                     }
@@ -1415,7 +1415,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
                 if (user.bDeskStation == (uint)(UserInfo.chairID + 3) % 4)
                 {
-                    if (user.bUserState == 20 || user.bUserState == 21)
+                    if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
                         isPlayerInGame[3] = true;
                     }

@@ -812,7 +812,7 @@ public class PnlGameNiuNiuTongBi : MonoBehaviour
 						userInfo[i].SetActive(true);
 						userInfo[i].GetComponent<PnlUserInfo>().RefreshUserInfo("photo_" + db.bBoy, db.nickName, db.i64Money);
 						// The ready flag is shown only for user state 3.
-						if (db.bUserState == 3)
+						if (db.bUserState == UserState.USER_ARGEE)
 						{
 							sptPrepareFlag[i].SetActive(true);
 						}
@@ -1176,7 +1176,7 @@ public class PnlGameNiuNiuTongBi : MonoBehaviour
 							userInfo[i].GetComponent<PnlUserInfo>().RefreshIsHog(true);
 						}
 
-						if (db.bUserState == 3)
+						if (db.bUserState == UserState.USER_ARGEE)
 						{
 							sptPrepareFlag[i].SetActive(true);
 						}
