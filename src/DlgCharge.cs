@@ -45,7 +45,7 @@ public class DlgCharge : MonoBehaviour {
     }
 
     private void InitShow() {
-        float rate = (float)Screen.width / (float)Screen.height;
+        float rate = Screen.width / (float)Screen.height;
         if (rate < 1.4f) {
             logo_pad.SetActive(true);
             logo_phone.SetActive(false);
