@@ -201,7 +201,7 @@ public class FishGameController : MonoBehaviour
             return;
         }
 
-        Player player = PlayerController.GetPlayerByID((int)fire.chairID);
+        Player player = PlayerController.GetPlayerByID(fire.chairID);
         player.userFire = fire;
         player.Attack();
         // fireScore is added as sent by the server, so the cost of a shot is expected to arrive
@@ -221,7 +221,7 @@ public class FishGameController : MonoBehaviour
         {
             return;
         }
-        Player p = PlayerController.GetPlayerByID((int)power.chairID);
+        Player p = PlayerController.GetPlayerByID(power.chairID);
         p.mState = PlayerState.Default;
     }
 
@@ -236,7 +236,7 @@ public class FishGameController : MonoBehaviour
             return;
         }
         // Every seat's score changes. Only the local player's coin display is updated.
-        PlayerController.GetPlayerByID((int)score.chairID).fishScore += score.swapFishScore;
+        PlayerController.GetPlayerByID(score.chairID).fishScore += score.swapFishScore;
         if (score.chairID == PlayerController.currentPlayer.chairID)
         {
             UIManager.gamePanel.UpdateCoin(score.swapFishScore);
@@ -252,13 +252,13 @@ public class FishGameController : MonoBehaviour
         {
             return;
         }
-        Player player = PlayerController.GetPlayerByID((int)msg.chairID);
+        Player player = PlayerController.GetPlayerByID(msg.chairID);
         Fish fish = fishController.GetFish(msg.fishID);
         // If the fish is already gone locally, the animation and task update are skipped, but the
         // score below is still applied so totals stay in step with the server.
         if (fish)
         {
-            fish.Die((int)msg.chairID, msg.fishScore);
+            fish.Die(msg.chairID, msg.fishScore);
             UIManager.gamePanel.DisplayCoin((int)msg.fishScore, fish.transform.position, player.transform.position);
             if (player == PlayerController.currentPlayer)
             {
@@ -282,12 +282,12 @@ public class FishGameController : MonoBehaviour
         // The local coin display is reduced by the score held before settlement, then the score is
         // replaced by the server's count. This order matters: swapping the lines would subtract
         // the new value instead.
-        Player player = PlayerController.GetPlayerByID((int)account.chairID);
+        Player player = PlayerController.GetPlayerByID(account.chairID);
         if (player == PlayerController.currentPlayer)
         {
             UIManager.gamePanel.UpdateCoin(-player.fishScore);
         }
-        UIManager.gamePanel.UpdateScore((int)player.chairID, account.bullectCount);
+        UIManager.gamePanel.UpdateScore(player.chairID, account.bullectCount);
         player.fishScore = account.bullectCount;
     }
     /// <summary>
@@ -338,7 +338,7 @@ public class FishGameController : MonoBehaviour
     /// <param name="result"></param>
     public void CatchRangeResult(MSG_GR_R_CatchRangeFishResult result)
     {
-        Player player = PlayerController.GetPlayerByID((int)result.chairID);
+        Player player = PlayerController.GetPlayerByID(result.chairID);
         // The score is applied before the fish lookup, so it counts even when the trigger fish is
         // no longer present.
         player.fishScore += result.fishScore;
@@ -347,7 +347,7 @@ public class FishGameController : MonoBehaviour
         {
             return;
         }
-        fish.Die((int)result.chairID,result.fishScore);
+        fish.Die(result.chairID,result.fishScore);
         UIManager.gamePanel.DisplayCoin((int)result.fishScore, fish.transform.position,player.transform.position);
         // catchFishCount must not exceed the length of catchFishIDAry. Ids not found locally are
         // skipped.
@@ -411,7 +411,7 @@ public class FishGameController : MonoBehaviour
         {
             return;
         }
-        PlayerController.GetPlayerByID((int)prize.chairID).fishScore += prize.taskPrize;
+        PlayerController.GetPlayerByID(prize.chairID).fishScore += prize.taskPrize;
 
         UIManager.messageBox.CoinReward(prize.taskPrize);
     }
@@ -422,8 +422,8 @@ public class FishGameController : MonoBehaviour
         {
             return;
         }
-        PlayerController.GetPlayerByID((int)single.chairID).fishScore += single.taskPrize;
-        UIManager.taskPanel.Receive((int)single.taskID);
+        PlayerController.GetPlayerByID(single.chairID).fishScore += single.taskPrize;
+        UIManager.taskPanel.Receive(single.taskID);
         UIManager.messageBox.CoinReward(single.taskPrize);
     }
 
@@ -461,7 +461,7 @@ public class FishGameController : MonoBehaviour
             GameBase.Instance.client.SendPro(msg);
 
         }
-        UIManager.gamePanel.ShowDoubleSign((int)score.chairID);
+        UIManager.gamePanel.ShowDoubleSign(score.chairID);
     }
 
     public void RefreshUserInfo(int id, long coin)

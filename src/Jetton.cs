@@ -27,7 +27,7 @@ public class Jetton : MonoBehaviour
 
         // In view 0 with the chip rotated about 180°, the label is flipped on both axes so the
         // number reads upright.
-        if ((int)FishGameController.playerController.GameView == 0
+        if (FishGameController.playerController.GameView == FishGameView.RollBack
             && transform.eulerAngles.z >= 179f && transform.eulerAngles.z <= 181f)
             value.transform.localScale = new Vector3(-1f, -1f, 1f);
         else

@@ -348,7 +348,7 @@ public class MathfAide
 
         // Places the fish evenly around the circle counterclockwise from angle 0; fish_pos must
         // hold at least fish_count entries.
-        float angle = (Mathf.PI * 2) / (float)fish_count;
+        float angle = (Mathf.PI * 2) / fish_count;
         for (int i = 0; i < fish_count; ++i)
         {
             fish_pos[i].x = center_x + radius * Mathf.Cos(i * angle);
@@ -361,7 +361,7 @@ public class MathfAide
         if (fish_count <= 0)
             return;
 
-        float angle = (Mathf.PI * 2) / (float)fish_count;
+        float angle = (Mathf.PI * 2) / fish_count;
         Vector3 temp = new Vector3();
         for (int i = 0; i < fish_count; ++i)
         {

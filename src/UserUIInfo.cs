@@ -151,9 +151,9 @@ public class UserUIInfo
             // In view 0 the board is flipped, so world coordinates are mirrored on both axes and
             // shifted by the toolbar height before conversion to NGUI space. AdjustPath applies
             // the same transform to marker paths.
-            pos.x *= (int)FishGameController.playerController.GameView == 0 ? -1 : 1;
-            pos.y *= (int)FishGameController.playerController.GameView == 0 ? -1 : 1;
-            pos.y += ((int)FishGameController.playerController.GameView == 0 ? PlayerController.uiToolsBarH : 0);
+            pos.x *= FishGameController.playerController.GameView == FishGameView.RollBack ? -1 : 1;
+            pos.y *= FishGameController.playerController.GameView == FishGameView.RollBack ? -1 : 1;
+            pos.y += (FishGameController.playerController.GameView == FishGameView.RollBack ? PlayerController.uiToolsBarH : 0);
             pos = UIManager.WorldToNGUIPos(pos);
             Bingo.transform.position = pos;
         }
@@ -255,9 +255,9 @@ public class UserUIInfo
         }
         for (int i = 0; i < path.Length; i++)
         {
-            path[i].x *= (int)FishGameController.playerController.GameView == 0 ? -1 : 1;
-            path[i].y *= (int)FishGameController.playerController.GameView == 0 ? -1 : 1;
-            path[i].y += ((int)FishGameController.playerController.GameView == 0 ? PlayerController.uiToolsBarH : 0);
+            path[i].x *= FishGameController.playerController.GameView == FishGameView.RollBack ? -1 : 1;
+            path[i].y *= FishGameController.playerController.GameView == FishGameView.RollBack ? -1 : 1;
+            path[i].y += (FishGameController.playerController.GameView == FishGameView.RollBack ? PlayerController.uiToolsBarH : 0);
             path[i] = UIManager.WorldToNGUIPos(path[i]);
         }
         sign.eulerAngles = euler;
