@@ -267,19 +267,19 @@ public class GameNiuNiu2 : MonoBehaviour
         {
             // The money field is a delta added to the balance, while the win, loss, draw and cut
             // counts are overwritten outright.
-            GameBase.Instance.userlist[(int)pro.dwUserID].i64Money += pro.dwMoney;
-            GameBase.Instance.userlist[(int)pro.dwUserID].uWinCount = pro.bWinCount;
-            GameBase.Instance.userlist[(int)pro.dwUserID].uLostCount = pro.bLostCount;
-            GameBase.Instance.userlist[(int)pro.dwUserID].uMidCount = pro.bMidCount;
-            GameBase.Instance.userlist[(int)pro.dwUserID].uCutCount = pro.bCutCount;
+            GameBase.Instance.userlist[pro.dwUserID].i64Money += pro.dwMoney;
+            GameBase.Instance.userlist[pro.dwUserID].uWinCount = pro.bWinCount;
+            GameBase.Instance.userlist[pro.dwUserID].uLostCount = pro.bLostCount;
+            GameBase.Instance.userlist[pro.dwUserID].uMidCount = pro.bMidCount;
+            GameBase.Instance.userlist[pro.dwUserID].uCutCount = pro.bCutCount;
         }
         else
         {
             // A second refresh inside the two-second window adds to the pending delta.
-            if (userListCurrent.ContainsKey((int)pro.dwUserID))
-                userListCurrent[(int)pro.dwUserID] += pro.dwMoney;
+            if (userListCurrent.ContainsKey(pro.dwUserID))
+                userListCurrent[pro.dwUserID] += pro.dwMoney;
             else
-                userListCurrent.Add((int)pro.dwUserID, pro.dwMoney);
+                userListCurrent.Add(pro.dwUserID, pro.dwMoney);
             // One delayed flush serves every user queued before it runs.
             if (!IsInvoking("RefreshUserListInfo"))
             {

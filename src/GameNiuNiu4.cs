@@ -270,20 +270,20 @@ public class GameNiuNiu4 : MonoBehaviour
     {
         if (GameBase.Instance.userlist.ContainsKey(pro.dwUserID))
         {
-            GameBase.Instance.userlist[(int)pro.dwUserID].i64Money += pro.dwMoney;
-            GameBase.Instance.userlist[(int)pro.dwUserID].uWinCount = pro.bWinCount;
-            GameBase.Instance.userlist[(int)pro.dwUserID].uLostCount = pro.bLostCount;
-            GameBase.Instance.userlist[(int)pro.dwUserID].uMidCount = pro.bMidCount;
-            GameBase.Instance.userlist[(int)pro.dwUserID].uCutCount = pro.bCutCount;
+            GameBase.Instance.userlist[pro.dwUserID].i64Money += pro.dwMoney;
+            GameBase.Instance.userlist[pro.dwUserID].uWinCount = pro.bWinCount;
+            GameBase.Instance.userlist[pro.dwUserID].uLostCount = pro.bLostCount;
+            GameBase.Instance.userlist[pro.dwUserID].uMidCount = pro.bMidCount;
+            GameBase.Instance.userlist[pro.dwUserID].uCutCount = pro.bCutCount;
         }
         else
         {
             Debug.LogError("刷新用户信息，当前用户不再用户列表之中");
             // A user ID already waiting for the delayed flush adds to its pending delta.
-            if (userListCurrent.ContainsKey((int)pro.dwUserID))
-                userListCurrent[(int)pro.dwUserID] += pro.dwMoney;
+            if (userListCurrent.ContainsKey(pro.dwUserID))
+                userListCurrent[pro.dwUserID] += pro.dwMoney;
             else
-                userListCurrent.Add((int)pro.dwUserID, pro.dwMoney);
+                userListCurrent.Add(pro.dwUserID, pro.dwMoney);
             if (!IsInvoking("RefreshUserListInfo"))
             {
                 Invoke("RefreshUserListInfo", 2);

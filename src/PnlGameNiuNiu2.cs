@@ -930,7 +930,7 @@ public class PnlGameNiuNiu2 : MonoBehaviour {
 							
 				// On reconnect the base bet comes from this player's own limit in iLimitNote, with
 				// the same divide-by-five rule as OnBetBegin.
-				minBet = (long)pro.iLimitNote[UserInfo.chairID] / 5;
+				minBet = pro.iLimitNote[UserInfo.chairID] / 5;
 							
 				if(btnBet[0]) {
 					btnBet[0].gameObject.SetActive(true);
@@ -990,8 +990,8 @@ public class PnlGameNiuNiu2 : MonoBehaviour {
 					// Both hands are copied from the status message, indexed by our chair and the
 					// opponent's chair found in the loop above.
 					for(int j = 0; j < 5; j ++) {
-						myCards[j] = (int)pro.iUserCard[UserInfo.chairID, j];
-						otherCards[j] = (int)pro.iUserCard[otherUserChairID, j];
+						myCards[j] = pro.iUserCard[UserInfo.chairID, j];
+						otherCards[j] = pro.iUserCard[otherUserChairID, j];
 					}
 				}
 			}

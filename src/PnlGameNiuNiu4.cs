@@ -376,7 +376,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                 // index 0.
                 if (user.bDeskNO == UserInfo.deskID && user.bDeskStation != UserInfo.chairID)
                 {
-                    if (user.bDeskStation == (uint)(UserInfo.chairID + 1) % 4)
+                    if (user.bDeskStation == (UserInfo.chairID + 1) % 4)
                     {
                         userID[1] = user.dwUserID;
 
@@ -408,7 +408,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                         }                             
                     }
 
-                    if (user.bDeskStation == (uint)(UserInfo.chairID + 2) % 4)
+                    if (user.bDeskStation == (UserInfo.chairID + 2) % 4)
                     {
                         userID[2] = user.dwUserID;
 
@@ -437,7 +437,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                         }
                     }
 
-                    if (user.bDeskStation == (uint)(UserInfo.chairID + 3) % 4)
+                    if (user.bDeskStation == (UserInfo.chairID + 3) % 4)
                     {
                         userID[3] = user.dwUserID;
 
@@ -483,7 +483,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
     {
         // Looks the user up by key in userlist, so the id must already be present there. A
         // newcomer is excluded from a hand that is already running.
-        if (GameBase.Instance.userlist[_userID].bDeskStation == (uint)(UserInfo.chairID + 1) % 4)
+        if (GameBase.Instance.userlist[_userID].bDeskStation == (UserInfo.chairID + 1) % 4)
         {
             userInfo[1].SetActive(true);
             userID[1] = _userID;
@@ -500,7 +500,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             }
         }
 
-        if (GameBase.Instance.userlist[_userID].bDeskStation == (uint)(UserInfo.chairID + 2) % 4)
+        if (GameBase.Instance.userlist[_userID].bDeskStation == (UserInfo.chairID + 2) % 4)
         {
             userInfo[2].SetActive(true);
             userID[2] = _userID;
@@ -517,7 +517,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             }
         }
 
-        if (GameBase.Instance.userlist[_userID].bDeskStation == (uint)(UserInfo.chairID + 3) % 4)
+        if (GameBase.Instance.userlist[_userID].bDeskStation == (UserInfo.chairID + 3) % 4)
         {
             userInfo[3].SetActive(true);
             userID[3] = _userID;
@@ -576,7 +576,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
     {
         // The raw chair is compared against each rotated seat. At most one branch matches, because
         // the three offsets differ modulo 4.
-        if (chairID == (uint)(UserInfo.chairID + 1) % 4)
+        if (chairID == (UserInfo.chairID + 1) % 4)
         {
             userInfo[1].GetComponent<PnlUserInfo>().RefreshIsHog(false);
             userInfo[1].SetActive(false);
@@ -585,7 +585,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             userID[1] = 0;
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 2) % 4)
+        if (chairID == (UserInfo.chairID + 2) % 4)
         {
             userInfo[2].GetComponent<PnlUserInfo>().RefreshIsHog(false);
             userInfo[2].SetActive(false);
@@ -594,7 +594,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             userID[2] = 0;
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 3) % 4)
+        if (chairID == (UserInfo.chairID + 3) % 4)
         {
             userInfo[3].GetComponent<PnlUserInfo>().RefreshIsHog(false);
             userInfo[3].SetActive(false);
@@ -616,7 +616,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             prepareFlag[0].SetActive(true);
         }
 
-        if (chairID == (uint)(UserInfo.chairID))
+        if (chairID == UserInfo.chairID)
         {
             btnStart.gameObject.SetActive(false);
             btnSwitchDesk.gameObject.SetActive(false);
@@ -630,19 +630,19 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
         // hand.
         if (!isStartHog)
         {
-            if (chairID == (uint)(UserInfo.chairID + 1) % 4)
+            if (chairID == (UserInfo.chairID + 1) % 4)
             {
                 prepareFlag[1].SetActive(true);
                 isPlayerInGame[1] = true;
             }
 
-            if (chairID == (uint)(UserInfo.chairID + 2) % 4)
+            if (chairID == (UserInfo.chairID + 2) % 4)
             {
                 prepareFlag[2].SetActive(true);
                 isPlayerInGame[2] = true;
             }
 
-            if (chairID == (uint)(UserInfo.chairID + 3) % 4)
+            if (chairID == (UserInfo.chairID + 3) % 4)
             {
                 prepareFlag[3].SetActive(true);
                 isPlayerInGame[3] = true;
@@ -696,7 +696,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
         // Clears every banker mark, then marks only the winner's seat. hogPos records that seat as
         // a local index.
-        if (chairID == (uint)(UserInfo.chairID))
+        if (chairID == UserInfo.chairID)
         {            
             for (int i = 0; i < prepareFlag.Length; i++)
             {
@@ -712,7 +712,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             hogPos = 0;
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 1) % 4)
+        if (chairID == (UserInfo.chairID + 1) % 4)
         {
             for (int i = 0; i < prepareFlag.Length; i++)
             {
@@ -723,7 +723,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             hogPos = 1;
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 2) % 4)
+        if (chairID == (UserInfo.chairID + 2) % 4)
         {
             for (int i = 0; i < prepareFlag.Length; i++)
             {
@@ -734,7 +734,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             hogPos = 2;
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 3) % 4)
+        if (chairID == (UserInfo.chairID + 3) % 4)
         {
             for (int i = 0; i < prepareFlag.Length; i++)
             {
@@ -813,7 +813,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
     public void OnGetBetResult(int chairID, long _betCount)
     {
         // The bet buttons close once the server confirms the local bet.
-        if (chairID == (uint)UserInfo.chairID && isPlayerInGame[0])
+        if (chairID == UserInfo.chairID && isPlayerInGame[0])
         {
             betCount[0].SetActive(true);
             betCount[0].GetComponent<UILabel>().text = _betCount.ToString();
@@ -824,19 +824,19 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
             }
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 1) % 4 && isPlayerInGame[1])
+        if (chairID == (UserInfo.chairID + 1) % 4 && isPlayerInGame[1])
         {
             betCount[1].SetActive(true);
             betCount[1].GetComponent<UILabel>().text = _betCount.ToString();
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 2) % 4 && isPlayerInGame[2])
+        if (chairID == (UserInfo.chairID + 2) % 4 && isPlayerInGame[2])
         {
             betCount[2].SetActive(true);
             betCount[2].GetComponent<UILabel>().text = _betCount.ToString();
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 3) % 4 && isPlayerInGame[3])
+        if (chairID == (UserInfo.chairID + 3) % 4 && isPlayerInGame[3])
         {
             betCount[3].SetActive(true);
             betCount[3].GetComponent<UILabel>().text = _betCount.ToString();
@@ -927,24 +927,24 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
     //显示亮牌结果
     public void OnGetShowCardResult(int chairID)
     {
-        if (chairID == (uint)UserInfo.chairID && isPlayerInGame[0])
+        if (chairID == UserInfo.chairID && isPlayerInGame[0])
         {
             // The local hand is already face up, so only the finish step runs, with the player's
             // sex passed along.
             card[0].GetComponent<Card>().ShowCardFinish(true, UserInfo.userSex);
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 1) % 4 && isPlayerInGame[1])
+        if (chairID == (UserInfo.chairID + 1) % 4 && isPlayerInGame[1])
         {
             card[1].GetComponent<Card>().ShowCardStart();
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 2) % 4 && isPlayerInGame[2])
+        if (chairID == (UserInfo.chairID + 2) % 4 && isPlayerInGame[2])
         {
             card[2].GetComponent<Card>().ShowCardStart();
         }
 
-        if (chairID == (uint)(UserInfo.chairID + 3) % 4 && isPlayerInGame[3])
+        if (chairID == (UserInfo.chairID + 3) % 4 && isPlayerInGame[3])
         {
             card[3].GetComponent<Card>().ShowCardStart();
         }
@@ -1205,7 +1205,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
         {
             if (user.bDeskNO == UserInfo.deskID && user.bDeskStation != UserInfo.chairID)
             {
-                if (user.bDeskStation == (uint)(UserInfo.chairID + 1) % 4)
+                if (user.bDeskStation == (UserInfo.chairID + 1) % 4)
                 {
                     if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
@@ -1223,7 +1223,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
                 }
 
-                if (user.bDeskStation == (uint)(UserInfo.chairID + 2) % 4)
+                if (user.bDeskStation == (UserInfo.chairID + 2) % 4)
                 {
                     if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
@@ -1240,7 +1240,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                     userInfo[2].GetComponent<PnlUserInfo>().RefreshUserInfo("photo_" + user.bBoy, user.nickName, user.i64Money);
                 }
 
-                if (user.bDeskStation == (uint)(UserInfo.chairID + 3) % 4)
+                if (user.bDeskStation == (UserInfo.chairID + 3) % 4)
                 {
                     if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
@@ -1378,7 +1378,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
         {
             if (user.bDeskNO == UserInfo.deskID && user.bDeskStation != UserInfo.chairID)
             {
-                if (user.bDeskStation == (uint)(UserInfo.chairID + 1) % 4)
+                if (user.bDeskStation == (UserInfo.chairID + 1) % 4)
                 {
                     if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
@@ -1396,7 +1396,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
 
                 }
 
-                if (user.bDeskStation == (uint)(UserInfo.chairID + 2) % 4)
+                if (user.bDeskStation == (UserInfo.chairID + 2) % 4)
                 {
                     if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
@@ -1413,7 +1413,7 @@ public class PnlGameNiuNiu4 : MonoBehaviour {
                     userInfo[2].GetComponent<PnlUserInfo>().RefreshUserInfo("photo_" + user.bBoy, user.nickName, user.i64Money);
                 }
 
-                if (user.bDeskStation == (uint)(UserInfo.chairID + 3) % 4)
+                if (user.bDeskStation == (UserInfo.chairID + 3) % 4)
                 {
                     if (user.bUserState == UserState.USER_CUT_GAME || user.bUserState == UserState.USER_PLAY_GAME)
                     {
