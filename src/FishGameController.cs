@@ -287,8 +287,8 @@ public class FishGameController : MonoBehaviour
         {
             UIManager.gamePanel.UpdateCoin(-player.fishScore);
         }
-        UIManager.gamePanel.UpdateScore(player.chairID, account.bullectCount);
-        player.fishScore = account.bullectCount;
+        UIManager.gamePanel.UpdateScore(player.chairID, account.bulletCount);
+        player.fishScore = account.bulletCount;
     }
     /// <summary>
 	/// 发送某种鱼消息封包

@@ -63,7 +63,7 @@ public class GameBase : MonoBehaviour
         //开始就连接服务器
         ConnectToServer();
         //设置断开连接代理函数
-        client.DisconnnectEvent += OnBreakConnect;
+        client.DisconnectEvent += OnBreakConnect;
     }
 
     void Update()

@@ -74,9 +74,9 @@ public class GameHall : MonoBehaviour
 	public Action<string> onUpdateSystemMsg;
 
 	//获取房间列表回复事件
-	public delegate void delegateHanlder (MSG_GP_R_RoomListInfo pro);
+	public delegate void delegateHandler (MSG_GP_R_RoomListInfo pro);
 
-	public event delegateHanlder getRoomListEvent;
+	public event delegateHandler getRoomListEvent;
 	//根据玩家ID获取玩家昵称
 	public delegate void getUserNameByIdDelegate (string str);
 
@@ -127,7 +127,7 @@ public class GameHall : MonoBehaviour
 	void Start ()
 	{
 		Umeng.Analytics.StartWithAppKeyAndChannelId ("YOUR_UMENG_APP_KEY", UserInfo.APPScource);
-		client.DisconnnectEvent += OnBreakConnected;
+		client.DisconnectEvent += OnBreakConnected;
 	}
 	
 	void Update ()
@@ -346,7 +346,7 @@ public class GameHall : MonoBehaviour
 		client.SendPro (pro);
 	}
 
-	public void SavaMoney (int coinCount)
+	public void SaveMoney (int coinCount)
 	{
 		MSG_GP_RS_BankGetOrSave pro = new MSG_GP_RS_BankGetOrSave ();
 		pro.operate_type = 2;

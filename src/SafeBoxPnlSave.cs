@@ -73,7 +73,7 @@ public class SafeBoxPnlSave : MonoBehaviour
         if (inputCoinSave.value.Length > 0)
         {
             int count = int.Parse(inputCoinSave.value);
-            GameHall.Instance.SavaMoney(count);
+            GameHall.Instance.SaveMoney(count);
             //设置连接中
             SceneLogin.Instance.tipConnect.SetActive(true);
             SceneLogin.Instance.tipConnect.GetComponent<TipConnect>().InitPanel("向保险箱存款中...");

@@ -39,7 +39,7 @@ namespace GameServer
         public Wire Byte(byte v) { WriteByte(v); return this; }
         public Wire Float(float v) { WriteFloat(v); return this; }
         public Wire Double(double v) { WriteDouble(v); return this; }
-        public Wire Str(string s, int width) { WriteSting(s ?? string.Empty, width); return this; }
+        public Wire Str(string s, int width) { WriteString(s ?? string.Empty, width); return this; }
         public Wire Align(int mod) { Pad(mod); return this; }
         public Wire At(int pos) { SkipTo(pos); return this; }
 

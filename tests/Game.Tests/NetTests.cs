@@ -173,7 +173,7 @@ namespace GameTests
             {
                 ClientSocket cs = new ClientSocket();
                 string reason = null;
-                cs.DisconnnectEvent += s => reason = s;
+                cs.DisconnectEvent += s => reason = s;
                 cs.Connect("127.0.0.1", Port);
                 using (TcpClient peer = listener.AcceptTcpClient())
                 {

@@ -17,7 +17,7 @@ namespace cyteLix.Net
     {
         public delegate void delegateHandler(string str);
         //客户端断线
-        public event delegateHandler DisconnnectEvent;
+        public event delegateHandler DisconnectEvent;
        
         public Socket socket;
         public int m_iCheckCode;
@@ -75,9 +75,9 @@ namespace cyteLix.Net
             catch (Exception ex)
             {
                 connectStatus = false;
-                if (this.DisconnnectEvent != null)
+                if (this.DisconnectEvent != null)
                 {
-                    DisconnnectEvent("Connect回调函数异常-" + ex.ToString());
+                    DisconnectEvent("Connect回调函数异常-" + ex.ToString());
                 }
             }
         }
@@ -107,13 +107,13 @@ namespace cyteLix.Net
                 else
                 {
                     packet.getHeader();
-                    // bodyLenght is uMessageSize minus 20 and must be 0..2044 to fit the buffer. A
+                    // bodyLength is uMessageSize minus 20 and must be 0..2044 to fit the buffer. A
                     // size of 20 means no body.
-                    if (packet.bodyLenght < 0 || packet.bodyLenght > NetPacket.MAX_SEND_SIZE)
+                    if (packet.bodyLength < 0 || packet.bodyLength > NetPacket.MAX_SEND_SIZE)
                     {
                         throw new InvalidDataException("消息长度无效-" + packet.header.uMessageSize);
                     }
-                    if (packet.bodyLenght == 0)
+                    if (packet.bodyLength == 0)
                     {
                         netManager.AddPacket(packet);
                         packet.Reset();
@@ -124,7 +124,7 @@ namespace cyteLix.Net
                         // From here readLength counts body bytes only. The body goes at offset 20,
                         // right after the header.
                         packet.readLength = 0;
-                        packet.socket.BeginReceive(packet.bytes, NetPacket.HEAD_LEN, packet.bodyLenght, SocketFlags.None, ReceiveBody, packet);
+                        packet.socket.BeginReceive(packet.bytes, NetPacket.HEAD_LEN, packet.bodyLength, SocketFlags.None, ReceiveBody, packet);
                     }
                 }
             }
@@ -139,9 +139,9 @@ namespace cyteLix.Net
                     return;
                 }
                 connectStatus = false;
-                if (this.DisconnnectEvent != null)
+                if (this.DisconnectEvent != null)
                 {
-                    DisconnnectEvent("读取消息头失败-" + ex.ToString());
+                    DisconnectEvent("读取消息头失败-" + ex.ToString());
                 }
 
             }
@@ -160,9 +160,9 @@ namespace cyteLix.Net
                     throw new EndOfStreamException();
                 }
                 packet.readLength += iReadCount;
-                if (packet.readLength < packet.bodyLenght)
+                if (packet.readLength < packet.bodyLength)
                 {
-                    packet.socket.BeginReceive(packet.bytes, NetPacket.HEAD_LEN + packet.readLength, packet.bodyLenght - packet.readLength, SocketFlags.None, ReceiveBody, packet);
+                    packet.socket.BeginReceive(packet.bytes, NetPacket.HEAD_LEN + packet.readLength, packet.bodyLength - packet.readLength, SocketFlags.None, ReceiveBody, packet);
                 }
                 else
                 {
@@ -180,9 +180,9 @@ namespace cyteLix.Net
                     return;
                 }
                 connectStatus = false;
-                if (this.DisconnnectEvent != null)
+                if (this.DisconnectEvent != null)
                 {
-                    DisconnnectEvent("读取消息体失败-" + ex.ToString());
+                    DisconnectEvent("读取消息体失败-" + ex.ToString());
                 }
 
             }
@@ -212,9 +212,9 @@ namespace cyteLix.Net
             }
             catch (Exception ex)
             {
-                if (this.DisconnnectEvent != null)
+                if (this.DisconnectEvent != null)
                 {
-                    DisconnnectEvent("发送数据包失败-" + ex.ToString());
+                    DisconnectEvent("发送数据包失败-" + ex.ToString());
                 }
 
             }
@@ -232,9 +232,9 @@ namespace cyteLix.Net
             }
             catch (Exception ex)
             {
-                if (this.DisconnnectEvent != null)
+                if (this.DisconnectEvent != null)
                 {
-                    DisconnnectEvent("SendPro回调函数-" + ex.ToString());
+                    DisconnectEvent("SendPro回调函数-" + ex.ToString());
                 }
 
             }

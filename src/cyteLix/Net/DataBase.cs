@@ -540,7 +540,7 @@ namespace cyteLix.Net
         /// </summary>
         /// <param name="s"></param>
         /// <param name="iLen"></param>
-        protected void WriteSting(string s, int iLen)
+        protected void WriteString(string s, int iLen)
         {
             try
             {

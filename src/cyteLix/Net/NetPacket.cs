@@ -15,7 +15,7 @@ namespace cyteLix.Net
 
         public int readLength { get; set; }
 
-        public int bodyLenght { get; set; }
+        public int bodyLength { get; set; }
 
         public const int HEAD_LEN = 20;
         public const int MAX_SEND_SIZE = 2044;
@@ -44,7 +44,7 @@ namespace cyteLix.Net
             bytes = new byte[HEAD_LEN + MAX_SEND_SIZE];
             Array.Copy(np.bytes, bytes, HEAD_LEN + MAX_SEND_SIZE);
             readLength = np.readLength;
-            bodyLenght = np.bodyLenght;
+            bodyLength = np.bodyLength;
             ipos = np.ipos;
         }
 
@@ -67,7 +67,7 @@ namespace cyteLix.Net
         public void Reset()
         {
             readLength = 0;
-            bodyLenght = 0;
+            bodyLength = 0;
         }
         public void getHeader()
         {
@@ -77,7 +77,7 @@ namespace cyteLix.Net
             header.bAssistantID = this.readUInt();
             header.bHandleCode = this.readUInt();
             header.bReserve = this.readUInt();
-            bodyLenght = (int)header.uMessageSize - HEAD_LEN;
+            bodyLength = (int)header.uMessageSize - HEAD_LEN;
         }
 
     }

@@ -22,7 +22,7 @@ namespace cyteLix.Net.protcol
             WriteInt(operate_type);
             WriteInt(user_id);
             WriteInt(game_id);
-            WriteSting(szMD5Pass, NetConstDefine.PASSWORD_LEN);
+            WriteString(szMD5Pass, NetConstDefine.PASSWORD_LEN);
             Pad(8);
             WriteInt64(money);
         }
@@ -72,7 +72,7 @@ namespace cyteLix.Net.protcol
         protected override void PackBody()
         {
             WriteInt(user_id);
-            WriteSting(nickname, 61);
+            WriteString(nickname, 61);
             WriteByte(nType);
             WriteByte(nUseful);
             WriteByte(ISCanBack);

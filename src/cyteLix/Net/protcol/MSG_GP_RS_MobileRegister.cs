@@ -29,12 +29,12 @@ namespace cyteLix.Net.protcol
         override protected void PackBody()
         {
             WriteInt(this.iUserID);
-            WriteSting(this.szName, 21);
-            WriteSting(this.szNickName, 21);
-            WriteSting(this.szMD5Pass, NetConstDefine.PASSWORD_LEN);
-            WriteSting(this.szPhoneNum, 12);
-            WriteSting(this.szPhoneCode, 50);
-            WriteSting(this.szIP, 16);
+            WriteString(this.szName, 21);
+            WriteString(this.szNickName, 21);
+            WriteString(this.szMD5Pass, NetConstDefine.PASSWORD_LEN);
+            WriteString(this.szPhoneNum, 12);
+            WriteString(this.szPhoneCode, 50);
+            WriteString(this.szIP, 16);
             // This trailing padding is only on the write side. UnPackBody stops after szIP and
             // does not consume it.
             Pad(4);

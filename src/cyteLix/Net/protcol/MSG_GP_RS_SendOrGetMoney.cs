@@ -36,9 +36,9 @@ namespace cyteLix.Net.protcol
             this.WriteInt(this.bTranTax);
             // Both nickname fields reuse PASSWORD_LEN as their width. The server must use the same
             // width or every later field is misread.
-            this.WriteSting(this.szMD5Pass, NetConstDefine.PASSWORD_LEN);
-            this.WriteSting(this.szNickName, NetConstDefine.PASSWORD_LEN);
-            this.WriteSting(this.szDestNickName, NetConstDefine.PASSWORD_LEN);
+            this.WriteString(this.szMD5Pass, NetConstDefine.PASSWORD_LEN);
+            this.WriteString(this.szNickName, NetConstDefine.PASSWORD_LEN);
+            this.WriteString(this.szDestNickName, NetConstDefine.PASSWORD_LEN);
             // The padding after this byte and after uHandleCode must match on both sides.
             // i64TranNoFetMon is read from the position they leave.
             this.WriteByte(this.bUseDestID);

@@ -22,9 +22,9 @@ namespace cyteLix.Net.protcol
             WriteInt(this.dwUserID);
             // Widths are 24 for the hardware id and 80 for each password. The server expects
             // exactly these.
-            WriteSting(this.szHardID, 24);
-            WriteSting(this.szMD5OldPass, 80);
-            WriteSting(this.szMD5NewPass, 80);
+            WriteString(this.szHardID, 24);
+            WriteString(this.szMD5OldPass, 80);
+            WriteString(this.szMD5NewPass, 80);
         }
     }
 }

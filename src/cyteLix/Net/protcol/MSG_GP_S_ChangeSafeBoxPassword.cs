@@ -19,8 +19,8 @@ namespace cyteLix.Net.protcol
         override protected void PackBody()
         {
             WriteInt(this.dwUserID);
-            WriteSting(this.szMD5OldPass, NetConstDefine.PASSWORD_LEN);
-            WriteSting(this.szMD5NewPass, NetConstDefine.PASSWORD_LEN);
+            WriteString(this.szMD5OldPass, NetConstDefine.PASSWORD_LEN);
+            WriteString(this.szMD5NewPass, NetConstDefine.PASSWORD_LEN);
         }
     }
 }

@@ -19,9 +19,9 @@ namespace cyteLix.Net.protcol
 
         override protected void PackBody()
         {
-            this.WriteSting(this.szName, 61);
-            this.WriteSting(this.szMobileNo, 50);
-            this.WriteSting(this.szVCode, 36);
+            this.WriteString(this.szName, 61);
+            this.WriteString(this.szMobileNo, 50);
+            this.WriteString(this.szVCode, 36);
             // Padding after the three fixed-width strings, so nType is written where the server
             // reads it.
             Pad(4);

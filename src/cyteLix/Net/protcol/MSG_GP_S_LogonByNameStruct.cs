@@ -27,16 +27,16 @@ namespace cyteLix.Net.protcol
         override protected void PackBody()
         {
             this.WriteUInt(uRoomVer);
-            this.WriteSting(szName, 64);
-            this.WriteSting(TML_SN, 128);
+            this.WriteString(szName, 64);
+            this.WriteString(TML_SN, 128);
             // The password slot is PASSWORD_LEN plus 2 wide, unlike the other messages that use
             // PASSWORD_LEN.
-            this.WriteSting(szMD5Pass, NetConstDefine.PASSWORD_LEN + 2);
-            this.WriteSting(szMathineCode, 64);
-            this.WriteSting(szCPUID, 24);
-            this.WriteSting(szHardID, 24);
-            this.WriteSting(szIDcardNo, 64);
-            this.WriteSting(szMobileVCode, 8);
+            this.WriteString(szMD5Pass, NetConstDefine.PASSWORD_LEN + 2);
+            this.WriteString(szMathineCode, 64);
+            this.WriteString(szCPUID, 24);
+            this.WriteString(szHardID, 24);
+            this.WriteString(szIDcardNo, 64);
+            this.WriteString(szMobileVCode, 8);
             // Padding after the 8-byte code, before the two ints.
             Pad(4);
             this.WriteInt(this.gsqPs);

@@ -53,9 +53,9 @@ namespace cyteLix.Net.protcol
 
             // The password goes into a fixed 50-byte field and SN into a fixed 128-byte field,
             // followed by 4 bytes of padding.
-            WriteSting(szMD5Pass, NetConstDefine.PASSWORD_LEN);
+            WriteString(szMD5Pass, NetConstDefine.PASSWORD_LEN);
 
-            WriteSting(SN, 128);
+            WriteString(SN, 128);
 
             Pad(4);
         }
@@ -86,7 +86,7 @@ namespace cyteLix.Net.protcol
             WriteByte(bDeskStation);
             // The password bytes are turned into a string with the platform default encoding and
             // then rewritten into a fixed 61-byte field.
-            WriteSting(System.Text.Encoding.Default.GetString(zPassword), 61);
+            WriteString(System.Text.Encoding.Default.GetString(zPassword), 61);
         }
 
         #endregion

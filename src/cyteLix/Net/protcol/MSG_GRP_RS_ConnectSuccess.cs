@@ -366,7 +366,7 @@ namespace cyteLix.Net.protcol
         protected override void UnPackBody()
         {
             chairID = ReadInt16();
-            bullectCount = ReadInt64();
+            bulletCount = ReadInt64();
             fishScore = ReadInt64();
 
         }
@@ -383,7 +383,7 @@ namespace cyteLix.Net.protcol
         #endregion
         #region Members
         public Int16 chairID;
-        public Int64 bullectCount;
+        public Int64 bulletCount;
         public Int64 fishScore;
         #endregion
         #region Statics
@@ -913,7 +913,7 @@ namespace cyteLix.Net.protcol
             WriteInt(index);
             // The text is written into a fixed 501-byte field. msgLen is sent separately and is
             // not derived from msg here.
-            WriteSting(msg, 501);
+            WriteString(msg, 501);
         }
         #endregion
         #region Methods
