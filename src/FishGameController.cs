@@ -100,7 +100,7 @@ public class FishGameController : MonoBehaviour
         GameBase.Instance.mUserSitEvent += UserSeat;
         GameBase.Instance.mUserStandEvent += QuitRoom;
 
-        FishGameBaseAction.Instance.GameStatusAction += InitGameConifg;
+        FishGameBaseAction.Instance.GameStatusAction += InitGameConfig;
         FishGameBaseAction.Instance.FishTraceAction += fishController.AddFish;
         FishGameBaseAction.Instance.UserFireAction += UserFire;
         FishGameBaseAction.Instance.ExFishScoreAction += SwapPlayerSocre;
@@ -121,7 +121,7 @@ public class FishGameController : MonoBehaviour
     /// Marks the controller as initialised; catch, fire and power-exit messages are ignored until
     /// this runs.
     /// </summary>
-    private void InitGameConifg(MSG_GR_R_FishGameConfig config)
+    private void InitGameConfig(MSG_GR_R_FishGameConfig config)
     {
         isInit = true;
         gameConfig = config;

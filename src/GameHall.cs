@@ -126,7 +126,7 @@ public class GameHall : MonoBehaviour
 	
 	void Start ()
 	{
-		Umeng.Analytics.StartWithAppKeyAndChannelId ("YOUR_UMENG_APP_KEY", UserInfo.APPScource);
+		Umeng.Analytics.StartWithAppKeyAndChannelId ("YOUR_UMENG_APP_KEY", UserInfo.APPSource);
 		client.DisconnectEvent += OnBreakConnected;
 	}
 	

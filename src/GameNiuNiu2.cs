@@ -178,7 +178,7 @@ public class GameNiuNiu2 : MonoBehaviour
     /// 下注结果
     /// </summary>
     /// <param name="pro"></param>
-    public void OnBegResult(MSG_GR_R_2_BetResult pro)
+    public void OnBetResult(MSG_GR_R_2_BetResult pro)
 	{
 		if(betResultEvent != null)
 		{

@@ -183,7 +183,7 @@ public class GameNiuNiu4 : MonoBehaviour
     /// 下注结果
     /// </summary>
     /// <param name="pro"></param>
-    public void OnBegResult(MSG_GR_R_4_BetResult pro)
+    public void OnBetResult(MSG_GR_R_4_BetResult pro)
     {
         if (betResultEvent != null)
         {

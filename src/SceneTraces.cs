@@ -803,11 +803,11 @@ public class SceneTraces
 	/// <summary>
 	/// This appends to the target list and does not replace it.
 	/// </summary>
-	private void CopyTolist(List<Vector3> form, ref List<Vector3> to)
+	private void CopyTolist(List<Vector3> from, ref List<Vector3> to)
 	{
-		for (int i = 0; i < form.Count; i++)
+		for (int i = 0; i < from.Count; i++)
 		{
-			to.Add(form[i]);
+			to.Add(from[i]);
 		}
 	}
 

@@ -18,7 +18,7 @@ public class UserInfo
     /// </summary>
     public static int systemCode = 2; //系统类型  Android=1 Ios=2 Wp=3 Web=4
     
-    public static string APPScource = "官网";	//游戏渠道
+    public static string APPSource = "官网";	//游戏渠道
 
     #endregion
 

@@ -149,7 +149,7 @@ namespace cyteLix.Net
 				}
 			}
 
-			// Game config arrives under its own main id. InitGameConifg sets isInit from this,
+			// Game config arrives under its own main id. InitGameConfig sets isInit from this,
 			// which gates most catch and fire handling.
 			if (packet.header.bMainID == PMessageID.MDM_GR_GAME_MESSAGE_1
                 && packet.header.bAssistantID == PMessageID.MSG_GR_R_CALLBACK_STATION)

@@ -63,8 +63,7 @@ namespace cyteLix.Net
                             // 下注结果
                             MSG_GR_R_2_BetResult msg = new MSG_GR_R_2_BetResult();
                             msg.UnPack(packet.bytes);
-                            // Bet results are passed to OnBegResult, spelled this way.
-                            GameNiuNiu2.Instance.OnBegResult(msg);
+                            GameNiuNiu2.Instance.OnBetResult(msg);
                         }
                         else if (packet.header.bAssistantID == 52)
                         {

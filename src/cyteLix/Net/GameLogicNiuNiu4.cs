@@ -62,7 +62,7 @@ namespace cyteLix.Net
                             // 下注结果
                             MSG_GR_R_4_BetResult msg = new MSG_GR_R_4_BetResult();
                             msg.UnPack(packet.bytes);
-                            GameNiuNiu4.Instance.OnBegResult(msg);
+                            GameNiuNiu4.Instance.OnBetResult(msg);
                         }
                         else if (packet.header.bAssistantID == 52)
                         {
