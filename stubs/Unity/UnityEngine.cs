@@ -1145,9 +1145,3 @@ namespace UnityEngine
     }
     #endregion
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-    // ClientSocket names this namespace and uses nothing from it.
-    internal static class Unused { }
-}

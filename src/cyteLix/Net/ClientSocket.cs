@@ -3,7 +3,6 @@ using System.IO;
 using cyteLix.Net.protcol;
 using UnityEngine;
 using System.Net.Sockets;
-using UnityEngine.SocialPlatforms;
 using System.Net;
 
 
