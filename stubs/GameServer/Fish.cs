@@ -136,18 +136,18 @@ namespace GameServer
             Wire config = new Wire(PMessageID.MDM_GR_GAME_MESSAGE_1, PMessageID.MSG_GR_R_CALLBACK_STATION, 0, w =>
             {
                 w.Int(1).Int(1).Int(server.exchangeCount).Int(server.minBullet).Int(server.minBullet * 100).Int(200).Int(300);
-                for (int k = 0; k < 40; k++) w.Int(Multiple(k));
+                for (int k = 0; k < FishGameBaseHandler.MAXFISHCOUNT; k++) w.Int(Multiple(k));
                 w.Int(300).Int(300).Int(300);
-                for (int k = 0; k < 40; k++) w.Int(k < 20 ? 4 : 2);
-                for (int k = 0; k < 120; k++) w.Int(100);
-                for (int k = 0; k < 8; k++) w.Int(20);
-                for (int k = 0; k < 8; k++) w.Int(40);
+                for (int k = 0; k < FishGameBaseHandler.MAXFISHCOUNT; k++) w.Int(k < 20 ? 4 : 2);
+                for (int k = 0; k < 3 * FishGameBaseHandler.MAXFISHCOUNT; k++) w.Int(100);
+                for (int k = 0; k < FishGameBaseHandler.BULLETCOUNT; k++) w.Int(20);
+                for (int k = 0; k < FishGameBaseHandler.BULLETCOUNT; k++) w.Int(40);
                 w.Int(1);
-                for (int k = 0; k < 8; k++) w.Long(0);
-                for (int k = 0; k < 8; k++) w.Long(d.chairs[k] == null ? 0 : Of(d.chairs[k]).score);
-                for (int k = 0; k < 8; k++) w.Long(0);
-                for (int k = 0; k < 8; k++) w.Long(0);
-                for (int k = 0; k < 3; k++) w.Int(server.exchangeCount).Int(server.exchangeCount);
+                for (int k = 0; k < FishGameBaseHandler.PLAYERCOUNT; k++) w.Long(0);
+                for (int k = 0; k < FishGameBaseHandler.PLAYERCOUNT; k++) w.Long(d.chairs[k] == null ? 0 : Of(d.chairs[k]).score);
+                for (int k = 0; k < FishGameBaseHandler.PLAYERCOUNT; k++) w.Long(0);
+                for (int k = 0; k < FishGameBaseHandler.PLAYERCOUNT; k++) w.Long(0);
+                for (int k = 0; k < FishGameBaseHandler.MAXBUYBULLETTYPE; k++) w.Int(server.exchangeCount).Int(server.exchangeCount);
                 w.Byte(0);
             });
             p.conn.Send(config);
@@ -236,7 +236,7 @@ namespace GameServer
                         server.ToDesk(d, () => new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_CATCH_RANGE_FISH_RESULT, 0, x =>
                         {
                             x.Short(chair).Int(id).Long(gain).Int(caught.Count);
-                            for (int i = 0; i < 300; i++) x.Int(i < caught.Count ? caught[i] : 0);
+                            for (int i = 0; i < FishGameBaseHandler.MAXCATCHFISHCOUNT; i++) x.Int(i < caught.Count ? caught[i] : 0);
                         }));
                         return;
                     }
@@ -261,7 +261,7 @@ namespace GameServer
                         for (int i = 0; i < Tasks; i++)
                             if (!me.claimed[i] && me.kills[i] >= i + 1) { me.claimed[i] = true; prize += 100 * (i + 1); }
                         me.score += prize;
-                        server.Send(p, new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_TASK_PRIZE, 0, x => { x.Int(prize > 0 ? 0 : 1); for (int i = 0; i < 260; i++) x.Byte(0); x.Short(chair).Int(prize); }));
+                        server.Send(p, new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_TASK_PRIZE, 0, x => { x.Int(prize > 0 ? 0 : 1); for (int i = 0; i < FishGameBaseHandler.MAXMESSAGELEN; i++) x.Byte(0); x.Short(chair).Int(prize); }));
                         return;
                     }
                 case 126:   // 领取一个任务的奖励
@@ -271,7 +271,7 @@ namespace GameServer
                         bool ok = task >= 0 && task < Tasks && !me.claimed[task] && me.kills[task] >= task + 1;
                         int prize = ok ? 100 * (task + 1) : 0;
                         if (ok) { me.claimed[task] = true; me.score += prize; }
-                        server.Send(p, new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_SINGLE_TASK_PRIZE, 0, x => { x.Int(ok ? 0 : 1); for (int i = 0; i < 260; i++) x.Byte(0); x.Short(chair).Short(task).Int(prize); }));
+                        server.Send(p, new Wire(PMessageID.C_BEHAVIOR_ID, PMessageID.MSG_GR_R_SINGLE_TASK_PRIZE, 0, x => { x.Int(ok ? 0 : 1); for (int i = 0; i < FishGameBaseHandler.MAXMESSAGELEN; i++) x.Byte(0); x.Short(chair).Short(task).Int(prize); }));
                         return;
                     }
             }
